@@ -1,0 +1,8 @@
+using ProtoBuf.Meta;
+
+public sealed partial class ProtoModelSerializerCreator : TypeModel
+{
+    public ProtoModelSerializerCreator()
+    {
+    }
+}

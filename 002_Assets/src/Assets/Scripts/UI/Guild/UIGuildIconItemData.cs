@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIGuildIconItemData :  IGridDataHolder
+{
+    public int avatar_id;
+}

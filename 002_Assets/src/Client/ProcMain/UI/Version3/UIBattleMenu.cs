@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class UIBattleMenu : UIPopBase
+{
+    public tk2dUIItem ButtonQuit;
+
+    public tk2dUIItem ButtonResume;
+
+    public Animator[] Animators;
+
+    public tk2dUIToggleButton ButtonSound;
+
+    public System.Action ResumeHandler;
+
+    protected override void _Awake()
+    {
+        base._Awake();
+        ButtonQuit.OnClick += OnButtonQuitClick;
+        ButtonResume.OnClick += OnButtonResumeClick;
+        ButtonSound.IsOn = !(MySoundManager.Instance.IsMuteSE && MySoundManager.Instance.IsMuteSound);
+        ButtonSound.OnToggle += OnButtonSoundClick;
+    }
+
+    protected override void _SetShow()
+    {
+        base._SetShow();
+    }
+
+    protected override void _SetClose()
+    {
+        base._SetClose();
+    }
+
+    private void OnButtonQuitClick()
+    {
+        DCLevels.fail(mySingleton<MyBattleManager>.Instance.GetCurrentDungeon().name + "(" + mySingleton<MyBattleManager>.Instance.GetCurrentDungeon().id + ")", "exit");
+        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading)
+            .LoadScene(2);
+    }
+
+    private void OnButtonResumeClick()
+    {
+        if (ResumeHandler != null)
+        {
+            ResumeHandler();
+        }
+        Close();
+    }
+    private void OnButtonSoundClick(tk2dUIToggleButton button)
+    {
+        MySoundManager.Instance.MuteSE(!button.IsOn);
+        MySoundManager.Instance.MuteSound(!button.IsOn);
+        PlayerPrefs.SetInt("mute_sound", button.IsOn ? 0 : 1);
+        PlayerPrefs.Save();
+    }
+
+    protected override void _OnMaskClick()
+    {
+        if (ResumeHandler != null)
+        {
+            ResumeHandler();
+        }
+        Close();
+    }
+}

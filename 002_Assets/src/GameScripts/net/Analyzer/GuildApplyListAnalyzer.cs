@@ -1,0 +1,53 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildApplyListModel : Model
+	{
+		private proto.m_guild_apply_list_toc message;
+
+		public GuildApplyListModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyGuildManage>.Instance.IsInit)
+			{
+				if(message.result == 1 && message.apply_list.Count > 0)
+				{
+					mySingleton<MyGuildManage>.Instance.IsPoint = true;
+				}
+
+				mySingleton<MyGuildManage>.Instance.IsInit = false;
+			}
+			else
+			{
+				if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
+				{
+					UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildManage;
+					ui.setApplyList(message.apply_list, message.result);
+
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_apply_list_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22005, message, 2);
+		}
+
+
+	}
+}

@@ -1,0 +1,39 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildChangeAutoDealModel : Model
+	{
+		private proto.m_guild_change_auto_deal_toc message;
+
+		public GuildChangeAutoDealModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
+			{
+				UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildManage;
+				ui.setChangeAutoDeal(message.guild_info, message.result);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_change_auto_deal_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22018, message, 2);
+		}
+
+
+	}
+}

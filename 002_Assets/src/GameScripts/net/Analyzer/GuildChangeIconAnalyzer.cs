@@ -1,0 +1,35 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildChangeIconModel : Model
+	{
+		private proto.m_guild_change_icon_toc message;
+
+		public GuildChangeIconModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_change_icon_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22024, message, 2);
+			mySingleton<MyGuildManage>.Instance.UpdateGuild(message.guild_info, message.result);
+		}
+
+
+	}
+}

@@ -1,0 +1,39 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildChangeLevelLimitModel : Model
+	{
+		private proto.m_guild_change_level_limit_toc message;
+
+		public GuildChangeLevelLimitModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildManage)!=null)
+			{
+				UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildManage) as UIGuildManage;
+				ui.setChangeLevelLimit(message.guild_info, message.result);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_change_level_limit_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22019, message, 2);
+		}
+
+
+	}
+}

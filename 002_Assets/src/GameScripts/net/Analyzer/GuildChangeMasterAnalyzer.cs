@@ -1,0 +1,40 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildChangeMasterModel : Model
+	{
+		private proto.m_guild_change_master_toc message;
+
+		public GuildChangeMasterModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
+			{
+				UIMyGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildMine) as UIMyGuild;
+				ui.setChangeMaster(message.result);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_change_master_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22022, message, 2);
+			mySingleton<MyGuildManage>.Instance.UpdateGuild(message.guild_info, message.result);
+		}
+
+
+	}
+}

@@ -1,0 +1,40 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildDealApplyModel : Model
+	{
+		private proto.m_guild_deal_apply_toc message;
+
+		public GuildDealApplyModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
+			{
+				UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildManage;
+				ui.setDealApply(message.result);
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_deal_apply_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22006, message, 2);
+		}
+
+
+	}
+}

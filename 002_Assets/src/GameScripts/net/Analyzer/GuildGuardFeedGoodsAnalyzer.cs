@@ -1,0 +1,47 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildGuardFeedGoodsModel : Model
+	{
+		private proto.m_guild_guard_feed_goods_toc message;
+
+		public GuildGuardFeedGoodsModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
+				
+			if(message.result == 1)
+			{
+				ui.UIFeedGoods.FeedResult(true);
+            }
+			else
+			{
+				ui.UIFeedGoods.FeedResult(false);
+				
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(
+					mySingleton<MyLanguageManager>.Instance.GetServerNotice(message.result));
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_guard_feed_goods_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22026, message, 2);
+		}
+
+
+	}
+}

@@ -1,0 +1,45 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildGuardStateModel : Model
+	{
+		private proto.m_guild_guard_state_toc message;
+
+		public GuildGuardStateModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(message.result == 1)
+			{
+				UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
+				ui.SetState(message.guard_state);
+			}
+			else
+			{
+				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(
+					mySingleton<MyLanguageManager>.Instance.GetServerNotice(message.result));
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_guard_state_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22025, message, 2);
+		}
+
+
+	}
+}

@@ -1,0 +1,40 @@
+using model;
+using System.IO;
+using ProtoBuf;
+
+namespace model
+{
+	public class GuildListModel : Model
+	{
+		private proto.m_guild_list_toc message;
+
+		public GuildListModel()
+		{
+		}
+
+		public override bool Update()
+		{
+			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
+			{
+				UIGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuild;
+				ui.setGuildList(message.guild_list);
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// 解析
+		/// </summary>
+		/// <param name="stream"></param>
+		public override void setData(MemoryStream stream)
+		{
+			// 实例化消息原形
+			message = new proto.m_guild_list_toc();
+			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
+			myDebug.ProtoLog(22014, message, 2);
+		}
+
+
+	}
+}
