@@ -14,28 +14,28 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
     List<global::proto.t_guild_war_attacker_buff_state> buff_state = default(List<global::proto.t_guild_war_attacker_buff_state>);
     List<global::proto.t_guild_war_guard_info> guard_info = default(List<global::proto.t_guild_war_guard_info>);
     num = obj.result;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.defend_id;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.pos;
-    ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     hero_ids = obj.hero_ids;
     if(hero_ids != null) {
       List<int>.Enumerator en = hero_ids.GetEnumerator();
       while(en.MoveNext()) {
         num = en.Current;
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
         ProtoWriter.WriteInt32(num, writer);
       }
     }
     num = obj.time;
-    ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.seed;
-    ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     defender_hero_list = obj.defender_hero_list;
     if(defender_hero_list != null) {
@@ -71,10 +71,10 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
       }
     }
     num = obj.buff_id;
-    ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.buff_id_attack;
-    ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     buff_state = obj.buff_state;
     if(buff_state != null) {
@@ -88,7 +88,7 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
       }
     }
     num = obj.buff_id2;
-    ProtoWriter.WriteFieldHeader(13, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     guard_info = obj.guard_info;
     if(guard_info != null) {
@@ -151,7 +151,7 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
           } while(reader.TryReadFieldHeader(fieldHeader));
         } else {
           SubItemToken token = ProtoReader.StartSubItem(reader);
-          while(ProtoReader.HasSubValue(WireType.Varint, reader)) hero_ids.Add(reader.ReadInt32());
+          while(ProtoReader.HasSubValue(WireType.Variant, reader)) hero_ids.Add(reader.ReadInt32());
           ProtoReader.EndSubItem(token, reader);
         }
         continue;
@@ -319,13 +319,13 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
     List<global::proto.p_hero_attr> defender_hero_attr_list = default(List<global::proto.p_hero_attr>);
     List<global::proto.p_hero_attr> attacker_hero_attr_list = default(List<global::proto.p_hero_attr>);
     num = obj.defend_id;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.pos;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.battle_result;
-    ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     defender_hero_attr_list = obj.defender_hero_attr_list;
     if(defender_hero_attr_list != null) {
@@ -350,7 +350,7 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
       }
     }
     num = obj.check_num;
-    ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     global::proto.p_attr_check attr_check = obj.attr_check;
     if(attr_check != null) {
@@ -477,16 +477,16 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
     if((obj.GetType() != typeof(global::proto.m_guild_war_round2_challenge_result_toc))) ThrowUnexpectedSubtype(typeof(global::proto.m_guild_war_round2_challenge_result_toc), obj.GetType());
     int num = default(int);
     num = obj.result;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.defend_id;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.pos;
-    ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     num = obj.battle_result;
-    ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     ProtoWriter.AppendExtensionData(obj, writer);
   }
@@ -576,7 +576,7 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel {
     int num = default(int);
     List<global::proto.t_guild_war_rank_one> rank_list = default(List<global::proto.t_guild_war_rank_one>);
     num = obj.result;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     ProtoWriter.WriteInt32(num, writer);
     rank_list = obj.rank_list;
     if(rank_list != null) {

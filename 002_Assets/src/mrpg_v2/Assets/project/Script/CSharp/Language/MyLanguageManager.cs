@@ -110,7 +110,7 @@ public class MyLanguageManager:mySingleton<MyLanguageManager>
         {
             text = System.Text.RegularExpressions.Regex.Unescape(text);
         }
-        return text;
+        return text ?? string.Empty;
     }
     #endregion
     #region 客户端自己显示的返回值

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace proto
+{
+    [ProtoContract]
+    public partial class t_arena_target : Extensible
+    {
+        [ProtoMember(1)] public int player_id;
+        [ProtoMember(2)] public string nick;
+        [ProtoMember(3)] public int avatar;
+        [ProtoMember(4)] public int level;
+        [ProtoMember(5)] public int rank;
+        [ProtoMember(6)] public int succ_times;
+        [ProtoMember(7)] public int force;
+        [ProtoMember(8)] public string guild_name;
+        [ProtoMember(9)] public List<p_hero_base> heros = new List<p_hero_base>();
+    }
+    [ProtoContract] public partial class t_arena_rank_player : Extensible { }
+    [ProtoContract]
+    public partial class t_arena_state : Extensible
+    {
+        [ProtoMember(1)] public int rank;
+        [ProtoMember(2)] public int times;
+        [ProtoMember(3)] public int last_challenge_time;
+        [ProtoMember(4)] public int challenge_time_reset_times;
+        [ProtoMember(5)] public int challenge_times_reset_times;
+        [ProtoMember(6)] public List<int> defend_hero_ids = new List<int>();
+        [ProtoMember(7)] public List<t_arena_target> arena_targets = new List<t_arena_target>();
+    }
+    [ProtoContract] public partial class t_arena_battle_record : Extensible { }
+    [ProtoContract] public partial class m_arena_info_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_info_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_result_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_result_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_time_reset_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_time_reset_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_times_reset_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_challenge_times_reset_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_battle_record_list_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_battle_record_list_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_battle_record_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_battle_record_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_change_target_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_change_target_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_battle_record_update_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_change_defender_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_change_defender_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_rank_list_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_rank_list_toc : Extensible { }
+    [ProtoContract] public partial class m_arena_rank_player_tos : Extensible { }
+    [ProtoContract] public partial class m_arena_rank_player_toc : Extensible { }
+}

@@ -1,0 +1,28 @@
+using ProtoBuf;
+
+namespace proto
+{
+    [ProtoContract] public partial class m_hero_get_hero_list_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_get_hero_list_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_get_formation_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_get_formation_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_set_formation_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_set_formation_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_equip_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_equip_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_unequip_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_unequip_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_upgrade_star_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_upgrade_star_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_use_card_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_use_card_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_hero_upgrade_skill_tos : Extensible
+    {
+        [ProtoMember(1)] public int hero_id;
+        [ProtoMember(2)] public int skill_id;
+    }
+    [ProtoContract] public partial class m_hero_upgrade_skill_toc : Extensible { }
+    [ProtoContract] public partial class m_hero_buy_skill_point_tos : Extensible { }
+    [ProtoContract] public partial class m_hero_buy_skill_point_toc : Extensible { }
+}

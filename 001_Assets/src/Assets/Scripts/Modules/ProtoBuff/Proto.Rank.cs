@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace proto
+{
+    [ProtoContract] public partial class t_rank_info : Extensible { }
+    [ProtoContract]
+    public partial class m_rank_info_tos : Extensible
+    {
+        [ProtoMember(1)] public int rank_id;
+    }
+    [ProtoContract] public partial class m_rank_info_toc : Extensible { }
+    [ProtoContract] public enum RankType { }
+}

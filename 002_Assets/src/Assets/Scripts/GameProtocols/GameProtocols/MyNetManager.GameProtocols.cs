@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The controllers of GameProtocols on MyNetManager, asked for the models of their replies like the others.
+/// </summary>
+public partial class MyNetManager
+{
+    public control.PlayerController playerController = new control.PlayerController();
+    public control.TowerController towerController = new control.TowerController();
+    public control.TaskController taskController = new control.TaskController();
+    public control.TodolistController todolistController = new control.TodolistController();
+    public control.RankInfoController rankInfoController = new control.RankInfoController();
+    public control.RobpitController robpitController = new control.RobpitController();
+    public control.SkillController skillController = new control.SkillController();
+
+    partial void AddProtocolControllers(List<control.Controller> controllers)
+    {
+        controllers.Add(playerController);
+        controllers.Add(towerController);
+        controllers.Add(taskController);
+        controllers.Add(todolistController);
+        controllers.Add(rankInfoController);
+        controllers.Add(robpitController);
+        controllers.Add(skillController);
+    }
+}

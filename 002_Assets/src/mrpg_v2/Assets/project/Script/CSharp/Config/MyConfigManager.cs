@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// Hands out one typed collection per configuration package. Each table is a JSON file
+/// (Resources/config/LANGUAGE/PACKAGE/TABLE.json) read into the *JsonData wrapper beside its record class.
+/// A downloaded copy under the persistent data path takes the place of the packaged one.
+/// </summary>
+public class MyConfigManager : mySingleton<MyConfigManager>
+{
+    Dictionary<string, object> _collections = new Dictionary<string, object>();
+    Dictionary<string, string> _gameConfigs = new Dictionary<string, string>();
+
+    public T GetCollection<T>(string name) where T : class
+    {
+        object collection;
+        if (!_collections.TryGetValue(name, out collection))
+        {
+            collection = LoadCollection(name);
+            if (collection != null)
+                _collections[name] = collection;
+        }
+        return collection as T;
+    }
+
+    public string GetGameConfig(string name)
+    {
+        string text;
+        if (!_gameConfigs.TryGetValue(name, out text))
+        {
+            text = ReadText(name);
+            if (text != null)
+                _gameConfigs[name] = text;
+        }
+        return text;
+    }
+
+    public void UnloadGameConfig(string name)
+    {
+        _gameConfigs.Remove(name);
+    }
+
+    object LoadCollection(string name)
+    {
+        switch (name)
+        {
+            case "system":
+                ResourceList resources = Read<ResourceList>(name, "resource");
+                ServerErrorJSON errors = Read<ServerErrorJSON>(name, "server_error");
+                if (resources == null || errors == null)
+                    return null;
+                return new SystemConfigCollection { ResourceVersionList = resources.rules, SystemErrorList = errors.errors };
+        }
+        return null;
+    }
+
+    T Read<T>(string package, string table) where T : class
+    {
+        string text = ReadText(package + "/" + table);
+        return text == null ? null : JsonMapper.ToObject<T>(text);
+    }
+
+    static string ReadText(string name)
+    {
+        string downloaded = Path.Combine(Application.persistentDataPath, NativePath.Pkg_ConfigPath + name);
+        string folder = Path.GetDirectoryName(downloaded);
+        if (Directory.Exists(folder))
+            foreach (string file in Directory.GetFiles(folder, Path.GetFileName(downloaded) + ".*"))
+                return File.ReadAllText(file);
+        TextAsset asset = Resources.Load(NativePath.Pkg_ConfigPath + name) as TextAsset;
+        return asset == null ? null : asset.text;
+    }
+}
+
+public class SystemConfigCollection
+{
+    public List<ResourceData> ResourceVersionList;
+    public ServerErrorConfig[] SystemErrorList;
+}

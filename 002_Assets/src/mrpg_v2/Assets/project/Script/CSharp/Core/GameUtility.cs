@@ -1,0 +1,75 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+public class GameUtility
+{
+    public const int MAX_ROLE_LEVEL = 100;
+
+    /// <summary>Local time of a unix time in seconds.</summary>
+    public static DateTime GetDateTime(int unixTime)
+    {
+        return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
+    }
+
+    /// <summary>The factory on the object tagged with its name.</summary>
+    public static AbstractFactory GetFactory(string name)
+    {
+        GameObject entry = GameObject.FindGameObjectWithTag(name);
+        return entry == null ? null : entry.GetComponent<AbstractFactory>();
+    }
+
+    /// <summary>"mm:ss", or "h:mm:ss" from an hour on.</summary>
+    public static string GetTimerFormat(int seconds)
+    {
+        if (seconds < 0)
+            seconds = 0;
+        if (seconds >= 3600)
+            return string.Format("{0}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
+        return string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
+    }
+
+    /// <summary>A deep copy of a proto message.</summary>
+    public static T CloneOf<T>(T value) where T : class
+    {
+        return value == null ? null : ProtoBuf.Serializer.DeepClone(value);
+    }
+}
+
+/// <summary>The second name of GameUtility.</summary>
+public class GameUtil : GameUtility { }
+
+public static class ColorUtils
+{
+    /// <summary>A colour from 0xRRGGBBAA.</summary>
+    public static Color FromRGBA(uint rgba)
+    {
+        return new Color((rgba >> 24 & 0xff) / 255f, (rgba >> 16 & 0xff) / 255f, (rgba >> 8 & 0xff) / 255f, (rgba & 0xff) / 255f);
+    }
+}
+
+public static class StringUtil
+{
+    /// <summary>Breaks text into lines of at most width characters, keeping its own line breaks.</summary>
+    public static string WarpWord(string text, int width)
+    {
+        if (string.IsNullOrEmpty(text) || width <= 0)
+            return text;
+        StringBuilder builder = new StringBuilder();
+        int column = 0;
+        foreach (char c in text)
+        {
+            if (c == '\n')
+                column = 0;
+            else if (column == width)
+            {
+                builder.Append('\n');
+                column = 0;
+            }
+            if (c != '\n')
+                column++;
+            builder.Append(c);
+        }
+        return builder.ToString();
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the DataEye analytics SDK. Nothing is sent anywhere: each call is written to
+// the log.
+using UnityEngine;
+
+public static class DCLevels
+{
+    public static void fail(string levelId, string failPoint)
+    {
+        Debug.Log("DCLevels.fail level=" + levelId + " reason=" + failPoint);
+    }
+}
