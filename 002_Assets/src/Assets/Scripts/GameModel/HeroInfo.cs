@@ -232,7 +232,7 @@ public class HeroInfo : IGridDataHolder
 	public HeroInfo Clone()
 	{
 		HeroInfo info = new HeroInfo(_finalAttrs.Clone(),_equipAttrs.Clone());
-		info.heroData = GameUtil.CloneOf(heroData);
+		info.heroData = GameUtility.CloneOf(heroData);
 		info.heroConfig = this.heroConfig;
 
 		info._heroDirty = _heroDirty;

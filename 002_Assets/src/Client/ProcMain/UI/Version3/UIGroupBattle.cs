@@ -28,7 +28,7 @@ public class UIGroupBattle : MonoBehaviour
 
 	public void SetTimer(float timer)
 	{
-		string r = GameUtil.GetTimerFormat((int)timer);
+		string r = GameUtility.GetTimerFormat((int)timer);
 		Text_Timer.text = r;
 	}
 

@@ -1,7 +1,4 @@
 using HighlightingSystem;
-using Ixlarel.Net;
-using SoyEngine;
-using SoyEngine.Proto33;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -1,7 +1,4 @@
-using Ixlarel.Net;
 using proto;
-using SoyEngine;
-using SoyEngine.Proto33;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
