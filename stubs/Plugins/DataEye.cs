@@ -9,3 +9,11 @@ public static class DCLevels
         Debug.Log("DCLevels.fail level=" + levelId + " reason=" + failPoint);
     }
 }
+
+public static class DCCoin
+{
+    public static void lost(string reason, string coinType, long lost, long left)
+    {
+        Debug.Log("DCCoin.lost reason=" + reason + " type=" + coinType + " lost=" + lost + " left=" + left);
+    }
+}

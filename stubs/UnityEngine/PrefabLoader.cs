@@ -5,6 +5,7 @@
 //   Index = Popup                      a literal: number, true/false, null, enum value name, "text", (x,y[,z[,w]])
 //   Content.Template = UIMailboxItem   a child object carrying that component (or several), for a field of a base type
 //   Stars = tk2dSprite[5]              an array or List of N children, named Stars[0]..Stars[4]
+//   Tabs[2] = UICharge_Acc             one element of an array or List (it grows to hold it; others stay null)
 //   Item = @UI/GoodsItem               a child that is a copy of another prefab
 //   Gateway = &Panel.Gateway           a reference to an object made in this prefab (by the fields leading to it)
 //   # comment
@@ -114,7 +115,8 @@ namespace UnityEngine
 
         private sealed class Builder
         {
-            private static readonly Regex Identifier = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");
+            private static readonly Regex Identifier = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*(\[\d+\])?$");
+            private static readonly Regex Element = new Regex(@"^(.+)\[(\d+)\]$");
             private static readonly Regex TypeName = new Regex(@"^[A-Za-z_][A-Za-z0-9_.]*$");
             private static readonly Regex SizedType = new Regex(@"^([A-Za-z_][A-Za-z0-9_.]*)\s*\[\s*(\d+)\s*\]$");
             private static readonly Regex Number = new Regex(@"^-?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?[fF]?$");
@@ -535,6 +537,8 @@ namespace UnityEngine
             // A member of any component of the object, else one of the object's own settings.
             private static Member FindMember(GameObject go, string name)
             {
+                Match element = Element.Match(name);
+                if (element.Success) return ElementMember(FindMember(go, element.Groups[1].Value), name, int.Parse(element.Groups[2].Value));
                 foreach (Component c in go.components)
                 {
                     foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
@@ -559,6 +563,29 @@ namespace UnityEngine
                     case "layer": return new Member { name = name, type = typeof(int), get = () => go.layer, set = value => go.layer = (int)value };
                 }
                 return null;
+            }
+
+            // Element i of an array or List member; setting it grows the array or List to hold it.
+            private static Member ElementMember(Member list, string name, int i)
+            {
+                Type t = list == null ? null : list.type;
+                Type element = t == null ? null : t.IsArray ? t.GetElementType()
+                    : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+                if (element == null) return null;
+                return new Member { name = name, type = element,
+                    get = () => { var items = list.get() as IList; return items != null && i < items.Count ? items[i] : null; },
+                    set = value =>
+                    {
+                        var items = list.get() as IList;
+                        if (items == null || (t.IsArray && items.Count <= i))
+                        {
+                            IList grown = t.IsArray ? Array.CreateInstance(element, i + 1) : (IList)Activator.CreateInstance(t);
+                            if (items != null) for (int k = 0; k < items.Count; k++) if (t.IsArray) grown[k] = items[k]; else grown.Add(items[k]);
+                            list.set(items = grown);
+                        }
+                        while (items.Count <= i) items.Add(null);
+                        items[i] = value;
+                    } };
             }
 
             private static string TypesOf(GameObject go)

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: WWW and WWWForm, real HTTP requests made with
+// Part of the stand-in for the Unity engine: WWW and WWWForm, real HTTP requests (and file:// reads) made with
 // HttpClient in the background. The frame loop never waits for them: a coroutine that yields a
 // WWW resumes once it is done.
 using System;
@@ -39,6 +39,11 @@ namespace UnityEngine
         {
             try
             {
+                if (url.StartsWith("file://"))
+                {
+                    data = await System.IO.File.ReadAllBytesAsync(new Uri(url).LocalPath, cancel.Token);
+                    return;
+                }
                 var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
                 if (postData != null) request.Content = new ByteArrayContent(postData);
                 if (headers != null)

@@ -111,7 +111,7 @@ namespace Game.Tests
         public void PushedTocGoesToItsModel()
         {
             RecordingModel<proto.m_guild_apply_succ_toc>.Message = null;
-            net.Send((ushort)PacketType.Guild_Info, false);     // connects; the stand-in has no reply for it
+            net.Send((ushort)PacketType.Guild_Info, false);     // connects (the stand-in answers: no guild)
             Assert.True(PlayerLoop.WaitUntil(() => ServerLog.Contains("recv 22001"), 10f), ServerLog);
 
             Assert.StartsWith("pushed 22007", server.Execute("push m_guild_apply_succ_toc {\"guild_id\":7,\"guild_name\":\"龙\"}"));

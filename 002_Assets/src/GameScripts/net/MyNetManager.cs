@@ -26,6 +26,8 @@ public partial class MyNetManager : mySingleton<MyNetManager>
     public control.GuildWarController guildwarcontroller = new control.GuildWarController();
     public control.HeroController heroController = new control.HeroController();
     public control.MailController mailController = new control.MailController();
+    public control.AccountController accountController = new control.AccountController();
+    public control.PlayerController playerController = new control.PlayerController();
 
     readonly object _lock = new object();
     TcpClient _client;
@@ -232,7 +234,7 @@ public partial class MyNetManager : mySingleton<MyNetManager>
     {
         List<control.Controller> controllers = new List<control.Controller> {
             guildController, activitycontroller, goodsController, arenaController,
-            dungeonController, guildwarcontroller, heroController, mailController };
+            dungeonController, guildwarcontroller, heroController, mailController, accountController, playerController };
         AddProtocolControllers(controllers);
         return controllers;
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using proto;
 using GlobalDefine;
 using UnityEngine;
@@ -32,4 +33,11 @@ public class PlayerInfo : mySingleton<PlayerInfo>
     public int month_card_end_time;
 
     public int energy_times_extra_times;
+
+    public Dictionary<ClientValueType, int> client_values = new Dictionary<ClientValueType, int>();
+}
+
+/// <summary>客户端值: the kinds of values the server keeps for the client (its type ids; the files name none).</summary>
+public enum ClientValueType
+{
 }

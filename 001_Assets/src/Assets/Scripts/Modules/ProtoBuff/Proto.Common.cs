@@ -8,6 +8,16 @@ namespace proto
     {
         [ProtoMember(1)] public int exp;
         [ProtoMember(2)] public int coin;
+        [ProtoMember(3)] public int id;
+        [ProtoMember(4)] public string name;
+        [ProtoMember(5)] public int head;
+        [ProtoMember(6)] public int gold;
+        [ProtoMember(7)] public int level;
+        [ProtoMember(8)] public int exp_max;
+        [ProtoMember(9)] public int vip_level;
+        [ProtoMember(10)] public int energy;
+        [ProtoMember(11)] public int energy_max;
+        [ProtoMember(12)] public int last_vip_gift_time;
     }
     [ProtoContract] public partial class p_hero_skill : Extensible { }
     [ProtoContract]
@@ -56,7 +66,12 @@ namespace proto
         [ProtoMember(2)] public int hp;
         [ProtoMember(3)] public int energy;
     }
-    [ProtoContract] public partial class p_hero_formation : Extensible { }
+    [ProtoContract]
+    public partial class p_hero_formation : Extensible
+    {
+        [ProtoMember(1)] public int type;
+        [ProtoMember(2)] public List<int> heroid = new List<int>();
+    }
     [ProtoContract] public partial class p_dungeon_battle_info : Extensible { }
     [ProtoContract]
     public partial class p_dungeon_formation : Extensible
@@ -72,7 +87,17 @@ namespace proto
     }
     [ProtoContract] public partial class p_dungeon_stage_drops : Extensible { }
     [ProtoContract] public partial class p_dungeon_dungeon_drops : Extensible { }
-    [ProtoContract] public partial class p_goods_goods_info : Extensible { }
+    [ProtoContract]
+    public partial class p_goods_goods_info : Extensible
+    {
+        [ProtoMember(1)] public int id;
+        [ProtoMember(2)] public int goods_tid;
+        [ProtoMember(3)] public int num;
+        [ProtoMember(4)] public int strengthen;
+        [ProtoMember(5)] public int star;
+        [ProtoMember(6)] public int exp;
+        [ProtoMember(7)] public int hero_id;
+    }
     [ProtoContract]
     public partial class p_goods_list : Extensible
     {

@@ -14,10 +14,28 @@ namespace proto
         [ProtoMember(5)] public List<p_shop_goods> shop_goods = new List<p_shop_goods>();
     }
     [ProtoContract] public partial class t_goods_treasurebox_info : Extensible { }
-    [ProtoContract] public partial class m_goods_get_goods_list_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_get_goods_list_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_use_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_use_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_get_goods_list_tos : Extensible
+    {
+        [ProtoMember(1)] public int location;
+    }
+    [ProtoContract]
+    public partial class m_goods_get_goods_list_toc : Extensible
+    {
+        [ProtoMember(1)] public List<p_goods_goods_info> goods_info = new List<p_goods_goods_info>();
+    }
+    [ProtoContract]
+    public partial class m_goods_use_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_id;
+        [ProtoMember(2)] public int num;
+    }
+    [ProtoContract]
+    public partial class m_goods_use_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public partial class m_goods_strengthen_tos : Extensible { }
     [ProtoContract]
     public partial class m_goods_strengthen_toc : Extensible
@@ -35,23 +53,64 @@ namespace proto
     {
         [ProtoMember(1)] public int goods_id;
     }
-    [ProtoContract] public partial class m_goods_shop_info_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_info_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_shop_info_tos : Extensible
+    {
+        [ProtoMember(1)] public int shop_id;
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_info_toc : Extensible
+    {
+        [ProtoMember(1)] public t_goods_shop_info shop_info;
+    }
     [ProtoContract] public partial class m_goods_shop_buy_tos : Extensible { }
     [ProtoContract] public partial class m_goods_shop_buy_toc : Extensible { }
     [ProtoContract] public partial class m_goods_shop_refresh_tos : Extensible { }
     [ProtoContract] public partial class m_goods_shop_refresh_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_sell_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_sell_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_shop_sell_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_id;
+        [ProtoMember(2)] public int num;
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_sell_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public partial class m_goods_treasurebox_info_tos : Extensible { }
     [ProtoContract] public partial class m_goods_treasurebox_info_toc : Extensible { }
     [ProtoContract] public partial class m_goods_treasurebox_open_tos : Extensible { }
     [ProtoContract] public partial class m_goods_treasurebox_open_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_compose_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_compose_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_open_box_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_open_box_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_open_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_compose_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_tid;
+        [ProtoMember(2)] public int num;
+    }
+    [ProtoContract]
+    public partial class m_goods_compose_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+    }
+    [ProtoContract]
+    public partial class m_goods_open_box_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_id;
+    }
+    [ProtoContract]
+    public partial class m_goods_open_box_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_goods_type_list> goods_type_list = new List<p_goods_type_list>();
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_open_toc : Extensible
+    {
+        [ProtoMember(1)] public int shop_id;
+    }
     [ProtoContract] public partial class m_goods_resolve_tos : Extensible { }
     [ProtoContract] public partial class m_goods_resolve_toc : Extensible { }
     [ProtoContract] public enum EquipType { fashion = 14, ornament = 15 }

@@ -7,6 +7,14 @@ namespace proto
     public partial class t_guild_info : Extensible
     {
         [ProtoMember(1)] public string guild_name;
+        [ProtoMember(2)] public int guild_id;
+        [ProtoMember(3)] public int icon;
+        [ProtoMember(4)] public string notice;
+        [ProtoMember(5)] public int member_num;
+        [ProtoMember(6)] public int member_max;
+        [ProtoMember(7)] public int master_id;
+        [ProtoMember(8)] public int auto_deal;
+        [ProtoMember(9)] public int level_limit;
     }
     [ProtoContract]
     public partial class t_guild_list_one : Extensible
@@ -26,15 +34,34 @@ namespace proto
         [ProtoMember(3)] public int icon;
         [ProtoMember(4)] public int level;
     }
-    [ProtoContract] public partial class t_guild_member_one : Extensible { }
-    [ProtoContract] public partial class t_guild_event_one : Extensible { }
+    [ProtoContract]
+    public partial class t_guild_member_one : Extensible
+    {
+        [ProtoMember(1)] public int player_id;
+        [ProtoMember(2)] public string nick;
+        [ProtoMember(3)] public int level;
+        [ProtoMember(4)] public int icon;
+        [ProtoMember(5)] public string msg;
+    }
+    [ProtoContract]
+    public partial class t_guild_event_one : Extensible
+    {
+        [ProtoMember(1)] public int time;
+        [ProtoMember(2)] public string content;
+    }
     [ProtoContract] public partial class m_guild_info_tos : Extensible { }
     [ProtoContract]
     public partial class m_guild_info_toc : Extensible
     {
         [ProtoMember(1)] public List<t_guild_info> guild_info = new List<t_guild_info>();
     }
-    [ProtoContract] public partial class m_guild_create_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_create_tos : Extensible
+    {
+        [ProtoMember(1)] public string guild_name;
+        [ProtoMember(2)] public int icon;
+        [ProtoMember(3)] public string notice;
+    }
     [ProtoContract]
     public partial class m_guild_create_toc : Extensible
     {
@@ -42,7 +69,11 @@ namespace proto
         [ProtoMember(2)] public List<t_guild_info> guild_info = new List<t_guild_info>();
         [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
     }
-    [ProtoContract] public partial class m_guild_apply_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_apply_tos : Extensible
+    {
+        [ProtoMember(1)] public int guild_id;
+    }
     [ProtoContract]
     public partial class m_guild_apply_toc : Extensible
     {
@@ -57,7 +88,12 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<t_guild_apply_list_one> apply_list = new List<t_guild_apply_list_one>();
     }
-    [ProtoContract] public partial class m_guild_deal_apply_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_deal_apply_tos : Extensible
+    {
+        [ProtoMember(1)] public int type;
+        [ProtoMember(2)] public int player_id;
+    }
     [ProtoContract]
     public partial class m_guild_deal_apply_toc : Extensible
     {
@@ -69,7 +105,11 @@ namespace proto
         [ProtoMember(1)] public int guild_id;
         [ProtoMember(2)] public string guild_name;
     }
-    [ProtoContract] public partial class m_guild_kick_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_kick_tos : Extensible
+    {
+        [ProtoMember(1)] public int player_id;
+    }
     [ProtoContract]
     public partial class m_guild_kick_toc : Extensible
     {
@@ -91,7 +131,11 @@ namespace proto
     {
         [ProtoMember(1)] public int result;
     }
-    [ProtoContract] public partial class m_guild_change_notice_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_notice_tos : Extensible
+    {
+        [ProtoMember(1)] public string notice;
+    }
     [ProtoContract]
     public partial class m_guild_change_notice_toc : Extensible
     {
@@ -104,7 +148,11 @@ namespace proto
     {
         [ProtoMember(1)] public List<t_guild_list_one> guild_list = new List<t_guild_list_one>();
     }
-    [ProtoContract] public partial class m_guild_search_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_search_tos : Extensible
+    {
+        [ProtoMember(1)] public string search_str;
+    }
     [ProtoContract]
     public partial class m_guild_search_toc : Extensible
     {
@@ -125,14 +173,22 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<t_guild_event_one> event_list = new List<t_guild_event_one>();
     }
-    [ProtoContract] public partial class m_guild_change_auto_deal_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_auto_deal_tos : Extensible
+    {
+        [ProtoMember(1)] public int auto_deal;
+    }
     [ProtoContract]
     public partial class m_guild_change_auto_deal_toc : Extensible
     {
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<t_guild_info> guild_info = new List<t_guild_info>();
     }
-    [ProtoContract] public partial class m_guild_change_level_limit_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_level_limit_tos : Extensible
+    {
+        [ProtoMember(1)] public int level_limit;
+    }
     [ProtoContract]
     public partial class m_guild_change_level_limit_toc : Extensible
     {
@@ -146,14 +202,22 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
     }
-    [ProtoContract] public partial class m_guild_change_player_msg_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_player_msg_tos : Extensible
+    {
+        [ProtoMember(1)] public string msg;
+    }
     [ProtoContract]
     public partial class m_guild_change_player_msg_toc : Extensible
     {
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public t_guild_member_one member_info;
     }
-    [ProtoContract] public partial class m_guild_change_master_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_master_tos : Extensible
+    {
+        [ProtoMember(1)] public int player_id;
+    }
     [ProtoContract]
     public partial class m_guild_change_master_toc : Extensible
     {
@@ -166,7 +230,11 @@ namespace proto
     {
         [ProtoMember(1)] public int sign_state;
     }
-    [ProtoContract] public partial class m_guild_change_icon_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_change_icon_tos : Extensible
+    {
+        [ProtoMember(1)] public int icon;
+    }
     [ProtoContract]
     public partial class m_guild_change_icon_toc : Extensible
     {

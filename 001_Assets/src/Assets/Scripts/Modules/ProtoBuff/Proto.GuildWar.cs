@@ -40,7 +40,12 @@ namespace proto
     [ProtoContract] public partial class m_guild_war_set_defender_toc : Extensible { }
     [ProtoContract] public partial class m_guild_war_kick_tos : Extensible { }
     [ProtoContract] public partial class m_guild_war_kick_toc : Extensible { }
-    [ProtoContract] public partial class m_guild_war_defender_limit_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_war_defender_limit_tos : Extensible
+    {
+        [ProtoMember(1)] public int defend_id;
+        [ProtoMember(2)] public int limit;
+    }
     [ProtoContract] public partial class m_guild_war_defender_limit_toc : Extensible { }
     [ProtoContract] public partial class m_guild_war_set_buff_tos : Extensible { }
     [ProtoContract] public partial class m_guild_war_set_buff_toc : Extensible { }
@@ -48,7 +53,12 @@ namespace proto
     [ProtoContract] public partial class m_guild_war_defend_toc : Extensible { }
     [ProtoContract] public partial class m_guild_war_defend_change_hero_tos : Extensible { }
     [ProtoContract] public partial class m_guild_war_defend_change_hero_toc : Extensible { }
-    [ProtoContract] public partial class m_guild_war_defender_level_limit_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_war_defender_level_limit_tos : Extensible
+    {
+        [ProtoMember(1)] public int defend_type;
+        [ProtoMember(2)] public int level_limit;
+    }
     [ProtoContract] public partial class m_guild_war_defender_level_limit_toc : Extensible { }
     [ProtoContract] public partial class m_guild_war_defender_level_limit_list_tos : Extensible { }
     [ProtoContract] public partial class m_guild_war_defender_level_limit_list_toc : Extensible { }

@@ -27,6 +27,19 @@ public class UIFactory : mySingleton<UIFactory>
         return go == null ? null : go.GetComponent<T>();
     }
 
+    public UIAwardItems CreateAwardItem(AwardItemType type)
+    {
+        GameObject go = Create("UIAwardItems");
+        UIAwardItems item = go.GetComponent<UIAwardItems>();
+        item.Type = type;
+        return item;
+    }
+
+    public void DestroyAwardItem(UIAwardItems item)
+    {
+        GameObject.Destroy(item.gameObject);
+    }
+
     public void DestroyUI(GameObject go)
     {
         AbstractUIBase ui = go.GetComponent<AbstractUIBase>();

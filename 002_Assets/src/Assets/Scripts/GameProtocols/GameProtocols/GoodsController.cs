@@ -9,7 +9,56 @@ namespace control
 
         public override model.Model PaketMessageHandler(mypacket.PacketType eType)
         {
+            switch (eType)
+            {
+                case mypacket.PacketType.Goods_Get_Goods_List:
+                    return new model.GoodsListModel();
+                case mypacket.PacketType.Goods_Use:
+                    return new model.GoodsUseModel();
+                case mypacket.PacketType.Goods_Compose:
+                    return new model.GoodsComposeModel();
+                case mypacket.PacketType.Goods_Open_Box:
+                    return new model.GoodsOpenBoxModel();
+                case mypacket.PacketType.Goods_Shop_Sell:
+                    return new model.GoodsSellModel();
+                case mypacket.PacketType.Goods_Shop_Info:
+                    return new model.ShopInfoModel();
+                case mypacket.PacketType.Goods_Shop_Open:
+                    return new model.ShopOpenModel();
+            }
             return null;
+        }
+
+        // 拉取物品列表
+        public void GetGoodsList(GoodsLocation location)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Get_Goods_List, new proto.m_goods_get_goods_list_tos { location = (int)location }, false);
+        }
+
+        public void UseGoodsConsumables(int goodsId, int num)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Use, new proto.m_goods_use_tos { goods_id = goodsId, num = num }, true);
+        }
+
+        public void UseBox(int goodsId)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Open_Box, new proto.m_goods_open_box_tos { goods_id = goodsId }, true);
+        }
+
+        public void GoodsCompose(ComposeConfig config, int num)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Compose, new proto.m_goods_compose_tos { goods_tid = config.id, num = num }, true);
+        }
+
+        // 商店信息（隐式更新）
+        public void GetShopInfo(int shopId)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Info, new proto.m_goods_shop_info_tos { shop_id = shopId }, false);
+        }
+
+        public void Shop_Sell(int goodsId, int num)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Sell, new proto.m_goods_shop_sell_tos { goods_id = goodsId, num = num }, true);
         }
     }
 }

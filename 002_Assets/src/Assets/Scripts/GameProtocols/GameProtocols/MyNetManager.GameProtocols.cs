@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public partial class MyNetManager
 {
-    public control.PlayerController playerController = new control.PlayerController();
     public control.TowerController towerController = new control.TowerController();
     public control.TaskController taskController = new control.TaskController();
     public control.TodolistController todolistController = new control.TodolistController();
@@ -15,7 +14,6 @@ public partial class MyNetManager
 
     partial void AddProtocolControllers(List<control.Controller> controllers)
     {
-        controllers.Add(playerController);
         controllers.Add(towerController);
         controllers.Add(taskController);
         controllers.Add(todolistController);

@@ -8,9 +8,12 @@ public enum UIConfig
     ui_Loading,
     ui_UpdateNotice,
     ui_Embattle,
+    ui_Endless,
+    ui_EndlessEntry,
     ui_AwardPanel,
     ui_BattleSucc,
     ui_BattleFailed,
+    ui_BattleMenu,
     ui_MailboxContent,
     ui_Heroes,
     ui_Handbook_Hero,
@@ -40,6 +43,7 @@ public enum UIConfig
     ui_GuildSign,
     ui_GuildGuard,
     ui_CardAcquired,
+    ui_Backpack,
 }
 
 /// <summary>

@@ -36,7 +36,7 @@ public class UILogin : UIPopBase {
 		
 		string str2 = string.Empty;
         SaveConfig.Get("accPass", ref str2);
-        if(str != null)
+        if(str2 != null)
             InputPass.Text = str2;
 	}
 	
@@ -69,12 +69,7 @@ public class UILogin : UIPopBase {
         if (string.IsNullOrEmpty(InputUser.Text))
             return;
 		
-		mySingleton<UserInfo>.Instance.accid = InputUser.Text;
-		Close();
-		
-		UIGateway.Instance.OnAccountLogin();
-		               
-		Gateway.gameObject.SetActive(true);
+		StartCoroutine(POSTLogin());
     }
 	
 	private void OnRegisterClick() {
@@ -113,7 +108,7 @@ public class UILogin : UIPopBase {
         form.AddField("user", InputUser.Text);
         form.AddField("pass", InputPass.Text);
 
-        var getData = new WWW("http://203.0.113.10/dota_gateway/index.php/login", form);
+        var getData = new WWW(URL.ACCOUNT_URL + "login", form);
         mySingleton<MyUIManager>.Instance.UI_TopTint.Message(mySingleton<MyLanguageManager>.Instance.GetSysText("system_connecting"));
         yield return getData;
         mySingleton<MyUIManager>.Instance.UI_TopTint.Close();
@@ -134,6 +129,7 @@ public class UILogin : UIPopBase {
                 mySingleton<UserInfo>.Instance.timestamp = data.t;
                 mySingleton<UserInfo>.Instance.safecode = data.sign;
                 Close();
+                UIGateway.Instance.OnAccountLogin();
 
                 Gateway.gameObject.SetActive(true);
             } else {
@@ -149,7 +145,7 @@ public class UILogin : UIPopBase {
         form.AddField("mail", string.Empty);
         form.AddField("pass", InputPass.Text);
 
-        var getData = new WWW("http://203.0.113.10/dota_gateway/index.php/register", form);
+        var getData = new WWW(URL.ACCOUNT_URL + "register", form);
         mySingleton<MyUIManager>.Instance.UI_TopTint.Message(mySingleton<MyLanguageManager>.Instance.GetSysText("system_connecting"));
         yield return getData;
         mySingleton<MyUIManager>.Instance.UI_TopTint.Close();

@@ -258,6 +258,7 @@ public class UIGateway : AbstractUIBase {
             });
         } else {
             JLEventListener.instance.login();
+            if (OnGatewayInit != null) OnGatewayInit();
         }
 
         _token = null;

@@ -20,7 +20,7 @@ public class MyChargeManager : mySingleton<MyChargeManager>
         awarded = 2
     }
 
-    public FirstChargeStateDef FirstChargeState { get; set; }
+    public FirstChargeStateDef FirstChargeState { get; set; } = FirstChargeStateDef.undefined;
 
     private readonly Dictionary<int, ChargeShopData> _chargeShopData = new Dictionary<int, ChargeShopData>();
     private readonly Dictionary<int, ChargeAccConfig> _chargeAccPool = new Dictionary<int, ChargeAccConfig>();

@@ -52,6 +52,53 @@ public class MyConfigManager : mySingleton<MyConfigManager>
                 if (resources == null || errors == null)
                     return null;
                 return new SystemConfigCollection { ResourceVersionList = resources.rules, SystemErrorList = errors.errors };
+            case "attribute":
+                return new AttributeConfigCollection
+                {
+                    AttrubuteNodeList = Read<AttributeJsonData>(name, "attribute").rules,
+                    StrengthenNodeList = Read<StrengthenJsonData>(name, "strengthen").strengthens,
+                    GoodsUpgradeConfigList = Read<GoodsUpgradeJSONData>(name, "goods_upgrade").rules,
+                    SuitConfigList = Read<SuitConfigJsonData>(name, "suit").rules
+                };
+            case "goods":
+                return new GoodsConfigCollection
+                {
+                    GoodsConfigList = Read<GoodsJsonData>(name, "goods").rules,
+                    ComposeConfigList = Read<ComposeJsonData>(name, "compose").rules,
+                    GoodsResolveConfigList = Read<GoodsResolveJsonData>(name, "resolve").rules
+                };
+            case "hero":
+                return new HeroConfigCollection
+                {
+                    HeroConfigList = Read<HeroJsonData>(name, "hero").rules,
+                    HeroGrowthConfigList = Read<HeroGrowthJsonData>(name, "growth").rules,
+                    MonsterConfigList = Read<MonsterJsonData>(name, "monster").rules
+                };
+            case "charge":
+                return new ChargeConfigCollection {
+                    VipDescPool = Read<VipDescJsonData>(name, "vip_desc").rules.ToArray(),
+                    VipConfigPool = Read<VipJsonData>(name, "vip").rules.ToArray(),
+                    ChargeShopDataList = Read<ChargeShopJsonData>(name, "charge_shop").rules,
+                    ChargeAccConfigList = Read<ChargeAccConfigJsonData>(name, "charge_acc").rules,
+                    ChargeContConfigList = Read<ChargeContJsonData>(name, "charge_cont").rules,
+                    GiftConfigList = Read<GiftConfigJsonData>(name, "gift").rules,
+                };
+            case "dungeon":
+                return new DungeonConfigCollection {
+                    DungeonList = Read<DungeonJsonData>(name, "dungeon").rules,
+                    StageList = Read<BattleStageJsonData>(name, "stage").rules,
+                    ChestList = Read<DungeonChestJsonData>(name, "chest").rules,
+                };
+            case "game":
+                return new GameConfigCollection {
+                    SignConfigList = Read<SignJsonData>(name, "sign").rules,
+                    SignTreasureConfigList = Read<SignTreasureJsonData>(name, "sign_treasure").rules,
+                    LoginAwardConfigList = Read<LoginAwardConfigJsonData>(name, "login_award").rules,
+                    MidasConfigList = Read<MidasJsonData>(name, "midas").rules,
+                    MidasCoinConfigList = Read<MidasCoinJsonData>(name, "midas_coin").rules.ConvertAll(c => c.coin).ToArray(),
+                    GuildConfig = Read<GuildConfig>(name, "guild"),
+                    ShopConfigList = Read<ShopJsonData>(name, "shop").rules,
+                };
         }
         return null;
     }
@@ -78,4 +125,16 @@ public class SystemConfigCollection
 {
     public List<ResourceData> ResourceVersionList;
     public ServerErrorConfig[] SystemErrorList;
+}
+
+public class GameConfigCollection
+{
+    public List<SignConfig> SignConfigList;
+    public List<SignTreasureConfig> SignTreasureConfigList;
+    public List<LoginAwardConfig> LoginAwardConfigList;
+    public List<MidasConfig> MidasConfigList;
+    /// <summary>The midas coins by level (rows of midas_coin in level order).</summary>
+    public int[] MidasCoinConfigList;
+    public GuildConfig GuildConfig;
+    public List<ShopConfig> ShopConfigList;
 }

@@ -53,10 +53,12 @@ public static class URL
     public static string CDN_URL = Settings.cdn;
     public static string NoticeURL = Settings.notice;
     public static string PlatformID = Settings.platform_id;
+    public static string GATEWAY_URL = Settings.gateway;
+    public static string ACCOUNT_URL = Settings.account;
 
     public static string GetGateway()
     {
-        return Settings.gateway;
+        return GATEWAY_URL;
     }
 }
 

@@ -6,6 +6,12 @@ public class GameUtility
 {
     public const int MAX_ROLE_LEVEL = 100;
 
+    // 战斗物品的种类（GameFactory.battleItemPrefabs的下标）
+    public enum BattleItem
+    {
+        DropChest,
+    }
+
     /// <summary>Local time of a unix time in seconds.</summary>
     public static DateTime GetDateTime(int unixTime)
     {
@@ -33,6 +39,37 @@ public class GameUtility
     public static T CloneOf<T>(T value) where T : class
     {
         return value == null ? null : ProtoBuf.Serializer.DeepClone(value);
+    }
+
+    /// <summary>The equipment's attributes with its strengthen and stars, a line each: {0} the name, {1} the value.</summary>
+    public static string GetBaseEquipPropDesc(GoodsNode goods, string format)
+    {
+        StringBuilder builder = new StringBuilder();
+        foreach (var pair in goods.FinalAttrs.attributes)
+        {
+            if (pair.Key > 0)
+                builder.AppendLine(MyAttributesManager.Instance.DescribeAttribute(pair.Key, pair.Value, format));
+        }
+        return builder.ToString();
+    }
+
+    /// <summary>The levels of the equipment's suit, a line each, in activeFormat when the hero (else its holder) wears that many pieces.</summary>
+    public static string GetSuitPropDesc(GoodsNode goods, HeroInfo hero, string activeFormat, string inactiveFormat)
+    {
+        SuitConfig[] configs = MyAttributesManager.Instance.GetSuitConfig(goods.Config.suit_id);
+        if (configs == null)
+            return string.Empty;
+        int suitId, suitNum;
+        MyAttributesManager.Instance.CheckHeroSuit(hero ?? goods.LocateHero, out suitId, out suitNum);
+        StringBuilder builder = new StringBuilder();
+        foreach (SuitConfig config in configs)
+        {
+            string line = string.Format(MyLanguageManager.Instance.GetSysText("suit_pieces"), config.suit_num);
+            for (int i = 0; i < config.attr_type.Length; i++)
+                line += " " + MyAttributesManager.Instance.DescribeAttribute(config.attr_type[i], config.attr_value[i], "{0}+{1}");
+            builder.AppendLine(string.Format(suitId == config.suit_id && suitNum >= config.suit_num ? activeFormat : inactiveFormat, line));
+        }
+        return builder.ToString();
     }
 }
 

@@ -51,5 +51,15 @@ public class MySystemManager : MonoBehaviour
         mySingleton<MyLanguageManager>.Instance.InitSysText();
         mySingleton<MyLanguageManager>.Instance.AppendSysText();
         mySingleton<MyResourceManager>.Instance.Initialize();
+        mySingleton<MyAttributesManager>.Instance.Initialize();
+        mySingleton<MyGoodsManager>.Instance.Initialize();
+        mySingleton<MyHeroManager>.Instance.Initialize();
+        mySingleton<MyDungeonManager>.Instance.Initialize();
+        mySingleton<MySignManager>.Instance.Initialize();
+        mySingleton<MySignManager>.Instance.InitTrackDetector();
+        mySingleton<MyMidasManager>.Instance.Initialize();
+        mySingleton<MyGuildManage>.Instance.Initialize();
+        mySingleton<MyChargeManager>.Instance.Initialize();
+        MyShopManager.Instance.Initialize();
     }
 }

@@ -99,7 +99,8 @@ public class MyShopManager:MonoBehaviour
         //记录模型已出现
         MyModelManager.Instance.AddModel(new model.ShopInfoModel() { ShopID = id });
         //更新场景建筑
-        SceneBuildingControl.Instance.CheckBuildings();
+        if (SceneBuildingControl.Instance != null)
+            SceneBuildingControl.Instance.CheckBuildings();
     }
     
     /// <summary>
@@ -161,7 +162,7 @@ public class MyShopManager:MonoBehaviour
 
         if (_infoToDisappear != null && _infoToDisappear.ShopData.disappear_time <= ServerTime.Time && _infoToDisappear.ShopData.disappear_time > 0)
         {
-            ShopDisappear(_infoToDisappear.Config.id);
+            ShopDisappear(_infoToDisappear.Id);
             _infoToDisappear = null;
         }
         CheckDisapperTime();

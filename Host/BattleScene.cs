@@ -1,0 +1,22 @@
+// The battle scene: the UI root, the HUD (counters and hero bar), the GameFactory (tagged, its own root), then the
+// battle's heroes. There is no fight: the battle ends by its result reply or the pause menu's quit.
+using UnityEngine;
+
+public static class BattleScene
+{
+    public static void Build()
+    {
+        GameObject root = MyUIManager.Instance.CreateUIRoot();
+        Object.Instantiate(Resources.Load("Battle/GameFactory"));
+        Add("UI/UIGroupBattle", root);
+        MyBattleManager.Instance.CreateHeroes(Add("UI/UIBattleHeroList", root).GetComponent<UIBattleHeroList>());
+    }
+
+    static GameObject Add(string prefab, GameObject parent)
+    {
+        GameObject go = Object.Instantiate(Resources.Load(prefab)) as GameObject;
+        go.name = prefab.Substring(3);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+}

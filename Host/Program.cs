@@ -1,0 +1,54 @@
+// The start of the game: what Unity does before and between the game's own scripts. It points the engine at
+// the Assets folder, builds each scene the game loads (1 login, 2 main, 3 battle), starts the managers and hands the
+// console to the text screen. `open UICONFIG` stands in for the buttons of screens that open others.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Application.dataPath = FindAssets();
+        PlayerLoop.RealTime = true;
+        Application.SceneBuilder = BuildScene;
+        PlayerLoop.AddCommand("open", Open);
+        MySystemManager.Instance.InitManagers();
+        Application.LoadLevel(LoginScene.Level);
+        PlayerLoop.Run(Console.In, Console.Out);
+    }
+
+    public static void BuildScene(int level)
+    {
+        _ = tk2dUIManager.Instance;
+        if (level == LoginScene.Level)
+            LoginScene.Build();
+        else if (level == 2)
+            MainScene.Build();
+        else if (level == MyBattleManager.BattleScene)
+            BattleScene.Build();
+    }
+
+    static string Open(string name)
+    {
+        if (!Enum.IsDefined(typeof(UIConfig), name))
+            return "unknown screen '" + name + "'; screens: " + string.Join(", ", Enum.GetNames(typeof(UIConfig)));
+        MyUIManager.Instance.UI_Control.ShowUI((UIConfig)Enum.Parse(typeof(UIConfig), name));
+        return "";
+    }
+
+    // 002_Assets/src/Assets of the checkout, above the executable or the current folder
+    static string FindAssets()
+    {
+        foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+            {
+                string assets = Path.Combine(dir.FullName, "002_Assets", "src", "Assets");
+                if (Directory.Exists(assets))
+                    return assets;
+            }
+        }
+        throw new DirectoryNotFoundException("002_Assets/src/Assets not found above " + AppContext.BaseDirectory);
+    }
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The charge screen, VIP, first charge and the store purchase, after entering the main scene of the host
+    // against the game server stand-in on a free loopback port.
+    [Collection("Engine")]
+    public class ChargeTests : IDisposable
+    {
+        const string Charge = "UIRoot/UIControl/Layer0/ui_ChargeMain/";
+        readonly StringWriter log = new StringWriter();
+        readonly TextWriter serverLog;
+        readonly Stubs.GameServer server;
+        readonly MyChargeManager charge = mySingleton<MyChargeManager>.Instance;
+        readonly control.PlayerController requests = mySingleton<MyNetManager>.Instance.playerController;
+
+        public ChargeTests()
+        {
+            PlayerLoop.Reset();
+            Application.SceneBuilder = Program.BuildScene;
+            MySystemManager.Instance.InitManagers();
+            MyUIManager.Instance.CreateUIRoot();
+            PlayerLoop.Frame();
+            serverLog = TextWriter.Synchronized(log);
+            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
+            server.Start(0);
+            charge.FirstChargeState = MyChargeManager.FirstChargeStateDef.undefined;
+            charge.FirstChargeClicked = false;
+            mySingleton<PlayerInfo>.Instance.vip_level = 0;
+            mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
+            Assert.True(PlayerLoop.WaitUntil(() => Application.loadedLevel == 2 && mySingleton<PlayerInfo>.Instance.vip_level == 2, 10f), ServerLog);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            PlayerLoop.Reset();
+        }
+
+        string ServerLog
+        {
+            get
+            {
+                lock (serverLog)
+                    return log.ToString();
+            }
+        }
+
+        void Until(Func<bool> done)
+        {
+            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
+        }
+
+        static string Click(string path)
+        {
+            string said = PlayerLoop.Execute("click " + path);
+            PlayerLoop.Wait(0.5f);
+            return said;
+        }
+
+        static string Row(int i)
+        {
+            return PlayerLoop.Screen(Charge + "SubTabs[2]/Content/Item" + i);
+        }
+
+        void OpenCharge()
+        {
+            requests.GetChargeState();
+            Until(() => charge.GetChargeState() != null && charge.GetChargeState().acc_awards.Contains(2));
+            MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain);
+            PlayerLoop.Wait(0.5f);
+        }
+
+        [Fact]
+        public void ChargeScreenSwitchesTabsAndTakesAnAvailableAccumulatedAwardByItsId()
+        {
+            OpenCharge();
+            Assert.NotNull(PlayerLoop.Find(Charge + "SubTabs[0]/Content/Item1"));
+
+            Click(Charge + "TabButton/toggleBtns[1]/uiItem");      // no VIP tab: back to the accumulated one
+            Assert.Null(PlayerLoop.Find(Charge + "SubTabs[0]"));
+            Assert.Contains("toggle:on", PlayerLoop.Screen(Charge + "TabButton/toggleBtns[2]"));
+            Assert.Contains("\"累充50元\"", Row(0));
+            Assert.Contains("\"领取\"", Row(0));
+            Assert.Contains("\"未达成\"", Row(1));
+            Assert.Contains("\"已领取\"", Row(2));
+            Assert.DoesNotContain("ButtonGet", Row(1) + Row(2));
+            Assert.NotNull(PlayerLoop.Find(Charge + "TrackPoints[2]"));
+            Assert.NotNull(PlayerLoop.Find(Charge + "TrackPoints[3]"));
+
+            Click(Charge + "SubTabs[2]/Content/Item0/ButtonGet");
+            Until(() => Row(2).Contains("累充50元"));
+            Assert.Contains("recv 18014 m_player_charge_acc_award_tos {\"id\":2}", ServerLog);
+            Assert.Contains("\"已领取\"", Row(2));
+            Assert.Null(PlayerLoop.Find(Charge + "TrackPoints[2]"));
+            Assert.NotNull(PlayerLoop.Find(Charge + "TrackPoints[3]"));
+
+            Click(Charge + "TabButton/toggleBtns[0]/uiItem");
+            Assert.Null(PlayerLoop.Find(Charge + "SubTabs[2]"));
+            Assert.NotNull(PlayerLoop.Find(Charge + "SubTabs[0]/Content/Item0"));
+        }
+
+        [Fact]
+        public void AFailingAwardShowsItsNoticeAndTheRowStaysAvailable()
+        {
+            OpenCharge();
+            Click(Charge + "TabButton/toggleBtns[2]/uiItem");
+            server.Execute("push m_player_charge_acc_award_toc {\"result\":3,\"id\":2}");
+            Until(() => PlayerLoop.Screen().Contains("金币不足"));
+            Assert.Contains("\"领取\"", Row(0));
+            Assert.True(charge.DetectAccAvail());
+        }
+
+        [Fact]
+        public void VipRightsBelongToTheLowestLevelHavingThemAndTheDailyGiftIsTaken()
+        {
+            Assert.Equal(2, charge.GetVipConfigForFunc("stren_one_action", 1).level);
+            Assert.Equal(3, charge.GetVipConfigForFunc("reset_arena_cd_times", 1).level);
+            Assert.Null(charge.GetVipConfigForFunc("reset_arena_cd_times", 2));
+            Assert.Null(charge.GetVipConfigForFunc("no_such_right", 1));
+            Assert.True(charge.DetectVipGift());
+            List<TrackPointType> detected = new List<TrackPointType>();
+            mySingleton<MyTrackPointManager>.Instance.OnTrackDetect += detected.Add;
+
+            requests.GetVipGift();
+            Until(() => mySingleton<PlayerInfo>.Instance.last_vip_gift_time == 1700000000 && detected.Contains(TrackPointType.VipGift));
+            mySingleton<MyTrackPointManager>.Instance.OnTrackDetect -= detected.Add;
+            mySingleton<PlayerInfo>.Instance.last_vip_gift_time = ServerTime.Time;
+            Assert.False(charge.DetectVipGift());
+            mySingleton<PlayerInfo>.Instance.vip_level = 0;
+            Assert.False(charge.DetectVipGift());
+        }
+
+        [Fact]
+        public void FirstChargeStateIsAskedAtStartAndItsGiftIsTakenOncePaid()
+        {
+            Until(() => charge.FirstChargeState == MyChargeManager.FirstChargeStateDef.unavail);
+            Assert.Contains("recv 18016", ServerLog);
+            Assert.True(charge.DetectFirstCharge());
+            Assert.True(charge.DetectFirstChargeButton());
+            GameObject tab = UnityEngine.Object.Instantiate(Resources.Load("UI/UICharge_First")) as GameObject;
+            tab.GetComponent<UICharge_First>().Show();
+            PlayerLoop.Frame();
+            tab.GetComponent<UICharge_First>().Refresh(); Assert.Equal("x", mySingleton<MyGoodsManager>.Instance.GetGoodsConfig(5002).name + "/" + tab.GetComponent<UICharge_First>().Desc.text);
+            Assert.Contains("\"前往充值\"", PlayerLoop.Screen(tab.name));
+            Assert.False(charge.DetectFirstCharge());        // seen
+
+            Click(tab.name + "/Button");
+            Assert.NotNull(PlayerLoop.Find(Charge + "SubTabs[0]"));
+            server.Execute("push m_player_charge_first_state_toc {\"state\":1}");
+            Until(() => PlayerLoop.Screen(tab.name).Contains("\"领取\""));
+            Assert.True(charge.DetectFirstCharge());
+            Click(tab.name + "/Button");
+            Until(() => PlayerLoop.Screen(tab.name).Contains("\"已领取\""));
+            Assert.Contains("recv 18017", ServerLog);
+            Assert.Null(PlayerLoop.Find(tab.name + "/Button"));
+            Assert.False(charge.DetectFirstCharge() || charge.DetectFirstChargeButton());
+        }
+
+        [Fact]
+        public void AnUndefinedFirstChargeStateShowsNoDotAndIsAskedAgain()
+        {
+            Until(() => ServerLog.Split("send 18016").Length == 3);      // asked at start, and by the button's dot
+            PlayerLoop.Wait(0.5f);
+            charge.FirstChargeState = MyChargeManager.FirstChargeStateDef.undefined;
+            Assert.False(charge.DetectFirstCharge());
+            Assert.False(charge.DetectFirstChargeButton());
+            Until(() => charge.FirstChargeState == MyChargeManager.FirstChargeStateDef.unavail);
+            Assert.Equal(4, ServerLog.Split("recv 18016").Length);
+        }
+
+        [Fact]
+        public void AnUnpaidPurchaseIsToldAndNothingIsSentWhileAPaidOneIsSent()
+        {
+            OpenCharge();
+            Until(() => ServerLog.Contains("recv 18011"));
+            Click(Charge + "SubTabs[0]/Content/Item1/ButtonBuy");
+            Assert.Contains("支付未完成，本次购买没有成功", PlayerLoop.Screen());
+            PlayerLoop.Wait(1f);
+            Assert.DoesNotContain("recv 18012", ServerLog);
+
+            Billing.PayNextPurchaseInTest();
+            Click(Charge + "SubTabs[0]/Content/Item1/ButtonBuy");
+            Until(() => ServerLog.Split("recv 18016").Length > 3);
+            Assert.Contains("recv 18012 m_player_charge_shop_buy_tos {\"id\":2,\"order_id\":\"order-com.game.gold60\",\"check_data\":\"receipt-com.game.gold60\"}", ServerLog);
+
+            charge.UpdateChargeShopList(new List<proto.t_charge_shop_buy_times> { new proto.t_charge_shop_buy_times { id = 3, times = 1 } });
+            List<IGridDataHolder> shop = charge.GetChargeShopList();
+            Assert.Equal(new[] { 1, 2 }, shop.ConvertAll(d => (d as ChargeShopData).config.id));
+        }
+
+        [Fact]
+        public void AShopIsAskedWhenMissingOrStaleAndAMysteryShopComesAndGoesAtItsTime()
+        {
+            MyShopManager shops = MyShopManager.Instance;
+            GameObject building = SceneBuildingControl.Instance.MysteryShop;
+            Assert.False(building.activeSelf);
+
+            server.Execute("push m_goods_shop_open_toc");
+            Until(() => shops.ShopAvailable(ShopID.Mystery));
+            Assert.Contains("recv 23005 m_goods_shop_info_tos {\"shop_id\":2}", ServerLog);
+            Assert.Contains("\"神秘商店出现了！60分钟后离开\"", PlayerLoop.Screen("ui_Shop_MysteryTint"));
+            Assert.True(building.activeSelf);
+            ShopInfo info = shops.GetShopInfo(ShopID.Mystery);
+
+            server.Execute("push m_goods_shop_info_toc {\"shop_info\":{\"shop_id\":2,\"refresh_time\":1}}");
+            Until(() => info.ShopData.refresh_time == 1);
+            Assert.Equal(2, ServerLog.Split("recv 23005").Length);        // kept while fresh
+            Assert.Same(info, shops.GetShopInfo(ShopID.Mystery));
+            Until(() => info.ShopData.refresh_time > 1);                    // stale: asked again
+
+            server.Execute("push m_goods_shop_info_toc {\"shop_info\":{\"shop_id\":2,\"refresh_time\":2000000000,\"disappear_time\":" + (ServerTime.Time + 2) + "}}");
+            Until(() => !building.activeSelf);
+            Assert.False(shops.ShopAvailable(ShopID.Mystery));
+            Assert.Equal(3, ServerLog.Split("recv 23005").Length);
+        }
+    }
+}
