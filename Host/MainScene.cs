@@ -1,4 +1,5 @@
-// The main scene: the UI root, the main menu and the player's head on it (with the texts UIHead finds by name).
+// The main scene: the UI root, the main menu and on it the player's head (with the texts UIHead finds by name) and the
+// activity tray with its buttons.
 using UnityEngine;
 
 public static class MainScene
@@ -10,6 +11,9 @@ public static class MainScene
         new GameObject("RoleLevel").AddComponent<tk2dTextMesh>().transform.parent = head.transform;
         new GameObject("RoleName").AddComponent<TextMesh>().transform.parent = head.transform;
         new GameObject("VipLevel").AddComponent<tk2dTextMesh>().transform.parent = head.transform;
+        GameObject tray = Add("UI/UIExtraGroupButton", menu).GetComponent<UIExtraGroupButton>().Container.gameObject;
+        foreach (string entry in new[] { "DayLogin", "RankActivity", "LoginAwards" })
+            Add("UI/UIExtra" + entry, tray);
         Object.Instantiate(Resources.Load("Scene/SceneBuildingControl")).name = "SceneBuildingControl";
     }
 

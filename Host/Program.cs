@@ -1,6 +1,7 @@
 // The start of the game: what Unity does before and between the game's own scripts. It points the engine at
 // the Assets folder, builds each scene the game loads (1 login, 2 main, 3 battle), starts the managers and hands the
-// console to the text screen. `open UICONFIG` stands in for the buttons of screens that open others.
+// console to the text screen. `open UICONFIG` stands in for the buttons of screens that open others, `swipe PATH DX DY` for a drag,
+// `hold PATH SECONDS` for a long press.
 using System;
 using System.IO;
 using UnityEngine;
@@ -13,6 +14,8 @@ public static class Program
         PlayerLoop.RealTime = true;
         Application.SceneBuilder = BuildScene;
         PlayerLoop.AddCommand("open", Open);
+        PlayerLoop.AddCommand("hold", Hold);
+        PlayerLoop.AddCommand("swipe", Swipe);
         MySystemManager.Instance.InitManagers();
         Application.LoadLevel(LoginScene.Level);
         PlayerLoop.Run(Console.In, Console.Out);
@@ -34,6 +37,35 @@ public static class Program
         if (!Enum.IsDefined(typeof(UIConfig), name))
             return "unknown screen '" + name + "'; screens: " + string.Join(", ", Enum.GetNames(typeof(UIConfig)));
         MyUIManager.Instance.UI_Control.ShowUI((UIConfig)Enum.Parse(typeof(UIConfig), name));
+        return "";
+    }
+
+    // swipe PATH DX DY: a finger pressed on the item at the corner and lifted DX,DY further
+    public static string Swipe(string args)
+    {
+        string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        GameObject found = words.Length == 3 ? PlayerLoop.Find(words[0]) : null;
+        tk2dUIItem item = found == null ? null : found.GetComponent<tk2dUIItem>();
+        if (item == null)
+            return "usage: swipe PATH DX DY (PATH: an item to click)";
+        Action<tk2dUIItem> drag = down => Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f);
+        item.OnDownUIItem += drag;
+        item.Click();
+        item.OnDownUIItem -= drag;
+        Input.mousePosition = Vector3.zero;
+        return "";
+    }
+
+    // hold PATH SECONDS: a finger kept down on the item that long, then lifted
+    static string Hold(string args)
+    {
+        string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        GameObject found = words.Length == 2 ? PlayerLoop.Find(words[0]) : null;
+        tk2dUIItem item = found == null ? null : found.GetComponent<tk2dUIItem>();
+        if (item == null || !item.Press())
+            return "usage: hold PATH SECONDS (PATH: an item to click)";
+        PlayerLoop.Wait(float.Parse(words[1]));
+        item.Release();
         return "";
     }
 

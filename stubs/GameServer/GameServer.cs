@@ -1,7 +1,8 @@
 // Stand-in for the game server: TCP on 127.0.0.1, frames as the client's MyNetManager writes them (4-byte big-endian
 // length of what follows, 2-byte big-endian id, protobuf body). Each request is answered with the reply of the same id:
 // a new toc, the fields it shares by name with the request copied over, then the fields of the id's template laid on
-// top. Templates are templates/*.json: {"id": 30002, "tos": "m_..._tos", "toc": "m_..._toc", "fields": {...}}.
+// top. Templates are templates/*.json: {"id": 30002, "tos": "m_..._tos", "toc": "m_..._toc", "fields": {...}}, and may add
+// "by": "<tos field>", "cases": {"<its value>": {...}} to lay the fields of the request's case on top.
 // Messages are read and written with protobuf-net's runtime model on the game's proto classes.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,8 @@ namespace Stubs
             public string tos;
             public string toc;
             public JObject fields;
+            public string by;       // a tos field: the case of its value is laid on top of the fields
+            public JObject cases;
         }
 
         static readonly JsonSerializerSettings Replace = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
@@ -153,6 +156,9 @@ namespace Stubs
             }
             if (template.fields != null)
                 JsonConvert.PopulateObject(template.fields.ToString(), toc, Replace);
+            JToken match = tos == null || template.by == null ? null : template.cases[Convert.ToString(tos.GetType().GetField(template.by).GetValue(tos))];
+            if (match != null)
+                JsonConvert.PopulateObject(match.ToString(), toc, Replace);
             if (json != null)
                 JsonConvert.PopulateObject(json, toc, Replace);
             return toc;

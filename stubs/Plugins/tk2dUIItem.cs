@@ -41,18 +41,27 @@ public class tk2dUIItem : MonoBehaviour, IClickable, IScreenItem
     // A tap: press, then release over the item.
     public void Click()
     {
+        if (Press()) Release();
+    }
+
+    // A touch that stays down (the host's `hold`) until Release.
+    public bool Press()
+    {
         if (!enabled || !gameObject.activeInHierarchy)
         {
-            return;
+            return false;
         }
-        tk2dUIManager manager = tk2dUIManager.Instance;
-        manager.Press(this);
+        tk2dUIManager.Instance.Press(this);
 
         isPressed = true;
         if (OnDown != null) OnDown();
         if (OnDownUIItem != null) OnDownUIItem(this);
         DoSendMessage(SendMessageOnDownMethodName);
+        return true;
+    }
 
+    public void Release()
+    {
         isPressed = false;
         if (OnUp != null) OnUp();
         if (OnUpUIItem != null) OnUpUIItem(this);
@@ -65,7 +74,7 @@ public class tk2dUIItem : MonoBehaviour, IClickable, IScreenItem
         if (OnRelease != null) OnRelease();
         DoSendMessage(SendMessageOnReleaseMethodName);
 
-        manager.Release(this);
+        tk2dUIManager.Instance.Release(this);
     }
 
     private void DoSendMessage(string methodName)

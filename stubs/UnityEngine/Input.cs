@@ -8,8 +8,8 @@ namespace UnityEngine
         // What was typed during this frame.
         public static string inputString { get; internal set; } = "";
 
-        // No mouse: always the corner.
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        // No mouse: the corner, unless the host moves it (a drag).
+        public static Vector3 mousePosition { get; set; }
     }
 
     public enum TouchScreenKeyboardType

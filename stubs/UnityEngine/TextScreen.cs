@@ -1,5 +1,5 @@
 // Part of the stand-in for the Unity engine: the text screen that stands in for the renderer and
-// the touch screen. It prints the active objects that show something (TextMesh text, what an
+// the touch screen. It prints the active objects that show something (TextMesh text, with its colour unless white, what an
 // IScreenItem says, [click] for an IClickable) by path, and runs the commands a person types:
 // click PATH, type PATH TEXT, wait SECONDS, show [PATH], quit, help, and the host's commands.
 //
@@ -201,7 +201,7 @@ namespace UnityEngine
                 if (c is TextMesh mesh)
                 {
                     Renderer r = go.GetComponent<Renderer>();
-                    if ((r == null || r.enabled) && mesh.text.Length > 0) parts.Add("\"" + mesh.text.Replace("\n", "\\n") + "\"");
+                    if ((r == null || r.enabled) && mesh.text.Length > 0) parts.Add("\"" + mesh.text.Replace("\n", "\\n") + "\"" + (mesh.color == Color.white ? "" : " " + mesh.color));
                 }
                 if (c is IScreenItem item)
                 {

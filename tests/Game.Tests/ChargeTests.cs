@@ -32,7 +32,8 @@ namespace Game.Tests
             charge.FirstChargeClicked = false;
             mySingleton<PlayerInfo>.Instance.vip_level = 0;
             mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            Assert.True(PlayerLoop.WaitUntil(() => Application.loadedLevel == 2 && mySingleton<PlayerInfo>.Instance.vip_level == 2, 10f), ServerLog);
+            Until(() => Application.loadedLevel == 2 && mySingleton<PlayerInfo>.Instance.vip_level == 2 && charge.FirstChargeState >= 0);
+            PlayerLoop.WaitUntil(() => false, 0.5f);        // the other replies of the start arrive
         }
 
         public void Dispose()
@@ -50,16 +51,20 @@ namespace Game.Tests
             }
         }
 
+        int Count(string text)
+        {
+            return ServerLog.Split(text).Length - 1;
+        }
+
         void Until(Func<bool> done)
         {
             Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
         }
 
-        static string Click(string path)
+        static void Click(string path)
         {
-            string said = PlayerLoop.Execute("click " + path);
+            Assert.Equal("", PlayerLoop.Execute("click " + path));
             PlayerLoop.Wait(0.5f);
-            return said;
         }
 
         static string Row(int i)
@@ -138,14 +143,14 @@ namespace Game.Tests
         [Fact]
         public void FirstChargeStateIsAskedAtStartAndItsGiftIsTakenOncePaid()
         {
-            Until(() => charge.FirstChargeState == MyChargeManager.FirstChargeStateDef.unavail);
+            Assert.Equal(MyChargeManager.FirstChargeStateDef.unavail, charge.FirstChargeState);
             Assert.Contains("recv 18016", ServerLog);
             Assert.True(charge.DetectFirstCharge());
             Assert.True(charge.DetectFirstChargeButton());
             GameObject tab = UnityEngine.Object.Instantiate(Resources.Load("UI/UICharge_First")) as GameObject;
             tab.GetComponent<UICharge_First>().Show();
             PlayerLoop.Frame();
-            tab.GetComponent<UICharge_First>().Refresh(); Assert.Equal("x", mySingleton<MyGoodsManager>.Instance.GetGoodsConfig(5002).name + "/" + tab.GetComponent<UICharge_First>().Desc.text);
+            Assert.Contains("\"首次充值任意金额，即可领取200钻石及首充礼包\\n强化石 x1\"", PlayerLoop.Screen(tab.name));
             Assert.Contains("\"前往充值\"", PlayerLoop.Screen(tab.name));
             Assert.False(charge.DetectFirstCharge());        // seen
 
@@ -164,13 +169,12 @@ namespace Game.Tests
         [Fact]
         public void AnUndefinedFirstChargeStateShowsNoDotAndIsAskedAgain()
         {
-            Until(() => ServerLog.Split("send 18016").Length == 3);      // asked at start, and by the button's dot
-            PlayerLoop.Wait(0.5f);
             charge.FirstChargeState = MyChargeManager.FirstChargeStateDef.undefined;
+            int asked = Count("recv 18016");
             Assert.False(charge.DetectFirstCharge());
             Assert.False(charge.DetectFirstChargeButton());
             Until(() => charge.FirstChargeState == MyChargeManager.FirstChargeStateDef.unavail);
-            Assert.Equal(4, ServerLog.Split("recv 18016").Length);
+            Assert.Equal(asked + 1, Count("recv 18016"));
         }
 
         [Fact]
@@ -184,8 +188,9 @@ namespace Game.Tests
             Assert.DoesNotContain("recv 18012", ServerLog);
 
             Billing.PayNextPurchaseInTest();
+            int asked = Count("recv 18016");
             Click(Charge + "SubTabs[0]/Content/Item1/ButtonBuy");
-            Until(() => ServerLog.Split("recv 18016").Length > 3);
+            Until(() => Count("recv 18016") > asked);       // after a paid purchase the states are asked again
             Assert.Contains("recv 18012 m_player_charge_shop_buy_tos {\"id\":2,\"order_id\":\"order-com.game.gold60\",\"check_data\":\"receipt-com.game.gold60\"}", ServerLog);
 
             charge.UpdateChargeShopList(new List<proto.t_charge_shop_buy_times> { new proto.t_charge_shop_buy_times { id = 3, times = 1 } });
@@ -209,14 +214,14 @@ namespace Game.Tests
 
             server.Execute("push m_goods_shop_info_toc {\"shop_info\":{\"shop_id\":2,\"refresh_time\":1}}");
             Until(() => info.ShopData.refresh_time == 1);
-            Assert.Equal(2, ServerLog.Split("recv 23005").Length);        // kept while fresh
+            Assert.Equal(1, Count("recv 23005"));        // kept while fresh
             Assert.Same(info, shops.GetShopInfo(ShopID.Mystery));
             Until(() => info.ShopData.refresh_time > 1);                    // stale: asked again
 
             server.Execute("push m_goods_shop_info_toc {\"shop_info\":{\"shop_id\":2,\"refresh_time\":2000000000,\"disappear_time\":" + (ServerTime.Time + 2) + "}}");
             Until(() => !building.activeSelf);
             Assert.False(shops.ShopAvailable(ShopID.Mystery));
-            Assert.Equal(3, ServerLog.Split("recv 23005").Length);
+            Assert.Equal(2, Count("recv 23005"));
         }
     }
 }

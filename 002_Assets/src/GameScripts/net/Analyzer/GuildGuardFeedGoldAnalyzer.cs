@@ -17,7 +17,7 @@ namespace model
 			if(message.result == 1)
 			{
 				UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
-				if(message.crit > 1)
+				if(message.crit > 1 && message.state.Count == 1)
 				{
 					ui.UIFeedGold.ShowCrit(message.crit, message.state[0].times);
 				}

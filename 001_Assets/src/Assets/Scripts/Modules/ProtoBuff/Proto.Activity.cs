@@ -19,18 +19,36 @@ namespace proto
         [ProtoMember(3)] public int end_time;
     }
     [ProtoContract] public partial class m_daily_activity_list_tos : Extensible { }
-    [ProtoContract] public partial class m_daily_activity_list_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_daily_activity_list_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+    }
     [ProtoContract]
     public partial class m_daily_activity_finish_tos : Extensible
     {
         [ProtoMember(1)] public int activity_id;
     }
-    [ProtoContract] public partial class m_daily_activity_finish_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_daily_activity_finish_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public partial class m_daily_activity_update_toc : Extensible { }
     [ProtoContract] public partial class m_daily_activity_state_tos : Extensible { }
-    [ProtoContract] public partial class m_daily_activity_state_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_daily_activity_state_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+    }
     [ProtoContract] public partial class m_daily_activity_get_award_tos : Extensible { }
-    [ProtoContract] public partial class m_daily_activity_get_award_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_daily_activity_get_award_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public partial class m_day_login_state_tos : Extensible { }
     [ProtoContract]
     public partial class m_day_login_state_toc : Extensible
@@ -41,7 +59,11 @@ namespace proto
         [ProtoMember(4)] public int charge_gold;
         [ProtoMember(5)] public int today_end_time;
     }
-    [ProtoContract] public partial class m_day_login_get_gift_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_day_login_get_gift_tos : Extensible
+    {
+        [ProtoMember(1)] public int day;
+    }
     [ProtoContract]
     public partial class m_day_login_get_gift_toc : Extensible
     {
@@ -59,7 +81,11 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
     }
-    [ProtoContract] public partial class m_rank_activity_state_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_rank_activity_state_tos : Extensible
+    {
+        [ProtoMember(1)] public int activity_id;
+    }
     [ProtoContract]
     public partial class m_rank_activity_state_toc : Extensible
     {
@@ -70,7 +96,11 @@ namespace proto
         [ProtoMember(5)] public int rank;
         [ProtoMember(6)] public List<int> award_ids = new List<int>();
     }
-    [ProtoContract] public partial class m_rank_activity_get_rank_award_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_rank_activity_get_rank_award_tos : Extensible
+    {
+        [ProtoMember(1)] public int award_id;
+    }
     [ProtoContract]
     public partial class m_rank_activity_get_rank_award_toc : Extensible
     {

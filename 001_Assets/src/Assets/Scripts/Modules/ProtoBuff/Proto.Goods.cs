@@ -13,7 +13,12 @@ namespace proto
         [ProtoMember(4)] public int disappear_time;
         [ProtoMember(5)] public List<p_shop_goods> shop_goods = new List<p_shop_goods>();
     }
-    [ProtoContract] public partial class t_goods_treasurebox_info : Extensible { }
+    [ProtoContract]
+    public partial class t_goods_treasurebox_info : Extensible
+    {
+        [ProtoMember(1)] public int free_times;
+        [ProtoMember(2)] public int cost;
+    }
     [ProtoContract]
     public partial class m_goods_get_goods_list_tos : Extensible
     {
@@ -36,11 +41,18 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
     }
-    [ProtoContract] public partial class m_goods_strengthen_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_strengthen_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_id;
+        [ProtoMember(2)] public int strengthen;
+    }
     [ProtoContract]
     public partial class m_goods_strengthen_toc : Extensible
     {
         [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int goods_id;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
     }
     [ProtoContract]
     public partial class m_goods_upgrade_star_tos : Extensible
@@ -52,6 +64,8 @@ namespace proto
     public partial class m_goods_upgrade_star_toc : Extensible
     {
         [ProtoMember(1)] public int goods_id;
+        [ProtoMember(2)] public int result;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
     }
     [ProtoContract]
     public partial class m_goods_shop_info_tos : Extensible
@@ -80,9 +94,20 @@ namespace proto
         [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
     }
     [ProtoContract] public partial class m_goods_treasurebox_info_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_treasurebox_info_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_treasurebox_info_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public t_goods_treasurebox_info treasurebox_info;
+    }
     [ProtoContract] public partial class m_goods_treasurebox_open_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_treasurebox_open_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_treasurebox_open_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+        [ProtoMember(3)] public List<p_goods_type_list> goods_type_list = new List<p_goods_type_list>();
+    }
     [ProtoContract]
     public partial class m_goods_compose_tos : Extensible
     {
@@ -111,7 +136,16 @@ namespace proto
     {
         [ProtoMember(1)] public int shop_id;
     }
-    [ProtoContract] public partial class m_goods_resolve_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_resolve_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_resolve_tos : Extensible
+    {
+        [ProtoMember(1)] public int goods_id;
+    }
+    [ProtoContract]
+    public partial class m_goods_resolve_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public enum EquipType { fashion = 14, ornament = 15 }
 }

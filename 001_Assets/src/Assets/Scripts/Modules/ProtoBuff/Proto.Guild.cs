@@ -254,7 +254,11 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public List<t_guild_guard_state> guard_state = new List<t_guild_guard_state>();
     }
-    [ProtoContract] public partial class m_guild_guard_feed_goods_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_guild_guard_feed_goods_tos : Extensible
+    {
+        [ProtoMember(1)] public List<p_goods_list> goods_list = new List<p_goods_list>();
+    }
     [ProtoContract]
     public partial class m_guild_guard_feed_goods_toc : Extensible
     {

@@ -47,7 +47,20 @@ namespace proto
         [ProtoMember(1)] public int hero_id;
         [ProtoMember(2)] public int skill_id;
     }
-    [ProtoContract] public partial class m_hero_upgrade_skill_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_hero_upgrade_skill_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public p_hero hero;
+        [ProtoMember(3)] public int skill_point;
+        [ProtoMember(4)] public List<p_player> player_change = new List<p_player>();
+    }
     [ProtoContract] public partial class m_hero_buy_skill_point_tos : Extensible { }
-    [ProtoContract] public partial class m_hero_buy_skill_point_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_hero_buy_skill_point_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int skill_point;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+    }
 }

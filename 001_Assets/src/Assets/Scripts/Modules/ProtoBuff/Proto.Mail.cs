@@ -23,10 +23,37 @@ namespace proto
         [ProtoMember(9)] public List<t_mail_goods_one> mail_goods = new List<t_mail_goods_one>();
     }
     [ProtoContract] public partial class m_mail_list_tos : Extensible { }
-    [ProtoContract] public partial class m_mail_list_toc : Extensible { }
-    [ProtoContract] public partial class m_mail_read_tos : Extensible { }
-    [ProtoContract] public partial class m_mail_read_toc : Extensible { }
-    [ProtoContract] public partial class m_mail_get_attachment_tos : Extensible { }
-    [ProtoContract] public partial class m_mail_get_attachment_toc : Extensible { }
-    [ProtoContract] public partial class m_mail_has_new_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_mail_list_toc : Extensible
+    {
+        [ProtoMember(1)] public List<t_mail_one> mail_list = new List<t_mail_one>();
+    }
+    [ProtoContract]
+    public partial class m_mail_read_tos : Extensible
+    {
+        [ProtoMember(1)] public int id;
+    }
+    [ProtoContract]
+    public partial class m_mail_read_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int id;
+    }
+    [ProtoContract]
+    public partial class m_mail_get_attachment_tos : Extensible
+    {
+        [ProtoMember(1)] public int id;
+    }
+    [ProtoContract]
+    public partial class m_mail_get_attachment_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int id;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+    }
+    [ProtoContract]
+    public partial class m_mail_has_new_toc : Extensible
+    {
+        [ProtoMember(1)] public t_mail_one mail;
+    }
 }

@@ -8,6 +8,10 @@ namespace proto
     {
         [ProtoMember(1)] public int rank_id;
     }
-    [ProtoContract] public partial class m_rank_info_toc : Extensible { }
-    [ProtoContract] public enum RankType { }
+    [ProtoContract]
+    public partial class m_rank_info_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+    }
+    [ProtoContract] public enum RankType { level = 1, power = 2, hero = 3 }
 }

@@ -25,6 +25,16 @@ namespace control
                     return new model.ShopInfoModel();
                 case mypacket.PacketType.Goods_Shop_Open:
                     return new model.ShopOpenModel();
+                case mypacket.PacketType.Goods_Treasurebox_Info:
+                    return new model.TreasureboxInfoModel();
+                case mypacket.PacketType.Goods_Treasurebox_Open:
+                    return new model.TreasureboxOpenModel();
+                case mypacket.PacketType.Goods_Strengthen:
+                    return new model.GoodsStrengthenModel();
+                case mypacket.PacketType.Goods_Upgrade_Star:
+                    return new model.GoodsUpgradeStarModel();
+                case mypacket.PacketType.Goods_Resolve:
+                    return new model.GoodsResolveModel();
             }
             return null;
         }
@@ -50,6 +60,22 @@ namespace control
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Compose, new proto.m_goods_compose_tos { goods_tid = config.id, num = num }, true);
         }
 
+        // 强化到strengthen级（一键强化时为玩家等级）
+        public void GoodsStrengthen(int goodsId, int strengthen)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Strengthen, new proto.m_goods_strengthen_tos { goods_id = goodsId, strengthen = strengthen }, true);
+        }
+
+        public void GoodsUpgrade(proto.m_goods_upgrade_star_tos tos)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Upgrade_Star, tos, true);
+        }
+
+        public void SetResolveGoods(int goodsId)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Resolve, new proto.m_goods_resolve_tos { goods_id = goodsId }, true);
+        }
+
         // 商店信息（隐式更新）
         public void GetShopInfo(int shopId)
         {
@@ -59,6 +85,17 @@ namespace control
         public void Shop_Sell(int goodsId, int num)
         {
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Sell, new proto.m_goods_shop_sell_tos { goods_id = goodsId, num = num }, true);
+        }
+
+        // 宝箱
+        public void GetTreasureboxInfo()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Treasurebox_Info, true);
+        }
+
+        public void OpenTreasurebox()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Treasurebox_Open, true);
         }
     }
 }

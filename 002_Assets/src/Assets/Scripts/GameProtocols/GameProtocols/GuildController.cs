@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace control
 {
     public class GuildController : control.Controller
@@ -35,6 +37,10 @@ namespace control
                 case mypacket.PacketType.Guild_Change_Master: return new model.GuildChangeMasterModel();
                 case mypacket.PacketType.Guild_Sign_State: return new model.GuildSignStateModel();
                 case mypacket.PacketType.Guild_Change_Icon: return new model.GuildChangeIconModel();
+                case mypacket.PacketType.Guild_Guard_State: return new model.GuildGuardStateModel();
+                case mypacket.PacketType.Guild_Guard_Feed_Goods: return new model.GuildGuardFeedGoodsModel();
+                case mypacket.PacketType.Guild_Guard_Feed_Gold_State: return new model.GuildGuardFeedGoldStateModel();
+                case mypacket.PacketType.Guild_Guard_Feed_Gold: return new model.GuildGuardFeedGoldModel();
             }
             return null;
         }
@@ -144,6 +150,26 @@ namespace control
         public void getSignState(bool wait = true)
         {
             Send(mypacket.PacketType.Guild_Sign_State, null, wait);
+        }
+
+        public void GetGuardState()
+        {
+            Send(mypacket.PacketType.Guild_Guard_State);
+        }
+
+        public void SetFeedGoods(List<proto.p_goods_list> list)
+        {
+            Send(mypacket.PacketType.Guild_Guard_Feed_Goods, new proto.m_guild_guard_feed_goods_tos { goods_list = list });
+        }
+
+        public void GetGuardFeedGoldState()
+        {
+            Send(mypacket.PacketType.Guild_Guard_Feed_Gold_State);
+        }
+
+        public void SetFeedGold()
+        {
+            Send(mypacket.PacketType.Guild_Guard_Feed_Gold);
         }
     }
 }

@@ -42,6 +42,9 @@ namespace model
                 mySingleton<MyNetManager>.Instance.heroController.GetFormation();
                 mySingleton<MyNetManager>.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
                 mySingleton<MyNetManager>.Instance.guildController.getGuildInfo();
+                mySingleton<MyNetManager>.Instance.mailController.GetMailList();
+                mySingleton<MyNetManager>.Instance.playerController.GetSignInfo();
+                mySingleton<MyNetManager>.Instance.activitycontroller.GetLoginAwardState();
                 (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading).LoadScene(2);
             }
             else

@@ -12,6 +12,11 @@ namespace model
         {
             mySingleton<MyGoodsManager>.Instance.SetGoodsList(message.goods_info);
             mySingleton<MyGoodsManager>.Instance.UpdateGoodsModules();
+            if (UIGuardFeedGoodsList.Instance != null)
+                UIGuardFeedGoodsList.Instance.RefashMaterials();
+            UIBlacksmith blacksmith = GoodsStrengthenModel.Blacksmith;
+            if (blacksmith != null)
+                blacksmith.SetRefreshResolve();
             return false;
         }
 

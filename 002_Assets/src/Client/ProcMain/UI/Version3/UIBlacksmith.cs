@@ -60,6 +60,7 @@ public class UIBlacksmith : UIPanelBase, ITutorialActivator, ITabbed
 
     private void SetContent(int index)
     {
+        _index = index;
         if (_current != null && _current.Index == index)
         {
             _current.Refresh();

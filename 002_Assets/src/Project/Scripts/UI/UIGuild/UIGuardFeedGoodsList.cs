@@ -90,6 +90,7 @@ public class UIGuardFeedGoodsList : UISubBase
 
     private void FeedBtn_OnClick()
     {
+        _feed_list.Clear();
         foreach (UIBlacksmithUpgradeData data in _goodsUsed) {
             if (data.UsedCount > 0) {
                 _feed_list.Add(new p_goods_list()
@@ -281,7 +282,7 @@ public class UIGuardFeedGoodsList : UISubBase
             _oldexp = oldexp;
             while (true)
             {
-                if (_nowexp + exp >= MyGuildManage.Instance.GuardList[_nowlevel].exp)
+                if (_nowlevel < _maxlevel && _nowexp + exp >= MyGuildManage.Instance.GuardList[_nowlevel].exp)
                 {
                     _nowlevel++;
                     _nowexp = _nowexp + exp - MyGuildManage.Instance.GuardList[_nowlevel - 1].exp;

@@ -21,6 +21,7 @@ public class UIMyGuild : UIPanelBase
     public tk2dUIItem ManageBtn;
     public GameObject ManagePoint;
     public tk2dUIItem SignBtn;
+    public tk2dUIItem GuardBtn;
     public GameObject SignPoint;
     public tk2dUIItem LeaveBtn;
     public tk2dUIItem DisbandBtn;
@@ -36,6 +37,7 @@ public class UIMyGuild : UIPanelBase
         IconBtn.OnClick += IconBtn_OnClick;
         ManageBtn.OnClick += ManageBtn_OnClick;
         SignBtn.OnClick += SignBtn_OnClick;
+        GuardBtn.OnClick += GuardBtn_OnClick;
         LeaveBtn.OnClick += LeaveBtn_OnClick;
         DisbandBtn.OnClick += DisbandBtn_OnClick;
         CloseBtn.OnClick += Close;
@@ -213,6 +215,11 @@ public class UIMyGuild : UIPanelBase
     void SignBtn_OnClick()
     {
         mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GuildSign);
+    }
+
+    void GuardBtn_OnClick()
+    {
+        mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GuildGuard);
     }
 
     void LeaveBtn_OnClick()

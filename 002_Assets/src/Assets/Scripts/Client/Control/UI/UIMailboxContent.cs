@@ -109,7 +109,7 @@ public class UIMailboxContent : UIPopBase {
         if (awardData.coin > 0) {
             item = AddAwards(item, AwardItemType.awardsmall_coin);
             item.Icon.SetSprite(AwardItemType.awardsmall_coin.ToString());
-            item.Count.text = "x" + mailItem.coin;
+            item.Count.text = "x" + awardData.coin;
             item.Layout();
             _awardItems.Add(item);
         }
@@ -118,7 +118,7 @@ public class UIMailboxContent : UIPopBase {
         if (awardData.gold > 0) {
             item = AddAwards(item, AwardItemType.awardsmall_gold);
             item.Icon.SetSprite(AwardItemType.awardsmall_gold.ToString());
-            item.Count.text = "x" + mailItem.gold;
+            item.Count.text = "x" + awardData.gold;
             item.Layout();
             _awardItems.Add(item);
         }

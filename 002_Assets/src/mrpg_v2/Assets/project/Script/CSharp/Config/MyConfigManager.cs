@@ -83,11 +83,37 @@ public class MyConfigManager : mySingleton<MyConfigManager>
                     ChargeContConfigList = Read<ChargeContJsonData>(name, "charge_cont").rules,
                     GiftConfigList = Read<GiftConfigJsonData>(name, "gift").rules,
                 };
+            case "skill":
+                return new SkillConfigCollection
+                {
+                    SkillConfigList = Read<SkillJsonData>(name, "skill").rules,
+                    SkillLvConfigList = Read<SkillLvJsonData>(name, "skill_lv").rules
+                };
             case "dungeon":
                 return new DungeonConfigCollection {
                     DungeonList = Read<DungeonJsonData>(name, "dungeon").rules,
                     StageList = Read<BattleStageJsonData>(name, "stage").rules,
                     ChestList = Read<DungeonChestJsonData>(name, "chest").rules,
+                };
+            case "lucky_wheel":
+                return new LuckyWheelConfigCollection {
+                    LuckyConfig = Read<LuckyWheelConfigJsonData>(name, "lucky_wheel").rules,
+                    LuckyAwardConfig = Read<LuckyWheelAwardConfigJsonData>(name, "lucky_wheel_award").rules,
+                    LuckyStarConfig = Read<LuckyWheelStarConfigJsonData>(name, "lucky_wheel_star").rules,
+                    DayLoginActivityConfig = Read<DayLoginActivityConfigJsonData>(name, "day_login").rules,
+                    DayLoginDescConfig = Read<DayLoginDescConfigJsonData>(name, "day_login_desc").rules,
+                    RankActivityConfig = Read<RankActivityConfigJsonData>(name, "rank_activity").rules,
+                    GrowthConfig = Read<GrowthFundConfigJsonData>(name, "growth_fund").rules,
+                    GrowthAwardConfig = Read<GrowthFundAwardConfigJsonData>(name, "growth_fund_award").rules,
+                    MazeConfig = Read<MazeConfigJsonData>(name, "maze").rules,
+                    MazeCellConfigList = Read<MazeCellConfigJsonData>(name, "maze_cell").rules,
+                    MazeScoreAwardList = Read<MazeScoreAwardConfigJsonData>(name, "maze_score_award").rules,
+                };
+            case "robpit":
+                return new RobpitConfigCollection {
+                    CommonConfig = Read<RobpitConfigJsonData>(name, "robpit").rules,
+                    AwardsConfig = Read<RobpitAwardsConfigJsonData>(name, "awards").rules,
+                    AwardContentConfig = Read<RobpitAwardContentConfigJsonData>(name, "award_content").rules,
                 };
             case "game":
                 return new GameConfigCollection {
@@ -97,7 +123,10 @@ public class MyConfigManager : mySingleton<MyConfigManager>
                     MidasConfigList = Read<MidasJsonData>(name, "midas").rules,
                     MidasCoinConfigList = Read<MidasCoinJsonData>(name, "midas_coin").rules.ConvertAll(c => c.coin).ToArray(),
                     GuildConfig = Read<GuildConfig>(name, "guild"),
+                    GuildGuardConfigList = Read<GuildGuardJsonData>(name, "guild_guard").rules,
+                    GuildGuardGoldConfigList = Read<GuildGuardGoldJsonData>(name, "guild_guard_gold").rules,
                     ShopConfigList = Read<ShopJsonData>(name, "shop").rules,
+                    FeatureConfigList = Read<FeatureJsonData>(name, "feature").rules,
                 };
         }
         return null;
@@ -136,5 +165,8 @@ public class GameConfigCollection
     /// <summary>The midas coins by level (rows of midas_coin in level order).</summary>
     public int[] MidasCoinConfigList;
     public GuildConfig GuildConfig;
+    public List<GuildGuardConfig> GuildGuardConfigList;
+    public List<GuildGuardGoldConfig> GuildGuardGoldConfigList;
     public List<ShopConfig> ShopConfigList;
+    public List<FeatureConfig> FeatureConfigList;
 }

@@ -12,6 +12,12 @@ public class GameUtility
         DropChest,
     }
 
+    // 资源包的种类
+    public enum AssetBundleType
+    {
+        Unit,
+    }
+
     /// <summary>Local time of a unix time in seconds.</summary>
     public static DateTime GetDateTime(int unixTime)
     {
@@ -108,5 +114,10 @@ public static class StringUtil
             builder.Append(c);
         }
         return builder.ToString();
+    }
+
+    public static string WarpWord(string[] lines, int width)
+    {
+        return WarpWord(string.Join("\n", lines), width);
     }
 }

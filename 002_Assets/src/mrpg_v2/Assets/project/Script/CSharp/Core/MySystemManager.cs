@@ -54,10 +54,15 @@ public class MySystemManager : MonoBehaviour
         mySingleton<MyAttributesManager>.Instance.Initialize();
         mySingleton<MyGoodsManager>.Instance.Initialize();
         mySingleton<MyHeroManager>.Instance.Initialize();
+        mySingleton<MySkillManager>.Instance.Initialize();
         mySingleton<MyDungeonManager>.Instance.Initialize();
         mySingleton<MySignManager>.Instance.Initialize();
         mySingleton<MySignManager>.Instance.InitTrackDetector();
+        mySingleton<MyActivityManage>.Instance.Initialize();
+        mySingleton<MyActivityManage>.Instance.InitTrackDetector();
+        mySingleton<MyMailManager>.Instance.InitTrackDetector();
         mySingleton<MyMidasManager>.Instance.Initialize();
+        mySingleton<MyRobpitManager>.Instance.Initialize();
         mySingleton<MyGuildManage>.Instance.Initialize();
         mySingleton<MyChargeManager>.Instance.Initialize();
         MyShopManager.Instance.Initialize();

@@ -45,6 +45,13 @@ public class MyTrackPointManager : mySingleton<MyTrackPointManager>
         MySystemManager.Instance.UpdateSignal.Connect(Flush);
     }
 
+    /// <summary>Whether the red dot of the type is lit now (false for a type without a detector).</summary>
+    public bool IsOn(TrackPointType type, int param = 0)
+    {
+        TrackPointDetector detector;
+        return _detectors.TryGetValue(type, out detector) && detector(param);
+    }
+
     void Flush(params object[] parameters)
     {
         if (_queue.Count == 0)

@@ -7,6 +7,7 @@ public enum BattleType
     Maze,
     ArenaChallenge,
     ArenaDefend,
+    Tower,
 }
 
 /// <summary>

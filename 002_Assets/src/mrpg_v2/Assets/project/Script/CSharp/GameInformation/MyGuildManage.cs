@@ -26,6 +26,16 @@ public class MyGuildManage : mySingleton<MyGuildManage>
     public InputTextData InputData;
     public string SearchText;
 
+    // 守护兽: the levels 1..N (exp needed, monster), the gold feeds by times; the gold feed asks until "don't ask again"
+    public readonly Dictionary<int, GuildGuardConfig> GuardList = new Dictionary<int, GuildGuardConfig>();
+    public readonly Dictionary<int, GuildGuardGoldConfig> GuardGoldFeedList = new Dictionary<int, GuildGuardGoldConfig>();
+    public bool FeedMessageBox = true;
+
+    public int GuardId
+    {
+        get { return GuildConfig.guard_id; }
+    }
+
     public bool IsGuild
     {
         get { return !string.IsNullOrEmpty(MyGuildInfo.guild_name); }
@@ -33,7 +43,12 @@ public class MyGuildManage : mySingleton<MyGuildManage>
 
     public void Initialize()
     {
-        GuildConfig = MyConfigManager.Instance.GetCollection<GameConfigCollection>("game").GuildConfig;
+        GameConfigCollection game = MyConfigManager.Instance.GetCollection<GameConfigCollection>("game");
+        GuildConfig = game.GuildConfig;
+        foreach (GuildGuardConfig config in game.GuildGuardConfigList)
+            GuardList[config.level] = config;
+        foreach (GuildGuardGoldConfig config in game.GuildGuardGoldConfigList)
+            GuardGoldFeedList[config.times] = config;
         CreateGuildData.icon = GuildConfig.icons[0];
     }
 
@@ -125,7 +140,7 @@ public class MyGuildManage : mySingleton<MyGuildManage>
     }
 
     // wraps the text into lines of width (no font metrics here: a wide character counts 6, another 3)
-    public static string BreakLine(string text, TextMesh mesh, int width)
+    public static string BreakLine(string text, TextMesh mesh, float width)
     {
         StringBuilder sb = new StringBuilder();
         int line = 0;
@@ -155,4 +170,29 @@ public class GuildConfig
 {
     public int create_gold;
     public int[] icons;
+    public int guard_id;
+}
+
+public class GuildGuardJsonData
+{
+    public List<GuildGuardConfig> rules;
+}
+
+public class GuildGuardConfig
+{
+    public int level;
+    public int exp;
+    public int mon_id;
+}
+
+public class GuildGuardGoldJsonData
+{
+    public List<GuildGuardGoldConfig> rules;
+}
+
+public class GuildGuardGoldConfig
+{
+    public int times;
+    public int gold;
+    public int exp;
 }

@@ -195,3 +195,10 @@ public class RobpitAwardsConfigJsonData
 {
     public List<RobpitAwardsConfig> rules;
 }
+
+public class RobpitConfigCollection
+{
+    public RobpitCommonConfig CommonConfig;
+    public List<RobpitAwardsConfig> AwardsConfig;
+    public List<RobpitAwardContentConfig> AwardContentConfig;
+}

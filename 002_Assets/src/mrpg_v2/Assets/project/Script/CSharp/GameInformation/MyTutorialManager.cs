@@ -34,6 +34,15 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
     public void RegisterTrigger(TutorialTrigger trigger)
     {
     }
+
+    public TutorialConfig GetHeadTutorialConfig(int tutorialId)
+    {
+        return null;
+    }
+
+    public void FinishTutorial()
+    {
+    }
 }
 
 public interface ITutorialActivator
@@ -46,11 +55,14 @@ public interface ITutorialActivator
 public enum TutorialActivatorID
 {
     BattleHeroList,
+    Blacksmith,
 }
 
 public enum TutorialEventType
 {
     BattleHeroSkill,
+    PrevioutTutorialFinish,
+    FeatureEnabled,
 }
 
 public enum TutorialTriggerType
@@ -60,11 +72,15 @@ public enum TutorialTriggerType
 
 public class TutorialConfig
 {
+    public int id;
     public int[] items;
+    public TutorialEventType evt;
+    public int evt_param;
 }
 
 public class TutorialEvent
 {
+    public TutorialEventType Type;
     public int Params;
 }
 

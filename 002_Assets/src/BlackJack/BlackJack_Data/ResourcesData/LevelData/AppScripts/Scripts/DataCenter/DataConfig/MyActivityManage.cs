@@ -164,3 +164,18 @@ public class MazeScoreAwardConfigJsonData
 {
 	public List<MazeScoreAwardConfig> rules;
 }
+/// <summary>The "lucky_wheel" configuration package: lucky wheel, day login, rank activities, growth fund and maze.</summary>
+public class LuckyWheelConfigCollection
+{
+	public LuckyWheelConfig LuckyConfig;
+	public List<LuckyWheelAwardConfig> LuckyAwardConfig;
+	public List<LuckyWheelStarConfig> LuckyStarConfig;
+	public List<DayLoginActivityConfig> DayLoginActivityConfig;
+	public List<DayLoginDescConfig> DayLoginDescConfig;
+	public List<RankActivityConfig> RankActivityConfig;
+	public GrowthFundConfig GrowthConfig;
+	public List<GrowthFundAwardConfig> GrowthAwardConfig;
+	public MazeConfig MazeConfig;
+	public List<MazeCellConfig> MazeCellConfigList;
+	public List<MazeScoreAwardConfig> MazeScoreAwardList;
+}
