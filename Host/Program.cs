@@ -1,7 +1,7 @@
 // The start of the game: what Unity does before and between the game's own scripts. It points the engine at
 // the Assets folder, builds each scene the game loads (1 login, 2 main, 3 battle), starts the managers and hands the
 // console to the text screen. `open UICONFIG` stands in for the buttons of screens that open others, `swipe PATH DX DY` for a drag,
-// `hold PATH SECONDS` for a long press.
+// `hold PATH SECONDS` for a long press, `back` for the back button of the top bar.
 using System;
 using System.IO;
 using UnityEngine;
@@ -16,6 +16,7 @@ public static class Program
         PlayerLoop.AddCommand("open", Open);
         PlayerLoop.AddCommand("hold", Hold);
         PlayerLoop.AddCommand("swipe", Swipe);
+        PlayerLoop.AddCommand("back", Back);
         MySystemManager.Instance.InitManagers();
         Application.LoadLevel(LoginScene.Level);
         PlayerLoop.Run(Console.In, Console.Out);
@@ -40,18 +41,28 @@ public static class Program
         return "";
     }
 
+    // back: the top bar's back button: the top screen goes back a page (IBackwards), or closes on its first
+    public static string Back(string args)
+    {
+        UIBase top = MyUIManager.Instance.UI_Control.CurrentLayer.GetTop();
+        if (top == null)
+            return "no screen to go back from";
+        IBackwards pages = top as IBackwards;
+        if (pages == null || !pages.Backwards())
+            top.Close();
+        return "";
+    }
+
     // swipe PATH DX DY: a finger pressed on the item at the corner and lifted DX,DY further
     public static string Swipe(string args)
     {
         string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject found = words.Length == 3 ? PlayerLoop.Find(words[0]) : null;
         tk2dUIItem item = found == null ? null : found.GetComponent<tk2dUIItem>();
-        if (item == null)
+        if (item == null || !item.Press())
             return "usage: swipe PATH DX DY (PATH: an item to click)";
-        Action<tk2dUIItem> drag = down => Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f);
-        item.OnDownUIItem += drag;
-        item.Click();
-        item.OnDownUIItem -= drag;
+        Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f);
+        item.Release();
         Input.mousePosition = Vector3.zero;
         return "";
     }

@@ -17,6 +17,7 @@ namespace Game.Tests
         readonly MyActivityManage activity = mySingleton<MyActivityManage>.Instance;
         readonly MyTrackPointManager points = mySingleton<MyTrackPointManager>.Instance;
         readonly control.ActivityController requests = mySingleton<MyNetManager>.Instance.activitycontroller;
+        readonly UIExtraGroupButton tray;
 
         public ActivityTests()
         {
@@ -32,6 +33,7 @@ namespace Game.Tests
             mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
             Until(() => Application.loadedLevel == 2 && mySingleton<MySignManager>.Instance.LoginAwardInfo != null);
             PlayerLoop.WaitUntil(() => false, 0.5f);        // the other replies of the start arrive
+            tray = UnityEngine.Object.FindObjectOfType<UIExtraGroupButton>();
         }
 
         public void Dispose()
@@ -86,20 +88,20 @@ namespace Game.Tests
 
         static string Tint { get { return MyUIManager.Instance.UI_TextTint.Text.text; } }
 
-        static GameObject Dot(string entry)
+        // a button of the tray (awake once the tray has been opened) and its red dot
+        GameObject Dot(string entry)
         {
-            return PlayerLoop.Find("UIExtraGroupButton").transform.Find("Layout/Container/" + entry + "/Dot").gameObject;
+            return tray.Container.Find(entry + "/Dot").gameObject;
         }
 
         [Fact]
         public void TheTrayAsksForTheDayLoginStateLaysOutItsButtonsAndClosesWhenAScreenOpensOnANewLayer()
         {
-            UIExtraGroupButton tray = UnityEngine.Object.FindObjectOfType<UIExtraGroupButton>();
             Assert.Contains("ButtonOff  [click] \"活动\"", Screen());
             Do("click UIExtraGroupButton/ButtonOff");
             Until(() => Count("send 29006") == 1 && Dot("UIExtraDayLogin").activeSelf);
             Assert.True(tray.IsShow);
-            Assert.Equal(new[] { 0f, 100f, 200f }, tray.Container.Cast<Transform>().Select(t => t.localPosition.x));
+            Assert.Equal(new[] { 0f, 100f, 200f, 300f }, tray.Container.Cast<Transform>().Select(t => t.localPosition.x));
             Assert.Contains("UIExtraLoginAwards  [click] \"登录奖励\"", Screen());
 
             Do("click UIExtraRankActivity");
@@ -171,10 +173,9 @@ namespace Game.Tests
         [Fact]
         public void ADayLoginStateOffTheScreenSetsTheActivityAndItsRedDotAndADayOutsideTheWeekEndsIt()
         {
-            requests.GetDayLoginState();
-            Until(() => activity.OpenDayLogin && activity.PointDayLogin);
+            Do("click UIExtraGroupButton/ButtonOff");
+            Until(() => activity.OpenDayLogin && activity.PointDayLogin && Dot("UIExtraDayLogin").activeSelf);
             Assert.True(points.IsOn(TrackPointType.DayLogin) && points.IsOn(TrackPointType.DayLoginPoint));
-            Assert.True(Dot("UIExtraDayLogin").activeSelf);
 
             Push("m_day_login_state_toc", "{\"gift_state\":[{\"day\":1,\"state\":2},{\"day\":2,\"state\":0}]}");
             Until(() => !Dot("UIExtraDayLogin").activeSelf);
@@ -229,7 +230,7 @@ namespace Game.Tests
         public void RankActivitiesShowTheirStatesRanksAndRowsTheClaimableRowClaimsAndAFailingStateHidesTheTabs()
         {
             UIRankActivity hub = Open<UIRankActivity>(UIConfig.ui_RankActivity);
-            Until(() => Count("send 29011") == 3 && Dot("UIExtraRankActivity").activeSelf);
+            Until(() => Count("send 29011") == 3 && points.IsOn(TrackPointType.Activity));
             Assert.True(activity.ActivityPoint[0] && hub.Point[0].gameObject.activeSelf);
             Assert.False(hub.Point[1].gameObject.activeSelf || hub.Point[2].gameObject.activeSelf);
             Assert.False(hub.TabBtn.ToggleBtns[2].enabled);
@@ -266,8 +267,9 @@ namespace Game.Tests
         {
             Assert.Contains("recv 31001", ServerLog);
             Assert.True(points.IsOn(TrackPointType.LoginAward));
+            Do("click UIExtraGroupButton/ButtonOff");
             Assert.True(Dot("UIExtraLoginAwards").activeSelf);
-            Do("click UIExtraGroupButton/ButtonOff", "click UIExtraLoginAwards");
+            Do("click UIExtraLoginAwards");
             Until(() => Count("send 31001") == 2);
             string rows = Screen("ui_LoginAwards/Grid");
             Assert.Contains("Item0/Desc  \"第1天 经验药水x1\"", rows);

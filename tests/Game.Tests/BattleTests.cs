@@ -196,6 +196,7 @@ namespace Game.Tests
             Assert.Equal(0, PlayerPrefs.GetInt("mute_sound"));
 
             MyBattleManager.Instance.DungeonId = 9002;
+            MyBattleManager.Instance.battleType = BattleType.Endless;    // a maze battle's quit asks for its result instead
             TextWriter error = Console.Error;
             StringWriter analytics = new StringWriter();
             Console.SetError(analytics);

@@ -11,4 +11,9 @@ public class UIGuildWarBestGoodsItem : UIGoodsItem
         GoodsNode goods = data as GoodsNode;
         Name.text = goods == null || goods.Config == null ? string.Empty : goods.Config.name;
     }
+
+    public void _SetGoods(GoodsNode goods)
+    {
+        SetData(goods);
+    }
 }

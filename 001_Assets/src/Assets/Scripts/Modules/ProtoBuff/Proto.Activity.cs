@@ -71,10 +71,25 @@ namespace proto
         [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
     }
     [ProtoContract] public partial class m_lucky_wheel_state_tos : Extensible { }
-    [ProtoContract] public partial class m_lucky_wheel_state_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_lucky_wheel_state_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<t_lucky_wheel_state> state = new List<t_lucky_wheel_state>();
+    }
     [ProtoContract] public partial class m_lucky_wheel_turn_tos : Extensible { }
-    [ProtoContract] public partial class m_lucky_wheel_turn_toc : Extensible { }
-    [ProtoContract] public partial class m_lucky_wheel_get_award_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_lucky_wheel_turn_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int pos;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+    }
+    [ProtoContract]
+    public partial class m_lucky_wheel_get_award_tos : Extensible
+    {
+        [ProtoMember(1)] public int id;
+    }
     [ProtoContract]
     public partial class m_lucky_wheel_get_award_toc : Extensible
     {

@@ -40,7 +40,14 @@ namespace proto
         [ProtoMember(1)] public int goods_id;
         [ProtoMember(2)] public int goods_tid;
     }
-    [ProtoContract] public partial class m_hero_use_card_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_hero_use_card_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public p_hero hero;
+        [ProtoMember(3)] public int stone_tid;
+        [ProtoMember(4)] public int stone_num;
+    }
     [ProtoContract]
     public partial class m_hero_upgrade_skill_tos : Extensible
     {

@@ -27,7 +27,11 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public int num;
     }
-    [ProtoContract] public partial class m_maze_battle_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_maze_battle_tos : Extensible
+    {
+        [ProtoMember(1)] public List<int> hero_ids = new List<int>();
+    }
     [ProtoContract]
     public partial class m_maze_battle_toc : Extensible
     {
@@ -36,7 +40,12 @@ namespace proto
         [ProtoMember(3)] public int seed;
         [ProtoMember(4)] public int timestamp;
     }
-    [ProtoContract] public partial class m_maze_battle_result_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_maze_battle_result_tos : Extensible
+    {
+        [ProtoMember(1)] public int seed;
+        [ProtoMember(2)] public int timestamp;
+    }
     [ProtoContract]
     public partial class m_maze_battle_result_toc : Extensible
     {
@@ -70,7 +79,11 @@ namespace proto
         [ProtoMember(2)] public List<t_maze_state> maze_state = new List<t_maze_state>();
         [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
     }
-    [ProtoContract] public partial class m_maze_score_award_get_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_maze_score_award_get_tos : Extensible
+    {
+        [ProtoMember(1)] public int award_id;
+    }
     [ProtoContract]
     public partial class m_maze_score_award_get_toc : Extensible
     {

@@ -29,6 +29,28 @@ namespace control
                     return new model.LoginAwardStateModel();
                 case mypacket.PacketType.Login_Award_Get:
                     return new model.LoginAwardGetModel();
+                case mypacket.PacketType.Lucky_Wheel_State:
+                    return new model.LuckyWheelStateModel();
+                case mypacket.PacketType.Lucky_Wheel_Turn:
+                    return new model.LuckyWheelTurnModel();
+                case mypacket.PacketType.Lucky_Wheel_Get_Award:
+                    return new model.LuckyWheelGetAwardModel();
+                case mypacket.PacketType.Maze_State:
+                    return new model.MazeStateModel();
+                case mypacket.PacketType.Maze_Roll:
+                    return new model.MazeRollModel();
+                case mypacket.PacketType.Maze_Battle:
+                    return new model.MazeBattleModel();
+                case mypacket.PacketType.Maze_Battle_Result:
+                    return new model.MazeBattleResultModel();
+                case mypacket.PacketType.Maze_Treasure_Open:
+                    return new model.MazeTreasureOpenModel();
+                case mypacket.PacketType.Maze_Roll_Times_Buy:
+                    return new model.MazeRollTimesBuyModel();
+                case mypacket.PacketType.Maze_Fail_Times_Buy:
+                    return new model.MazeFailTimesBuyModel();
+                case mypacket.PacketType.Maze_Score_Award_Get:
+                    return new model.MazeScoreAwardGetModel();
             }
             return null;
         }
@@ -80,6 +102,67 @@ namespace control
         public void GetLoginAward(int day)
         {
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Login_Award_Get, new proto.m_login_award_get_tos { day = day }, true);
+        }
+
+        // 幸运转盘
+        public void GetLuckyState()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Lucky_Wheel_State, false);
+        }
+
+        public void GetLuckyTurn()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Lucky_Wheel_Turn, true);
+        }
+
+        public void GetLuckyAward(int id)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Lucky_Wheel_Get_Award, new proto.m_lucky_wheel_get_award_tos { id = id }, true);
+        }
+
+        // 迷宫
+        public void MazeState()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_State, false);
+        }
+
+        public void MazeRoll()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Roll, true);
+        }
+
+        public void MazeBattle()
+        {
+            proto.m_maze_battle_tos tos = new proto.m_maze_battle_tos();
+            tos.hero_ids.AddRange(mySingleton<MyHeroManager>.Instance.GetFormation(BattleType.Maze));
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Battle, tos, true);
+        }
+
+        // the battle has no fight: its result is asked for with the battle's seed and time when the battle is left
+        public void MazeBattleResult()
+        {
+            MyActivityManage activity = mySingleton<MyActivityManage>.Instance;
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Battle_Result, new proto.m_maze_battle_result_tos { seed = activity.MazeSeed, timestamp = activity.MazeTime }, true);
+        }
+
+        public void MazeTreasureOpen()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Treasure_Open, true);
+        }
+
+        public void MazeRollTimesBuy()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Roll_Times_Buy, true);
+        }
+
+        public void MazeFailTimesBuy()
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Fail_Times_Buy, true);
+        }
+
+        public void MazeScoreAwardGet(int award_id)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Score_Award_Get, new proto.m_maze_score_award_get_tos { award_id = award_id }, true);
         }
     }
 }

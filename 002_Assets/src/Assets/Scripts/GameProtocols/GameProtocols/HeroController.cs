@@ -17,6 +17,8 @@ namespace control
                     return new model.HeroFormationModel();
                 case mypacket.PacketType.Hero_Equip:
                     return new model.HeroEquipModel();
+                case mypacket.PacketType.Hero_Use_Card:
+                    return new model.HeroCardUseModel();
             }
             return null;
         }

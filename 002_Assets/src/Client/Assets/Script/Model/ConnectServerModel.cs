@@ -42,9 +42,11 @@ namespace model
                 mySingleton<MyNetManager>.Instance.heroController.GetFormation();
                 mySingleton<MyNetManager>.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
                 mySingleton<MyNetManager>.Instance.guildController.getGuildInfo();
+                mySingleton<MyArenaManager>.Instance.SetDirty();
                 mySingleton<MyNetManager>.Instance.mailController.GetMailList();
                 mySingleton<MyNetManager>.Instance.playerController.GetSignInfo();
                 mySingleton<MyNetManager>.Instance.activitycontroller.GetLoginAwardState();
+                mySingleton<MyNetManager>.Instance.activitycontroller.GetLuckyState();
                 (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading).LoadScene(2);
             }
             else

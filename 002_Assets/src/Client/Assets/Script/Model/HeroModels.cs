@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 
 namespace model
@@ -83,6 +84,32 @@ namespace model
         {
             message = (proto.m_hero_equip_toc)mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, new proto.m_hero_equip_toc(), typeof(proto.m_hero_equip_toc));
             myDebug.ProtoLog((int)mypacket.PacketType.Hero_Equip, message, 2);
+        }
+    }
+
+    // 使用英雄卡：新英雄加入并在UICardAcquired里出场；已拥有的英雄转化为灵魂石
+    public class HeroCardUseModel : PlayerReplyModel<proto.m_hero_use_card_toc>
+    {
+        public HeroCardUseModel() : base(mypacket.PacketType.Hero_Use_Card) { }
+
+        public override bool Update()
+        {
+            if (Succeed(message.result, null))
+            {
+                UICardAcquired ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_CardAcquired) as UICardAcquired;
+                if (message.hero != null)
+                {
+                    mySingleton<MyHeroManager>.Instance.SetHeroList(new List<proto.p_hero> { message.hero });
+                    if (ui != null)
+                        ui.ShowHero(mySingleton<MyHeroManager>.Instance.GetHeroConfig(message.hero.hero_tid));
+                }
+                else if (ui != null)
+                {
+                    ui.ShowHeroStones(message.stone_tid, message.stone_num);
+                }
+                mySingleton<MyNetManager>.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
+            }
+            return false;
         }
     }
 }

@@ -211,7 +211,8 @@ namespace model
                 {
                     UIBattleSucc succUI = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_BattleSucc, (int)LayerDepth.NormalUI) as UIBattleSucc;
                     succUI.SetHeroes(mySingleton<MyHeroManager>.Instance.GetFormation(BattleType.Maze));
-                    succUI.SetDropCount(mySingleton<PlayerInfo>.Instance.level, message.player_change[0].exp - mySingleton<PlayerInfo>.Instance.exp, message.player_change[0].coin - mySingleton<PlayerInfo>.Instance.coin);
+                    if (message.player_change.Count > 0)
+                        succUI.SetDropCount(mySingleton<PlayerInfo>.Instance.level, message.player_change[0].exp - mySingleton<PlayerInfo>.Instance.exp, message.player_change[0].coin - mySingleton<PlayerInfo>.Instance.coin);
                 }
                 else
                 {

@@ -34,6 +34,12 @@ public class UIBattleMenu : UIPopBase
     private void OnButtonQuitClick()
     {
         DCLevels.fail(mySingleton<MyBattleManager>.Instance.GetCurrentDungeon().name + "(" + mySingleton<MyBattleManager>.Instance.GetCurrentDungeon().id + ")", "exit");
+        if (mySingleton<MyBattleManager>.Instance.battleType == BattleType.Maze)
+        {
+            Close();
+            mySingleton<MyNetManager>.Instance.activitycontroller.MazeBattleResult();
+            return;
+        }
         (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading)
             .LoadScene(2);
     }

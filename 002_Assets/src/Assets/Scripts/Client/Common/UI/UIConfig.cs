@@ -19,6 +19,7 @@ public enum UIConfig
     ui_Heroes,
     ui_Handbook_Hero,
     ui_Handbook_Equip,
+    ui_Handbook,
     ui_ConsumableHeroList,
     ui_GoodsSell,
     ui_Blacksmith,

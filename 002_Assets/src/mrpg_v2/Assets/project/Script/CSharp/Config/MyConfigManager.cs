@@ -127,6 +127,7 @@ public class MyConfigManager : mySingleton<MyConfigManager>
                     GuildGuardGoldConfigList = Read<GuildGuardGoldJsonData>(name, "guild_guard_gold").rules,
                     ShopConfigList = Read<ShopJsonData>(name, "shop").rules,
                     FeatureConfigList = Read<FeatureJsonData>(name, "feature").rules,
+                    ArenaRulesList = Read<ArenaJsonData>(name, "arena").rules,
                 };
         }
         return null;
@@ -169,4 +170,5 @@ public class GameConfigCollection
     public List<GuildGuardGoldConfig> GuildGuardGoldConfigList;
     public List<ShopConfig> ShopConfigList;
     public List<FeatureConfig> FeatureConfigList;
+    public ArenaRules ArenaRulesList;
 }

@@ -24,6 +24,12 @@ public class GameUtility
         return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
     }
 
+    /// <summary>The size of the UI's screen in UI units: the design resolution (there is no screen here).</summary>
+    public static Vector2 GetUIAdaptResolution(GameObject ui)
+    {
+        return new Vector2(720, 1280);
+    }
+
     /// <summary>The factory on the object tagged with its name.</summary>
     public static AbstractFactory GetFactory(string name)
     {

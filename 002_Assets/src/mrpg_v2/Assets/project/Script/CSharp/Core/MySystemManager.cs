@@ -65,6 +65,7 @@ public class MySystemManager : MonoBehaviour
         mySingleton<MyRobpitManager>.Instance.Initialize();
         mySingleton<MyGuildManage>.Instance.Initialize();
         mySingleton<MyChargeManager>.Instance.Initialize();
+        mySingleton<MyArenaManager>.Instance.Initialize();
         MyShopManager.Instance.Initialize();
     }
 }

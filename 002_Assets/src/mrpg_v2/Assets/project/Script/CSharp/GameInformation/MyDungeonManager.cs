@@ -64,6 +64,12 @@ public class MyDungeonManager : mySingleton<MyDungeonManager>
         return list.FindAll(chest => chest.dungeons[0].dungeonConfig.type == type);
     }
 
+    /// <summary>The dungeons that drop the goods.</summary>
+    public List<DungeonState> GetDropQuery(int goodsTid)
+    {
+        return new List<DungeonState>(_dungeons.Values).FindAll(state => Array.IndexOf(state.dungeonConfig.drops, goodsTid) >= 0);
+    }
+
     public void SetPassedDungeons(List<proto.t_dungeon_state> states)
     {
         _passed = states.ConvertAll(state => state.dungeon_id);
@@ -141,6 +147,7 @@ public class DungeonInfo
     public int[] stages;
     public int team_exp;
     public int power;
+    public int[] drops = new int[0];    // 掉落的物品
 }
 
 [Serializable]

@@ -56,6 +56,8 @@ public enum TutorialActivatorID
 {
     BattleHeroList,
     Blacksmith,
+    Heroes_Equips,
+    CardAcquired,
 }
 
 public enum TutorialEventType

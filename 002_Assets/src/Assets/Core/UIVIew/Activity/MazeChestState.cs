@@ -1,0 +1,1 @@
+public enum MazeChestState { Lock, Activate, Opened }
