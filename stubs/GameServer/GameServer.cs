@@ -93,7 +93,7 @@ namespace Stubs
                     new Thread(Serve) { IsBackground = true }.Start(client);
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
             {
                 // stopped
             }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,84 +8,20 @@ namespace Game.Tests
     // The main screen's activity tray and its screens (day login, rank activities with the growth fund, login awards),
     // sign-in and the red dots, after entering the main scene of the host against the game server stand-in.
     [Collection("Engine")]
-    public class ActivityTests : IDisposable
+    public class ActivityTests : GameServerTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
         readonly MyActivityManage activity = mySingleton<MyActivityManage>.Instance;
         readonly MyTrackPointManager points = mySingleton<MyTrackPointManager>.Instance;
         readonly control.ActivityController requests = mySingleton<MyNetManager>.Instance.activitycontroller;
         readonly UIExtraGroupButton tray;
 
-        public ActivityTests()
+        public ActivityTests() : base(realTime: true)
         {
-            PlayerLoop.Reset();
-            Application.SceneBuilder = Program.BuildScene;
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
             mySingleton<MySignManager>.Instance.LoginAwardInfo = null;
-            mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            Until(() => Application.loadedLevel == 2 && mySingleton<MySignManager>.Instance.LoginAwardInfo != null);
+            Enter(() => mySingleton<MySignManager>.Instance.LoginAwardInfo != null);
             PlayerLoop.WaitUntil(() => false, 0.5f);        // the other replies of the start arrive
             tray = UnityEngine.Object.FindObjectOfType<UIExtraGroupButton>();
         }
-
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        int Count(string text)
-        {
-            return ServerLog.Split(text).Length - 1;
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog + PlayerLoop.Screen());
-            PlayerLoop.WaitUntil(() => false, 0.3f);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.WaitUntil(() => false, 0.5f);
-        }
-
-        void Push(string toc, string json)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-        }
-
-        static string Screen(string path = null)
-        {
-            return PlayerLoop.Screen(path);
-        }
-
-        static T Open<T>(UIConfig config) where T : UIBase
-        {
-            T ui = MyUIManager.Instance.UI_Control.ShowUI(config) as T;
-            PlayerLoop.Wait(0.5f);
-            return ui;
-        }
-
-        static string Tint { get { return MyUIManager.Instance.UI_TextTint.Text.text; } }
 
         // a button of the tray (awake once the tray has been opened) and its red dot
         GameObject Dot(string entry)

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,31 +7,14 @@ namespace Game.Tests
     // The arena screen and the screens it opens, driven as a player does, against the game server stand-in on a free
     // loopback port (its arena state: rank 1200, 2 of 5 times used, defenders 1 and 2, five targets).
     [Collection("Engine")]
-    public class ArenaTests : IDisposable
+    public class ArenaTests : GameServerTest
     {
-        readonly List<int> levels = new List<int>();
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-        readonly Stubs.GameServer server;
-        readonly PlayerInfo player = mySingleton<PlayerInfo>.Instance;
         readonly MyArenaManager arena = mySingleton<MyArenaManager>.Instance;
 
-        public ArenaTests()
+        public ArenaTests() : base(strict: true)
         {
-            PlayerLoop.Reset();
-            Console.SetError(TextWriter.Synchronized(errors));
-            Application.SceneBuilder = level => { levels.Add(level); Program.BuildScene(level); };
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            MyNetManager.Instance.ip = "127.0.0.1";
-            MyNetManager.Instance.port = server.Port;
-            MyNetManager.Instance.heroController.GetHeroList();
+            Connect();
+            net.heroController.GetHeroList();
             Assert.True(PlayerLoop.WaitUntil(() => MyHeroManager.Instance.getHeroInfo(2).heroData != null, 10f), ServerLog);
             MyHeroManager.Instance.SetHeroFormation(BattleType.ArenaDefend, new[] { 1, 2, 0, 0, 0 });
             MyHeroManager.Instance.SetHeroFormation(BattleType.ArenaChallenge, new int[0]);
@@ -45,55 +25,9 @@ namespace Game.Tests
             arena.Challenged = false;
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-            Console.SetError(stderr);
-            Assert.False(errors.ToString().Contains("[Exception]"), errors.ToString());
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog + PlayerLoop.Screen());
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static bool Shows(string path, string text)
-        {
-            return PlayerLoop.Find(path) != null && PlayerLoop.Screen(path).Contains(text);
-        }
-
-        static string Screen(string path = "ui_Arena")
+        static new string Screen(string path = "ui_Arena")
         {
             return PlayerLoop.Screen(path);
-        }
-
-        int Count(string line)
-        {
-            return ServerLog.Split(line).Length - 1;
-        }
-
-        void Push(string toc, string json, Func<bool> done)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-            Until(done);
         }
 
         // a state pushed, then handled by the client (its log) and shown

@@ -9,78 +9,22 @@ namespace Game.Tests
     // Battles and dungeons against the game server stand-in on a free loopback port, with the host's scenes:
     // the endless entry, team selection, the battle scene and its pause menu, the result screens, the battle pools.
     [Collection("Engine")]
-    public class BattleTests : IDisposable
+    public class BattleTests : GameServerTest
     {
-        readonly List<int> levels = new List<int>();
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
-        readonly PlayerInfo player = mySingleton<PlayerInfo>.Instance;
-
         public BattleTests()
         {
-            PlayerLoop.Reset();
-            Application.SceneBuilder = level => { levels.Add(level); Program.BuildScene(level); };
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            mySingleton<MyNetManager>.Instance.ip = "127.0.0.1";
-            mySingleton<MyNetManager>.Instance.port = server.Port;
-            mySingleton<MyNetManager>.Instance.heroController.GetHeroList();
+            Connect();
+            net.heroController.GetHeroList();
             Assert.True(PlayerLoop.WaitUntil(() => MyHeroManager.Instance.getHeroInfo(2).heroData != null, 10f), ServerLog);
             player.level = 10;
             player.exp = 150;
             player.coin = 100;
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static void Run(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static T Show<T>(UIConfig config) where T : UIBase
-        {
-            T ui = MyUIManager.Instance.UI_Control.ShowUI(config) as T;
-            PlayerLoop.Wait(0.5f);
-            return ui;
-        }
-
-        void Push(string toc, string json, Func<bool> done)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static bool Shows(string path, string text)
-        {
-            return PlayerLoop.Find(path) != null && PlayerLoop.Screen(path).Contains(text);
-        }
-
         // the endless list with the server's state: 9001 passed and its chest opened, 9002 passed, 9003 not
         void OpenEndless()
         {
-            Show<UIEndless>(UIConfig.ui_Endless);
+            Open(UIConfig.ui_Endless);
             Assert.True(PlayerLoop.WaitUntil(() => Shows("Stages/Item0", "已通关"), 10f), ServerLog);
         }
 
@@ -97,7 +41,7 @@ namespace Game.Tests
             Assert.Contains("Item2/Icon  sprite:endless_shot_3", tiles);
             Assert.DoesNotContain("Item1/Passed", tiles);
 
-            Run("click Stages/Item2");
+            Do("click Stages/Item2");
             string entry = PlayerLoop.Screen("ui_EndlessEntry");
             Assert.Contains("\"巨龙巢穴\"", entry);
             Assert.Contains("\"共5波敌人\"", entry);
@@ -111,9 +55,9 @@ namespace Game.Tests
             Assert.DoesNotContain("ButtonClaim", entry);
             Assert.DoesNotContain("Passed", entry);
 
-            Run("click ButtonChallenge", "click Heroes/Item1", "click Heroes/Item0");
+            Do("click ButtonChallenge", "click Heroes/Item1", "click Heroes/Item0");
             Assert.Contains("TextCount  \"2/5\"", PlayerLoop.Screen("ui_Embattle"));
-            Run("click ui_Embattle/ButtonEnter");
+            Do("click ui_Embattle/ButtonEnter");
             Assert.True(PlayerLoop.WaitUntil(() => Application.loadedLevel == MyBattleManager.BattleScene, 10f), ServerLog);
             Assert.Contains("recv 25001 m_dungeon_enter_tos {\"battle_type\":0,\"dungeon_id\":9003,\"formation\":{\"type\":0,\"heroid\":[2,1]}}", ServerLog);
             Assert.Equal(new[] { 2, 1 }, MyHeroManager.Instance.GetFormation(BattleType.Endless));
@@ -121,9 +65,9 @@ namespace Game.Tests
 
             MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_Endless);
             Assert.True(PlayerLoop.WaitUntil(() => Shows("Stages/Item0", "已通关"), 10f), ServerLog);
-            Run("click Stages/Item1");
+            Do("click Stages/Item1");
             Assert.Contains("ButtonClaim  [click]", PlayerLoop.Screen("ui_EndlessEntry"));
-            Run("click ButtonClaim");
+            Do("click ButtonClaim");
             Assert.True(PlayerLoop.WaitUntil(() => Shows("ui_EndlessEntry", "\"已领取\""), 10f), ServerLog);
             Assert.Contains("recv 25007 m_dungeon_treasure_open_tos {\"treasure_id\":19002}", ServerLog);
             Assert.Null(PlayerLoop.Find("ui_EndlessEntry/ButtonClaim"));
@@ -135,12 +79,12 @@ namespace Game.Tests
         {
             MyHeroManager.Instance.SetHeroFormation(BattleType.Endless, new int[0]);
             OpenEndless();
-            Run("click Stages/Item1");
+            Do("click Stages/Item1");
             Push("m_dungeon_treasure_open_toc", "{\"result\":9,\"treasure_id\":19002}", () => Shows("UITextTint", "已经领取过了"));
             Assert.Contains("ButtonClaim  [click]", PlayerLoop.Screen("ui_EndlessEntry"));
             Assert.Equal(UIDungeonChapterNodeState.Current, MyDungeonManager.Instance.GetChestState(19002).state);
 
-            Run("click Stages/Item2", "click ButtonChallenge", "click ui_Embattle/ButtonEnter");
+            Do("click Stages/Item2", "click ButtonChallenge", "click ui_Embattle/ButtonEnter");
             Assert.Contains("\"请至少选择一名英雄出战\"", PlayerLoop.Screen("UITextTint"));
             Assert.DoesNotContain("recv 25001", ServerLog);
             Push("m_dungeon_enter_toc", "{\"result\":8,\"dungeon_id\":9003}", () => Shows("UITextTint", "材料不足"));
@@ -178,20 +122,20 @@ namespace Game.Tests
         public void ThePauseMenuResumesTogglesTheSoundAndQuitsToTheMainSceneReportingTheFailedLevel()
         {
             int resumed = 0;
-            UIBattleMenu menu = Show<UIBattleMenu>(UIConfig.ui_BattleMenu);
+            UIBattleMenu menu = Open<UIBattleMenu>(UIConfig.ui_BattleMenu);
             menu.ResumeHandler = () => resumed++;
-            Run("click ui_BattleMenu/ButtonResume");
+            Do("click ui_BattleMenu/ButtonResume");
             Assert.True(menu == null);
-            Show<UIBattleMenu>(UIConfig.ui_BattleMenu).ResumeHandler = () => resumed++;
-            Run("click UIRoot/UILayerMask_Popup/UIItem");
+            Open<UIBattleMenu>(UIConfig.ui_BattleMenu).ResumeHandler = () => resumed++;
+            Do("click UIRoot/UILayerMask_Popup/UIItem");
             Assert.Equal(2, resumed);
 
-            Show<UIBattleMenu>(UIConfig.ui_BattleMenu);
+            Open<UIBattleMenu>(UIConfig.ui_BattleMenu);
             Assert.Contains("toggle:on", PlayerLoop.Screen("ui_BattleMenu/ButtonSound"));
-            Run("click ui_BattleMenu/ButtonSound");
+            Do("click ui_BattleMenu/ButtonSound");
             Assert.True(MySoundManager.Instance.IsMuteSE && MySoundManager.Instance.IsMuteSound);
             Assert.Equal(1, PlayerPrefs.GetInt("mute_sound"));
-            Run("click ui_BattleMenu/ButtonSound");
+            Do("click ui_BattleMenu/ButtonSound");
             Assert.False(MySoundManager.Instance.IsMuteSound);
             Assert.Equal(0, PlayerPrefs.GetInt("mute_sound"));
 
@@ -202,7 +146,7 @@ namespace Game.Tests
             Console.SetError(analytics);
             try
             {
-                Run("click ui_BattleMenu/ButtonQuit");
+                Do("click ui_BattleMenu/ButtonQuit");
             }
             finally
             {
@@ -233,7 +177,7 @@ namespace Game.Tests
             Assert.Equal(180, player.exp);
             Assert.Contains("recv 23001", ServerLog);                         // the backpack is asked again
 
-            Run("click ui_BattleSucc/ButtonContinue");
+            Do("click ui_BattleSucc/ButtonContinue");
             Assert.Equal(new[] { 2 }, levels);
         }
 
@@ -257,7 +201,7 @@ namespace Game.Tests
             {
                 web.Stop();
             }
-            Run("click ui_BattleFailed/ButtonContinue");
+            Do("click ui_BattleFailed/ButtonContinue");
             Assert.Equal(new[] { 2 }, levels);
         }
 

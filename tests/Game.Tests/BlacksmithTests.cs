@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,60 +7,21 @@ namespace Game.Tests
     // (level 10, VIP 2, 100 coin), heroes and goods are asked as after entering the game. The stand-in's goods list
     // never changes, so a test lowers a piece locally first to see the reply's list bring it back.
     [Collection("Engine")]
-    public class BlacksmithTests : IDisposable
+    public class BlacksmithTests : GameServerTest
     {
         const string Strengthen = "ui_Blacksmith/Strengthen/";
         const string Upgrade = "ui_Blacksmith/Upgrade/";
         const string Resolve = "ui_Blacksmith/Resolve/";
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
-        readonly MyNetManager net = mySingleton<MyNetManager>.Instance;
 
         public BlacksmithTests()
         {
-            PlayerLoop.Reset();
-            MyUIManager.Instance.CreateUIRoot();
-            MySystemManager.Instance.InitManagers();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            net.ip = "127.0.0.1";
-            net.port = server.Port;
-            mySingleton<PlayerInfo>.Instance.level = 0;
+            Connect();
+            player.level = 0;
             net.playerController.GetPlayerInfo();
             net.heroController.GetHeroList();
             net.goodsController.GetGoodsList(GoodsLocation.Backpack);
             Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.Get(2) != null && MyHeroManager.Instance.getHeroInfo(1).heroData != null
-                && mySingleton<PlayerInfo>.Instance.level == 10, 10f));
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static string Screen(string path)
-        {
-            return PlayerLoop.Screen(path);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
+                && player.level == 10, 10f));
         }
 
         static GoodsNode Lower(int id)
@@ -72,27 +31,11 @@ namespace Game.Tests
             return node;
         }
 
-        int Count(string line)
+        void Open(int tab)
         {
-            return ServerLog.Split(line).Length - 1;
-        }
-
-        static void Open(int tab)
-        {
-            MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_Blacksmith);
-            PlayerLoop.Wait(0.5f);
+            Open(UIConfig.ui_Blacksmith);
             if (tab > 0)
                 Do("click ui_Blacksmith/TabButton/toggleBtns[" + tab + "]/uiItem");
-        }
-
-        bool Received(string line, int times = 1)
-        {
-            return PlayerLoop.WaitUntil(() => ServerLog.Split(line).Length > times, 10f);
-        }
-
-        static string Tint
-        {
-            get { return MyUIManager.Instance.UI_TextTint.gameObject.activeSelf ? Screen("UITextTint") : ""; }
         }
 
         [Fact]

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,62 +7,24 @@ namespace Game.Tests
     // The charge screen, VIP, first charge and the store purchase, after entering the main scene of the host
     // against the game server stand-in on a free loopback port.
     [Collection("Engine")]
-    public class ChargeTests : IDisposable
+    public class ChargeTests : GameServerTest
     {
         const string Charge = "UIRoot/UIControl/Layer0/ui_ChargeMain/";
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
         readonly MyChargeManager charge = mySingleton<MyChargeManager>.Instance;
         readonly control.PlayerController requests = mySingleton<MyNetManager>.Instance.playerController;
 
         public ChargeTests()
         {
-            PlayerLoop.Reset();
-            Application.SceneBuilder = Program.BuildScene;
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
             charge.FirstChargeState = MyChargeManager.FirstChargeStateDef.undefined;
             charge.FirstChargeClicked = false;
-            mySingleton<PlayerInfo>.Instance.vip_level = 0;
-            mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            Until(() => Application.loadedLevel == 2 && mySingleton<PlayerInfo>.Instance.vip_level == 2 && charge.FirstChargeState >= 0);
+            player.vip_level = 0;
+            Enter(() => player.vip_level == 2 && charge.FirstChargeState >= 0);
             PlayerLoop.WaitUntil(() => false, 0.5f);        // the other replies of the start arrive
         }
 
-        public void Dispose()
+        void Click(string path)
         {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        int Count(string text)
-        {
-            return ServerLog.Split(text).Length - 1;
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
-        }
-
-        static void Click(string path)
-        {
-            Assert.Equal("", PlayerLoop.Execute("click " + path));
-            PlayerLoop.Wait(0.5f);
+            Do("click " + path);
         }
 
         static string Row(int i)
@@ -76,8 +36,7 @@ namespace Game.Tests
         {
             requests.GetChargeState();
             Until(() => charge.GetChargeState() != null && charge.GetChargeState().acc_awards.Contains(2));
-            MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain);
-            PlayerLoop.Wait(0.5f);
+            Open(UIConfig.ui_ChargeMain);
         }
 
         [Fact]

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,69 +6,19 @@ namespace Game.Tests
     // The backpack and its requests against the game server stand-in: the goods list, heroes and formations are
     // asked as after entering the game, then the backpack is opened the way the host's `open ui_Backpack` does.
     [Collection("Engine")]
-    public class GoodsTests : IDisposable
+    public class GoodsTests : GameServerTest
     {
         const string Backpack = "ui_Backpack/";
         const string Detail = "ui_Backpack/Detail/";
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
-        readonly MyNetManager net = mySingleton<MyNetManager>.Instance;
 
         public GoodsTests()
         {
-            PlayerLoop.Reset();
-            MyUIManager.Instance.CreateUIRoot();
-            MySystemManager.Instance.InitManagers();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            net.ip = "127.0.0.1";
-            net.port = server.Port;
+            Connect();
             net.heroController.GetHeroList();
             net.heroController.GetFormation();
             net.goodsController.GetGoodsList(GoodsLocation.Backpack);
             Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.GetCountByTypeID(6101) > 0 && MyHeroManager.Instance.getHeroInfo(1).heroData != null, 10f));
-            MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_Backpack);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static string Screen(string path = null)
-        {
-            return PlayerLoop.Screen(path);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                PlayerLoop.Execute(command);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        bool Received(string line, int times = 1)
-        {
-            return PlayerLoop.WaitUntil(() => ServerLog.Split(line).Length > times, 10f);
-        }
-
-        static string Tint
-        {
-            get { return MyUIManager.Instance.UI_TextTint.gameObject.activeSelf ? Screen("UITextTint") : ""; }
+            Open(UIConfig.ui_Backpack);
         }
 
         [Fact]

@@ -9,87 +9,28 @@ namespace Game.Tests
     // The guild guard against the game server stand-in (level 12 with 300 of 320 exp, gold feed 1 of 3 used at VIP 2),
     // opened from my guild as a player does.
     [Collection("Engine")]
-    public class GuildGuardTests : IDisposable
+    public class GuildGuardTests : GameServerTest
     {
         const string Feed = "ui_GuildGuard/UIFeedGoods/";
         const string Gold = "ui_GuildGuard/UIFeedGold/";
 
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-        readonly Stubs.GameServer server;
         Stubs.GameServer failing;
 
-        public GuildGuardTests()
+        public GuildGuardTests() : base(strict: true)
         {
-            PlayerLoop.Reset();
-            Console.SetError(TextWriter.Synchronized(errors));
-            MyUIManager.Instance.CreateUIRoot();
-            MySystemManager.Instance.InitManagers();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            MyNetManager.Instance.ip = "127.0.0.1";
-            MyNetManager.Instance.port = server.Port;
+            Connect();
             MyGuildManage.Instance.FeedMessageBox = true;
-            PlayerInfo.Instance.vip_level = 2;
-            PlayerInfo.Instance.gold = 5000;
-            MyNetManager.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
+            player.vip_level = 2;
+            player.gold = 5000;
+            net.goodsController.GetGoodsList(GoodsLocation.Backpack);
             Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.Get(13) != null, 10f));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            server.Stop();
-            if (failing != null)
-                failing.Stop();
-            PlayerLoop.Reset();
-            Console.SetError(stderr);
-            Assert.False(errors.ToString().Contains("[Exception]"), errors.ToString());
+            failing?.Stop();
+            base.Dispose();
         }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static string Screen(string path = null)
-        {
-            return PlayerLoop.Screen(path);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), Screen());
-            PlayerLoop.Wait(0.5f);
-        }
-
-        void UntilServer(string line, int times = 1)
-        {
-            Assert.True(PlayerLoop.WaitUntil(() => Regex.Matches(ServerLog, Regex.Escape(line)).Count >= times, 10f), ServerLog);
-            Until(() => !MyUIManager.Instance.UI_TopTint.gameObject.activeSelf);
-        }
-
-        void Push(string toc, string json)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-            PlayerLoop.WaitUntil(() => false, 0.5f);
-        }
-
-        static string Tint { get { return MyUIManager.Instance.UI_TextTint.Text.text; } }
 
         static tk2dUIItem Press(string path)
         {

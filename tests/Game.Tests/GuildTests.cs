@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,89 +5,25 @@ namespace Game.Tests
 {
     // The guild screens against the game server stand-in (its guild templates), driven as a player does.
     [Collection("Engine")]
-    public class GuildTests : IDisposable
+    public class GuildTests : GameServerTest
     {
         const string Guild = "{\"guild_id\":1001,\"guild_name\":\"星辰公会\",\"icon\":1,\"notice\":\"欢迎\",\"member_num\":3,\"member_max\":20,\"master_id\":10001,\"level_limit\":10}";
 
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-        readonly Stubs.GameServer server;
         readonly MyGuildManage guild = MyGuildManage.Instance;
 
-        public GuildTests()
+        public GuildTests() : base(strict: true)
         {
-            PlayerLoop.Reset();
-            Console.SetError(TextWriter.Synchronized(errors));
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            MyNetManager.Instance.ip = "127.0.0.1";
-            MyNetManager.Instance.port = server.Port;
+            Connect();
             guild.CreateGuildData = new GuildCreateData();
             guild.Initialize();
             guild.MyGuildInfo = new proto.t_guild_info();
             guild.IsPoint = guild.IsSignPoint = guild.IsInit = guild.IsSign = false;
             guild.SearchText = null;
-            PlayerInfo.Instance.id = 10001;
-            PlayerInfo.Instance.gold = 5000;
+            player.id = 10001;
+            player.gold = 5000;
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-            Console.SetError(stderr);
-            Assert.False(errors.ToString().Contains("[Exception]"), errors.ToString());
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static string Screen { get { return PlayerLoop.Screen(); } }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), Screen);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        // the server answered and the busy banner of the request is gone
-        void UntilServer(string line)
-        {
-            Assert.True(PlayerLoop.WaitUntil(() => ServerLog.Contains(line), 10f), ServerLog);
-            Until(() => !MyUIManager.Instance.UI_TopTint.gameObject.activeSelf);
-        }
-
-        void Push(string toc, string json)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-        }
-
-        static UIBase Open(UIConfig config)
-        {
-            UIBase ui = MyUIManager.Instance.UI_Control.ShowUI(config);
-            PlayerLoop.Wait(0.5f);
-            return ui;
-        }
-
-        static string Tint { get { return MyUIManager.Instance.UI_TextTint.Text.text; } }
+        static new string Screen { get { return PlayerLoop.Screen(); } }
 
         void OpenMyGuild()
         {

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,60 +6,26 @@ namespace Game.Tests
     // Heroes, handbook, skills and hero cards against the game server stand-in, with the heroes and goods asked as
     // after entering the game; screens open as the host's `open` does, `back` is the host's (the top bar's) back button.
     [Collection("Engine")]
-    public class HeroesTests : IDisposable
+    public class HeroesTests : GameServerTest
     {
         const string Details = "ui_Heroes/Details/";
         const string Equips = "ui_Heroes/Equips/";
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
-        readonly MyNetManager net = mySingleton<MyNetManager>.Instance;
 
         public HeroesTests()
         {
-            PlayerLoop.Reset();
-            MyUIManager.Instance.CreateUIRoot();
-            MySystemManager.Instance.InitManagers();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            net.ip = "127.0.0.1";
-            net.port = server.Port;
-            PlayerInfo.Instance.level = 0;
+            Connect();
+            player.level = 0;
             net.playerController.GetPlayerInfo();       // level 10: the blacksmith's features are open
             net.heroController.GetHeroList();
             net.goodsController.GetGoodsList(GoodsLocation.Backpack);
             Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.Get(12) != null && MyHeroManager.Instance.getHeroInfo(1).heroData != null
-                && PlayerInfo.Instance.level == 10, 10f));
+                && player.level == 10, 10f));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            server.Stop();
             MyHeroManager.Instance.getHeroInfo(3).heroData = null;     // a card recruited him
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static string Screen(string path)
-        {
-            return PlayerLoop.Screen(path);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
+            base.Dispose();
         }
 
         // the server received the request and every request of its id is answered and handled
@@ -74,27 +38,10 @@ namespace Game.Tests
             PlayerLoop.Wait(0.5f);
         }
 
-        void Push(string toc, string json)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-            PlayerLoop.WaitUntil(() => false, 0.5f);
-        }
-
         static void Back()
         {
             Assert.Equal("", Program.Back(""));
             PlayerLoop.Wait(0.5f);
-        }
-
-        static void Open(UIConfig config)
-        {
-            MyUIManager.Instance.UI_Control.ShowUI(config);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static string Tint
-        {
-            get { return MyUIManager.Instance.UI_TextTint.gameObject.activeSelf ? Screen("UITextTint") : ""; }
         }
 
         [Fact]

@@ -11,46 +11,11 @@ namespace Game.Tests
     // The login scene as the host builds it, driven through the text screen, against the web and game server
     // stand-ins on free loopback ports.
     [Collection("Engine")]
-    public class LoginTests : IDisposable
+    public class LoginTests : GameServerTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer game;
-        Stubs.WebServer web;
-
         public LoginTests()
         {
-            PlayerLoop.Reset();
-            serverLog = TextWriter.Synchronized(log);
-            game = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            game.Start(0);
             PlayerPrefs.DeleteKey("player_server_id");
-            Application.SceneBuilder = Program.BuildScene;
-        }
-
-        public void Dispose()
-        {
-            if (web != null)
-                web.Stop();
-            game.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        void StartWeb(string folder = null, int port = 0)
-        {
-            web = new Stubs.WebServer(folder ?? Path.Combine(AppContext.BaseDirectory, "web"), game.Port, serverLog);
-            web.Start(port);
-            URL.GATEWAY_URL = "http://127.0.0.1:" + web.Port + "/gateway/gateway.zip";
-            URL.ACCOUNT_URL = "http://127.0.0.1:" + web.Port + "/account/";
         }
 
         // the host's start, until the account panel shows
@@ -217,7 +182,7 @@ namespace Game.Tests
             Choose(1, 2);
             Run("click ButtonEnter");
             Assert.Equal("127.0.0.1", mySingleton<MyNetManager>.Instance.ip);
-            Assert.Equal(game.Port, mySingleton<MyNetManager>.Instance.port);
+            Assert.Equal(server.Port, mySingleton<MyNetManager>.Instance.port);
             Assert.Equal(1, mySingleton<UserInfo>.Instance.server_id);
             Assert.True(PlayerLoop.WaitUntil(() => ServerLog.Contains("m_account_auth_tos") && ServerLog.Contains("GET /cdn/sounds/mainbgm.unity3d 200"), 10f), ServerLog);
         }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,58 +7,17 @@ namespace Game.Tests
     // The mailbox after entering the main scene against the game server stand-in (its mail templates: four mails,
     // two unread), opened the way the host's `open ui_Mailbox` does.
     [Collection("Engine")]
-    public class MailTests : IDisposable
+    public class MailTests : GameServerTest
     {
         const string Box = "ui_Mailbox/Content/";
         const string Mail = "ui_MailboxContent/";
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
         readonly MyMailManager mails = MyMailManager.Instance;
 
         public MailTests()
         {
-            PlayerLoop.Reset();
-            Application.SceneBuilder = Program.BuildScene;
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
             mails.InitMailList(new List<proto.t_mail_one>());
-            MyModelManager.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            Until(() => Application.loadedLevel == 2 && mails.GetMailList().Count == 4);
-            MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_Mailbox);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
-            PlayerLoop.Wait(0.5f);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
+            Enter(() => mails.GetMailList().Count == 4);
+            Open(UIConfig.ui_Mailbox);
         }
 
         // opens the mail of that row, waits for its read reply if it was unread, closes it by the mask

@@ -11,7 +11,7 @@ namespace Game.Tests
     // MyNetManager against the game server stand-in on a free loopback port. The controllers of the growth fund and
     // guild replies are replaced by ones whose models record what they parsed and where Update ran.
     [Collection("Engine")]
-    public class NetworkTests : IDisposable
+    public class NetworkTests : GameServerTest
     {
         class RecordingModel<T> : model.Model
         {
@@ -46,48 +46,27 @@ namespace Game.Tests
             }
         }
 
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly Stubs.GameServer server;
-        readonly MyNetManager net = mySingleton<MyNetManager>.Instance;
         readonly control.ActivityController activity;
         readonly control.GuildController guild;
 
         public NetworkTests()
         {
-            PlayerLoop.Reset();
-            mySingleton<MyUIManager>.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            net.ip = "127.0.0.1";
-            net.port = server.Port;
+            Connect();
             activity = net.activitycontroller;
             guild = net.guildController;
             net.activitycontroller = new RecordingActivityController();
             net.guildController = new RecordingGuildController();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             net.activitycontroller = activity;
             net.guildController = guild;
-            server.Stop();
-            PlayerLoop.Reset();
+            base.Dispose();
         }
 
         static UITopTint Banner { get { return mySingleton<MyUIManager>.Instance.UI_TopTint; } }
         static UIFatalMessage Fatal { get { return mySingleton<MyUIManager>.Instance.UI_FatalMessage; } }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
 
         [Fact]
         public void RequestReachesServerAndItsReplyRunsOnTheMainThread()

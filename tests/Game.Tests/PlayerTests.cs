@@ -8,22 +8,12 @@ namespace Game.Tests
     // Entering a server and the player requests, against the game server stand-in on a free loopback port
     // (its templates, some replaced by a test), with the host's scenes.
     [Collection("Engine")]
-    public class PlayerTests : IDisposable
+    public class PlayerTests : GameServerTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
         readonly string templates = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
-        Stubs.GameServer server;
-        readonly PlayerInfo player = mySingleton<PlayerInfo>.Instance;
 
-        public PlayerTests()
+        public PlayerTests() : base(false)
         {
-            PlayerLoop.Reset();
-            Application.SceneBuilder = Program.BuildScene;
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
             Directory.CreateDirectory(templates);
             foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "templates")))
                 File.Copy(file, Path.Combine(templates, Path.GetFileName(file)));
@@ -31,20 +21,10 @@ namespace Game.Tests
             player.level = 0;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            server.Stop();
+            base.Dispose();
             Directory.Delete(templates, true);
-            PlayerLoop.Reset();
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
         }
 
         // the stand-in with the reply of a template replaced: answers {"result": result}
@@ -53,15 +33,7 @@ namespace Game.Tests
             if (template != null)
                 File.WriteAllText(Path.Combine(templates, template + ".json"), File.ReadAllText(Path.Combine(templates, template + ".json"))
                     .Replace("\"result\": 1", "\"result\": " + result));
-            server = new Stubs.GameServer(templates, serverLog);
-            server.Start(0);
-        }
-
-        void Enter()
-        {
-            mySingleton<UserInfo>.Instance.accid = "tester";
-            mySingleton<UserInfo>.Instance.server_id = 3;
-            mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
+            Serve(templates);
         }
 
         static string Head { get { return PlayerLoop.Screen("UIRoot/UIMainMenu/UIHead"); } }

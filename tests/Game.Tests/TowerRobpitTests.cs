@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,83 +8,24 @@ namespace Game.Tests
     // The tower and chest screens, driven as a player does, and the robpit, task, daily activity and rank requests,
     // called as the code offers them, against the game server stand-in on a free loopback port.
     [Collection("Engine")]
-    public class TowerRobpitTests : IDisposable
+    public class TowerRobpitTests : GameServerTest
     {
-        readonly List<int> levels = new List<int>();
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-        readonly Stubs.GameServer server;
-        readonly PlayerInfo player = mySingleton<PlayerInfo>.Instance;
-        readonly MyNetManager net = mySingleton<MyNetManager>.Instance;
         readonly MyRobpitManager robpit = mySingleton<MyRobpitManager>.Instance;
 
-        public TowerRobpitTests()
+        public TowerRobpitTests() : base(strict: true)
         {
-            PlayerLoop.Reset();
-            Console.SetError(TextWriter.Synchronized(errors));
-            Application.SceneBuilder = level => { levels.Add(level); Program.BuildScene(level); };
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            net.ip = "127.0.0.1";
-            net.port = server.Port;
+            Connect();
             net.heroController.GetHeroList();
             Assert.True(PlayerLoop.WaitUntil(() => MyHeroManager.Instance.getHeroInfo(2).heroData != null, 10f), ServerLog);
             player.id = 10001;
             player.coin = player.exp = player.gold = 0;
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            PlayerLoop.Reset();
-            Console.SetError(stderr);
-            Assert.False(errors.ToString().Contains("[Exception]"), errors.ToString());
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        static void Run(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.Wait(0.5f);
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog);
-            PlayerLoop.Wait(0.5f);
-        }
-
         // a request: its tos as the stand-in logged it, then its reply handled (the busy banner closed)
         void Request(Action send, string sent)
         {
             send();
-            Until(() => ServerLog.Contains(sent) && !MyUIManager.Instance.UI_TopTint.gameObject.activeSelf);
-        }
-
-        void Push(string toc, string json, Func<bool> done)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-            Until(done);
-        }
-
-        static bool Shows(string path, string text)
-        {
-            return PlayerLoop.Find(path) != null && PlayerLoop.Screen(path).Contains(text);
+            UntilServer(sent);
         }
 
         void OpenTower()
@@ -105,17 +45,17 @@ namespace Game.Tests
             Assert.Contains("recv 14001 m_tower_team_tos {\"stage\":3}", ServerLog);
             Assert.Equal(3, MyBattleManager.Instance.TowerStage);
 
-            Run("click ui_Tower/ButtonChest");
+            Do("click ui_Tower/ButtonChest");
             Until(() => PlayerLoop.Find("ui_AwardPanel") != null);
             string awards = PlayerLoop.Screen("ui_AwardPanel");
             Assert.Contains("UIAwardItems/Icon  sprite:awardsmall_towercoin", awards);
             Assert.Contains("UIAwardItems/Count  \"x20\"", awards);
             Assert.Contains("UIAwardItems#2/Count  \"x1\"", awards);
             Assert.Equal(150, player.coin);
-            Run("click ui_AwardPanel/ButtonOk");
+            Do("click ui_AwardPanel/ButtonOk");
             Until(() => ServerLog.Split("recv 14002").Length == 3);     // the tower asks again when back on top
 
-            Request(() => Run("click ui_Tower/ButtonReset"), "recv 14006");
+            Request(() => Do("click ui_Tower/ButtonReset"), "recv 14006");
             Until(() => ServerLog.Split("recv 14002").Length == 4);
             Assert.Equal(4950, player.gold);
         }
@@ -124,7 +64,7 @@ namespace Game.Tests
         public void ChallengeEntersTheFloorWithTheChosenTeamAndTheResultCarriesTheAttributeCheck()
         {
             OpenTower();
-            Run("click ui_Tower/ButtonChallenge", "click Heroes/Item1", "click ui_Embattle/ButtonEnter");
+            Do("click ui_Tower/ButtonChallenge", "click Heroes/Item1", "click ui_Embattle/ButtonEnter");
             Until(() => Application.loadedLevel == MyBattleManager.BattleScene);
             Assert.Contains("recv 14003 m_tower_enter_tos {\"battle_type\":4,\"dungeon_id\":9101,\"formation\":{\"type\":4,\"heroid\":[2]}}", ServerLog);
             Assert.Equal(BattleType.Tower, MyBattleManager.Instance.battleType);
@@ -153,7 +93,7 @@ namespace Game.Tests
             Until(() => Shows("ui_Chest", "免费次数：2"));
             Assert.Contains("TextCost  \"280\"", PlayerLoop.Screen("ui_Chest"));
 
-            Run("click ui_Chest/ButtonOpen");
+            Do("click ui_Chest/ButtonOpen");
             Until(() => Shows("ui_AwardPanel", "\"x2\""));
             Assert.Equal(4720, player.gold);
             Assert.Contains("recv 23010", ServerLog);

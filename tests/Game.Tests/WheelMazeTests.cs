@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -9,88 +7,22 @@ namespace Game.Tests
     // The lucky wheel and the maze, in the main scene of the host against the game server stand-in (wheel: no spin used,
     // 12 stars; maze: on the start cell, 120 points, 5 rolls, 3 lives; a roll gives 1).
     [Collection("Engine")]
-    public class WheelMazeTests : IDisposable
+    public class WheelMazeTests : GameServerTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter serverLog;
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-        readonly Stubs.GameServer server;
-        readonly Stubs.WebServer web;
         readonly MyActivityManage activity = mySingleton<MyActivityManage>.Instance;
 
-        public WheelMazeTests()
+        public WheelMazeTests() : base(strict: true, realTime: true)
         {
-            PlayerLoop.Reset();
-            Console.SetError(TextWriter.Synchronized(errors));
-            Application.SceneBuilder = Program.BuildScene;
-            MySystemManager.Instance.InitManagers();
-            MyUIManager.Instance.CreateUIRoot();
-            PlayerLoop.Frame();
-            serverLog = TextWriter.Synchronized(log);
-            server = new Stubs.GameServer(Path.Combine(AppContext.BaseDirectory, "templates"), serverLog);
-            server.Start(0);
-            web = new Stubs.WebServer(Path.Combine(AppContext.BaseDirectory, "web"), 0, serverLog);
-            web.Start(0);
-            URL.CDN_URL = "http://127.0.0.1:" + web.Port + "/cdn/";
+            StartWeb();
             activity.OpenLucky = false;
             activity.SaveMazeBettle = false;
-            mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            Until(() => Application.loadedLevel == 2 && activity.OpenLucky);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-            web.Stop();
-            PlayerLoop.Reset();
-            Console.SetError(stderr);
-            Assert.False(errors.ToString().Contains("[Exception]"), errors.ToString());
-        }
-
-        string ServerLog
-        {
-            get
-            {
-                lock (serverLog)
-                    return log.ToString();
-            }
-        }
-
-        int Count(string text)
-        {
-            return ServerLog.Split(text).Length - 1;
-        }
-
-        void Until(Func<bool> done)
-        {
-            Assert.True(PlayerLoop.WaitUntil(done, 10f), ServerLog + PlayerLoop.Screen());
-            PlayerLoop.WaitUntil(() => false, 0.3f);
-        }
-
-        static void Do(params string[] commands)
-        {
-            foreach (string command in commands)
-                Assert.Equal("", PlayerLoop.Execute(command));
-            PlayerLoop.WaitUntil(() => false, 0.5f);
-        }
-
-        void Push(string toc, string json)
-        {
-            Assert.StartsWith("pushed", server.Execute("push " + toc + " " + json));
-        }
-
-        static string Screen(string path = null)
-        {
-            return PlayerLoop.Find(path ?? "UIRoot") == null ? "" : PlayerLoop.Screen(path);
+            Enter(() => activity.OpenLucky);
         }
 
         static GameObject LuckyDot
         {
             get { return UnityEngine.Object.FindObjectOfType<UIExtraGroupButton>().Container.Find("UIExtraLucky/Dot").gameObject; }
         }
-
-        static string Tint { get { return MyUIManager.Instance.UI_TextTint.Text.text; } }
 
         // a wheel turns on its real-time stopwatch: let it speed up, then run the frames of its slowing down
         static void Spin(int milliseconds)

@@ -14,6 +14,14 @@ public class MyFeatureManager : mySingleton<MyFeatureManager>
         }
         return true;
     }
+
+    /// <summary>A player change: the features that the new level opens start their guides.</summary>
+    public void UpdateLevel(int oldLevel, int level)
+    {
+        foreach (FeatureConfig config in mySingleton<MyConfigManager>.Instance.GetCollection<GameConfigCollection>("game").FeatureConfigList)
+            if (config.level > oldLevel && config.level <= level)
+                mySingleton<MyTutorialManager>.Instance.SendEvent(TutorialEventType.FeatureEnabled, config.id);
+    }
 }
 
 // 铁匠铺的子功能（ui_Blacksmith的sub）
@@ -31,6 +39,7 @@ public class FeatureJsonData
 
 public class FeatureConfig
 {
+    public int id;
     public UIConfig ui;
     public int sub;
     public int level;

@@ -2,10 +2,10 @@ using System.Collections;
 
 namespace model
 {
-    /// <summary>Entering a dungeon's battle: the battle scene loads with the formation of the battle's type.</summary>
+    /// <summary>Entering a dungeon's (or the tower's) battle: the battle scene loads with the formation of the battle's type.</summary>
     public class DungeonEnterModel : PlayerReplyModel<proto.m_dungeon_enter_toc>
     {
-        public DungeonEnterModel() : base(mypacket.PacketType.Dungeon_Enter) { }
+        public DungeonEnterModel(mypacket.PacketType id = mypacket.PacketType.Dungeon_Enter) : base(id) { }
 
         public override bool Update()
         {

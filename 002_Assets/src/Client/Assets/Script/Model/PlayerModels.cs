@@ -61,6 +61,7 @@ namespace model
         {
             proto.p_player p = _player ?? message.player_info;
             PlayerInfo info = mySingleton<PlayerInfo>.Instance;
+            int oldLevel = info.level;
             info.id = p.id;
             info.playerName = p.name;
             info.head = p.head;
@@ -74,6 +75,7 @@ namespace model
             info.energy_max = p.energy_max;
             info.last_vip_gift_time = p.last_vip_gift_time;
             UpdateHead();
+            mySingleton<MyFeatureManager>.Instance.UpdateLevel(oldLevel, p.level);
             return false;
         }
     }

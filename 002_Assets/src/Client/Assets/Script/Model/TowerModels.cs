@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 
 namespace model
@@ -40,21 +39,10 @@ namespace model
         }
     }
 
-    /// <summary>Entering a floor's battle: the battle scene loads with the tower's formation.</summary>
-    public class TowerEnterModel : PlayerReplyModel<proto.m_tower_enter_toc>
+    /// <summary>Entering a floor's battle: its reply has the fields of a dungeon's.</summary>
+    public class TowerEnterModel : DungeonEnterModel
     {
         public TowerEnterModel() : base(mypacket.PacketType.Tower_Enter) { }
-
-        public override bool Update()
-        {
-            if (Succeed(message.result, null))
-            {
-                mySingleton<MyBattleManager>.Instance.DungeonId = message.dungeon_id;
-                mySingleton<MyBattleManager>.Instance.battleType = (BattleType)message.battle_type;
-                mySingleton<MyBattleManager>.Instance.EnterBattleScene(new ArrayList(), new ArrayList(), new ArrayList());
-            }
-            return false;
-        }
     }
 
     /// <summary>A floor's battle result: the next floor, then the victory or defeat screen.</summary>

@@ -128,6 +128,7 @@ public class MyConfigManager : mySingleton<MyConfigManager>
                     ShopConfigList = Read<ShopJsonData>(name, "shop").rules,
                     FeatureConfigList = Read<FeatureJsonData>(name, "feature").rules,
                     ArenaRulesList = Read<ArenaJsonData>(name, "arena").rules,
+                    TutorialConfig = Read<TutorialJsonData>(name, "tutorial"),
                 };
         }
         return null;
@@ -171,4 +172,5 @@ public class GameConfigCollection
     public List<ShopConfig> ShopConfigList;
     public List<FeatureConfig> FeatureConfigList;
     public ArenaRules ArenaRulesList;
+    public TutorialJsonData TutorialConfig;
 }

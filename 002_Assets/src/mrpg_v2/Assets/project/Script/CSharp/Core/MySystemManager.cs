@@ -67,5 +67,6 @@ public class MySystemManager : MonoBehaviour
         mySingleton<MyChargeManager>.Instance.Initialize();
         mySingleton<MyArenaManager>.Instance.Initialize();
         MyShopManager.Instance.Initialize();
+        mySingleton<MyTutorialManager>.Instance.Initialize();
     }
 }
