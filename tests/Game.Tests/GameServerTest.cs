@@ -77,9 +77,8 @@ namespace Game.Tests
             mySingleton<UserInfo>.Instance.accid = "tester";
             mySingleton<UserInfo>.Instance.server_id = 3;
             mySingleton<MyModelManager>.Instance.AddModel(new model.ConnectServerModel("127.0.0.1", server.Port));
-            if (ready == null)
-                return;
-            Until(() => Application.loadedLevel == 2 && ready());
+            if (ready != null)
+                Until(() => Application.loadedLevel == 2 && ready());
         }
 
         protected string ServerLog

@@ -115,7 +115,7 @@ namespace Game.Tests
             Assert.DoesNotContain("recv 23012", ServerLog);
 
             server.Execute("push m_goods_get_goods_list_toc {\"goods_info\":[{\"id\":12,\"goods_tid\":6101,\"num\":1,\"star\":1},{\"id\":13,\"goods_tid\":5101,\"num\":2,\"star\":1}]}");
-            Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.Get(13) != null, 10f));
+            Assert.True(PlayerLoop.WaitUntil(() => MyGoodsManager.Instance.Get(13) != null && MyGoodsManager.Instance.Get(13).TypeId == 5101, 10f));
             PlayerLoop.Wait(0.5f);
             Do("click " + Backpack + "Content/Item0", "click " + Detail + "ButotnRight");
             Assert.True(Received("recv 23012 m_goods_open_box_tos {\"goods_id\":13}"), ServerLog);
