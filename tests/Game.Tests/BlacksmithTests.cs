@@ -151,7 +151,7 @@ namespace Game.Tests
             Do("click " + Resolve + "Container/ButtonUpgrade");
             Assert.True(Received("recv 23014 m_goods_resolve_tos {\"goods_id\":2}"), ServerLog);
             Assert.True(Received("recv 23001 ", 2), ServerLog);
-            PlayerLoop.Wait(0.5f);
+            PlayerLoop.WaitUntil(() => false, 0.5f);    // the reply, in real time
             Assert.Contains("Container_None", Screen(Resolve));
 
             Do("click " + Resolve + "EquipListPanel/EquipList/Item1", "click " + Resolve + "Container/ButtonUpgrade");
@@ -160,7 +160,7 @@ namespace Game.Tests
             Assert.True(Received("recv 23014 m_goods_resolve_tos {\"goods_id\":4}"), ServerLog);
             Assert.Equal(2, Count("recv 23014 "));
             Assert.True(Received("recv 23001 ", 3), ServerLog);
-            PlayerLoop.Wait(0.5f);
+            PlayerLoop.WaitUntil(() => false, 0.5f);    // the reply, in real time
             Assert.Contains("toggleBtns[2]  toggle:on", Screen("ui_Blacksmith/TabButton"));
             Assert.Contains("Container_None", Screen(Resolve));
         }

@@ -78,7 +78,7 @@ namespace Game.Tests
             Do("click " + sell + "ButtonSell");
             Assert.True(Received("recv 23008 m_goods_shop_sell_tos {\"goods_id\":10,\"num\":30}"), ServerLog);
             Assert.True(Received("recv 23001 ", 2), ServerLog);
-            PlayerLoop.Wait(0.5f);
+            PlayerLoop.WaitUntil(() => false, 0.5f);    // the reply, in real time
             Assert.Null(PlayerLoop.Find("ui_GoodsSell"));
             Assert.Contains("Item9/Count  \"30\"", Screen(Backpack + "Content"));
         }
@@ -95,7 +95,7 @@ namespace Game.Tests
 
             Do("click " + Backpack + "Content/Item10", "click " + Detail + "ButotnRight");
             Assert.True(Received("recv 23012 m_goods_open_box_tos {\"goods_id\":11}"), ServerLog);
-            PlayerLoop.Wait(1f);
+            Until(() => Shows("ui_AwardPanel", "宝箱开出"));
             string panel = Screen("ui_AwardPanel");
             Assert.Contains("Title  \"宝箱开出\"", panel);
             Assert.Contains("UIAwardItems/Icon  sprite:awardsmall_coin", panel);     // goods 1 is coin
