@@ -67,7 +67,7 @@ public static class Program
         return "";
     }
 
-    // hold PATH SECONDS: a finger kept down on the item that long, then lifted
+    // hold PATH SECONDS: a finger kept down on the item that long, the screen shown then, and lifted
     static string Hold(string args)
     {
         string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -76,8 +76,9 @@ public static class Program
         if (item == null || !item.Press())
             return "usage: hold PATH SECONDS (PATH: an item to click)";
         PlayerLoop.Wait(float.Parse(words[1]));
+        string held = PlayerLoop.Screen();      // what shows only while the finger is down
         item.Release();
-        return "";
+        return "while held:\n" + held;
     }
 
     // 002_Assets/src/Assets of the checkout, above the executable or the current folder

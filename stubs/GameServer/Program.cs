@@ -40,8 +40,15 @@ namespace Stubs
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
-                if (line.Trim().Length > 0)
-                    Console.WriteLine(game.Execute(line));
+                try
+                {
+                    if (line.Trim().Length > 0)
+                        Console.WriteLine(game.Execute(line));
+                }
+                catch (Newtonsoft.Json.JsonException e)     // a typo in the json: said, and it serves on
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
             }
             // with its input at an end it serves until killed
             if (line == null)

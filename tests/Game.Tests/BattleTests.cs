@@ -25,6 +25,8 @@ namespace Game.Tests
         void OpenEndless()
         {
             Open(UIConfig.ui_Endless);
+            Assert.True(Received("send 25003") && Received("send 25006"), ServerLog);   // not an earlier test's states
+            PlayerLoop.WaitUntil(() => false, 0.5f);    // the replies, in real time
             Assert.True(PlayerLoop.WaitUntil(() => Shows("Stages/Item0", "已通关"), 10f), ServerLog);
         }
 

@@ -32,7 +32,7 @@ namespace Game.Tests
             Assert.Contains("Item1/Stars/Stars[1]  sprite:star_off", screen);
             Assert.Contains("Item5/Color  sprite:fragment_frame_4", screen);
             Assert.Contains("Item5/Count  \"12\"", screen);
-            Assert.Contains("Item7/FragmentTag  sprite:equip_soulstone_tag", screen);
+            Assert.Contains("Item7/CornerMask/FragmentTag  sprite:equip_soulstone_tag", screen);
             Assert.DoesNotContain("Item0/Count", screen);
             Assert.Equal(new[] { 1, 2, 0, 0, 0 }, MyHeroManager.Instance.GetFormation(BattleType.ArenaDefend));
 
@@ -50,6 +50,7 @@ namespace Game.Tests
                 Do("click " + Backpack + "Content/" + items[i]);
                 Assert.Contains("ButotnRight  [click] \"" + buttons[i] + "\"", Screen(Detail));
             }
+            Assert.DoesNotContain("FragmentTag", Screen(Detail));     // the fragment's tag went with its corner
             Do("click " + Backpack + "Content/Item9");
             Assert.Contains("ButtonSingle  [click] \"出售\"", Screen(Detail));
             Assert.Contains("Count  \"拥有30件\"", Screen(Detail));
@@ -169,7 +170,7 @@ namespace Game.Tests
             Assert.Equal(14, pairs.attributes[7]);
             Assert.False(attributes.GetStrengthenValues(sword, 6, pairs));     // past the last level: base values
             Assert.Equal(50, pairs.attributes[2]);
-            Assert.Null(attributes.GetStrengthenNode(12, GoodsColor.Orange, 1));
+            Assert.Null(attributes.GetStrengthenNode(12, GoodsColor.Orange, 6));
 
             Assert.Equal(1200, attributes.GetGoodsUpgradeConfig(GoodsColor.Purple, 3).num);
             Assert.Null(attributes.GetGoodsUpgradeConfig(GoodsColor.Purple, 6));

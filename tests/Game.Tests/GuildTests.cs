@@ -222,7 +222,9 @@ namespace Game.Tests
             Assert.Contains("recv 22018 m_guild_change_auto_deal_tos {\"auto_deal\":1}", ServerLog);
             Assert.Contains("toggle:on", PlayerLoop.Screen("ui_GuildManage/AutoDeal"));
 
-            Do("click ui_GuildManage/LevelLimitBtn", "type ui_GuildChangeText/TextInput 25", "click ui_GuildChangeText/ButtonOK");
+            Do("click ui_GuildManage/LevelLimitBtn", "type ui_GuildChangeText/TextInput ab", "click ui_GuildChangeText/ButtonOK");
+            Assert.Equal("请输入数字", Tint);                       // not a number: not sent, the pop-up stays
+            Do("type ui_GuildChangeText/TextInput 25", "click ui_GuildChangeText/ButtonOK");
             UntilServer("send 22019");
             Assert.Contains("recv 22019 m_guild_change_level_limit_tos {\"level_limit\":25}", ServerLog);
             Assert.Contains("\"申请等级限制：20\"", Screen);

@@ -76,6 +76,7 @@ namespace Game.Tests
             Assert.Contains("<color=#888888>2件： 生命+200</color>", detail);
             Do("click ui_Heroes/MenuListEquip/UIItem_Action");
             Received("recv 20004 m_hero_equip_tos {\"hero_id\":1,\"goods_id\":2}");
+            Until(() => PlayerLoop.Find(Details + "HeroEquips[0]/hero_equipon") != null);     // the slot's effect
             Assert.Contains("HeroEquips[0]/Icon/Icon  sprite:Item1002", Screen(Details));
             Assert.Contains("<color=#00ff00>2件： 生命+200</color>", Screen(Equips + "DetailContainer/Property"));   // the suit now worn
             Assert.DoesNotContain("Item1002", Screen(Equips + "EquipList"));
@@ -186,7 +187,7 @@ namespace Game.Tests
             Assert.Contains("Content_Heroes/Item0/HeroIcon  sprite:1", page);      // worn by the swordsman
             Assert.Contains("FragmentIcon/Icon  sprite:Item1003", page);
             Assert.Contains("Content_Dungeons/Item0/DungeonName  \"骷髅墓穴\"", page);
-            Assert.Contains("Content_Dungeons/Item1/Icon/FragmentTag  sprite:fragment_tag", page);
+            Assert.Contains("Content_Dungeons/Item1/Icon/CornerMask/FragmentTag  sprite:fragment_tag", page);
             Assert.Contains("Content_Ways/Item1/ObjectTower  \"爬塔\"", page);
             Back();
             Do("click ui_Handbook/Equips/Item4");

@@ -52,6 +52,7 @@ namespace model
             if (message.result == (int)proto.ResultTips.succeed)
             {
                 HeroInfo hero = mySingleton<MyHeroManager>.Instance.getHeroInfo(message.hero_id);
+                hero.heroData = GameUtility.CloneOf(hero.heroData);    // 换成新的数据，界面比较新旧
                 GoodsNode goods = mySingleton<MyGoodsManager>.Instance.Get(message.goods_id);
                 int slot = goods.Config.subtype - 10;   // equips[i]是部位i+10
                 while (hero.heroData.equips.Count <= slot)

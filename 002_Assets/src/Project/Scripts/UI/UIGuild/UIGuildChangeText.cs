@@ -78,7 +78,7 @@ public class UIGuildChangeText : UIPopBase
     /// </summary>
     private void OnTextChange(tk2dUITextInputEx input = null)
     {
-        if (_inputType == GuildInputType.guild_level || _inputType == GuildInputType.guild_war_change_max || _inputType == GuildInputType.guild_war_setting_limitlevel)
+        if (IntInput)
         {
             ButtonToggleOk.IsOn = !string.IsNullOrEmpty(TextInput.Text) && TextInput.Text != _inputTextData.input && isInt(TextInput.Text);
         }
@@ -90,7 +90,7 @@ public class UIGuildChangeText : UIPopBase
 
     private void OnButtonClick(tk2dUIItem item)
     {
-        if (item == ButtonOK)
+        if (item == ButtonOK && (!IntInput || isInt(TextInput.Text)))
         {
             if (string.IsNullOrEmpty(_inputTextData.input)  ||  _inputType != GuildInputType.none)
             {
@@ -118,6 +118,12 @@ public class UIGuildChangeText : UIPopBase
         {
 	        Close();
         }
+    }
+
+    // 输入的是数字（等级、人数）
+    private bool IntInput
+    {
+        get { return _inputType == GuildInputType.guild_level || _inputType == GuildInputType.guild_war_change_max || _inputType == GuildInputType.guild_war_setting_limitlevel; }
     }
 
 	private bool isInt(string str)
