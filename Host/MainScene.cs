@@ -12,7 +12,7 @@ public static class MainScene
         new GameObject("RoleName").AddComponent<TextMesh>().transform.parent = head.transform;
         new GameObject("VipLevel").AddComponent<tk2dTextMesh>().transform.parent = head.transform;
         GameObject tray = Add("UI/UIExtraGroupButton", menu).GetComponent<UIExtraGroupButton>().Container.gameObject;
-        foreach (string entry in new[] { "DayLogin", "RankActivity", "LoginAwards", "Lucky" })
+        foreach (string entry in new[] { "DayLogin", "RankActivity", "LoginAwards", "Lucky", "Maze" })
             Add("UI/UIExtra" + entry, tray);
         Object.Instantiate(Resources.Load("Scene/SceneBuildingControl")).name = "SceneBuildingControl";
     }

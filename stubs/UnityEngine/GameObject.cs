@@ -227,12 +227,9 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
-            if (activeInHierarchy)
+            for (Transform t = ownTransform; t != null; t = t.parent)
             {
-                for (Transform t = ownTransform; t != null; t = t.parent)
-                {
-                    received |= Messages.SendToObject(t.gameObject, methodName, value);
-                }
+                if (t.gameObject.activeInHierarchy) received |= Messages.SendToObject(t.gameObject, methodName, value);
             }
             Messages.CheckReceiver(received, methodName, this, options);
         }

@@ -29,22 +29,28 @@ namespace Game.Tests
             return tray.Container.Find(entry + "/Dot").gameObject;
         }
 
+        // the shown buttons of the tray with their places
+        string Row()
+        {
+            return string.Join(" ", tray.Container.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name + ":" + t.localPosition.x));
+        }
+
         [Fact]
-        public void TheTrayAsksForTheDayLoginStateLaysOutItsButtonsAndClosesWhenAScreenOpensOnANewLayer()
+        public void TheTrayShowsTheOpenActivitiesClosesUpWhenOneEndsAndClosesWhenAScreenOpensOnANewLayer()
         {
             Assert.Contains("ButtonOff  [click] \"活动\"", Screen());
             Do("click UIExtraGroupButton/ButtonOff");
             Until(() => Count("send 29006") == 1 && Dot("UIExtraDayLogin").activeSelf);
             Assert.True(tray.IsShow);
-            Assert.Equal(new[] { 0f, 100f, 200f, 300f }, tray.Container.Cast<Transform>().Select(t => t.localPosition.x));
-            Assert.Contains("UIExtraLoginAwards  [click] \"登录奖励\"", Screen());
+            Until(() => Row() == "UIExtraDayLogin:0 UIExtraRankActivity:100 UIExtraLoginAwards:200 UIExtraLucky:300 UIExtraMaze:400");
+            Assert.Contains("UIExtraMaze  [click] \"迷宫\"", Screen());
 
-            Do("click UIExtraRankActivity");
+            Push("m_day_login_state_toc", "{\"day\":8}");
+            Until(() => Row() == "UIExtraRankActivity:0 UIExtraLoginAwards:100 UIExtraLucky:200 UIExtraMaze:300");
+            Do("click UIExtraMaze");
             Assert.False(tray.IsShow);
-            Assert.NotNull(PlayerLoop.Find("UIControl/Layer1/ui_RankActivity"));
-            Do("click ui_RankActivity/CloseBtn");
-            Assert.Contains("ButtonOff  [click] \"活动\"", Screen());
-            Assert.DoesNotContain("UIExtraDayLogin", Screen());
+            Assert.NotNull(PlayerLoop.Find("UIControl/Layer1/ui_CheckerBoard"));
+            Assert.DoesNotContain("UIExtraMaze", Screen());
         }
 
         [Fact]

@@ -47,6 +47,7 @@ namespace model
                     }
                     mySingleton<MyTrackPointManager>.Instance.EnqueueType(TrackPointType.DayLoginPoint);
                 }
+                mySingleton<MyTrackPointManager>.Instance.EnqueueType(TrackPointType.DayLogin);
             }
             
             return false;

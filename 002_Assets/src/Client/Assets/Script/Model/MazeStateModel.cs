@@ -35,6 +35,7 @@ namespace model
             {
                 mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(message.result));
             }
+            mySingleton<MyTrackPointManager>.Instance.EnqueueType(TrackPointType.Maze);
 
 
             return false;

@@ -1,10 +1,12 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// 活动栏的一个按钮：点击在新层打开Screen；Point的红点亮着时显示Dot
+/// 活动栏的一个按钮：OpenPoint的点都亮着时显示（没有时一直显示），点击在新层打开Screen；Point的红点亮着时显示Dot
 /// </summary>
 public class UIExtraGroupEntry : MonoBehaviour {
     public UIConfig Screen;
+    public TrackPointType[] OpenPoint = new TrackPointType[0];
     public TrackPointType Point;
     public GameObject Dot;
 
@@ -24,7 +26,8 @@ public class UIExtraGroupEntry : MonoBehaviour {
     }
 
     void OnTrackDetect(TrackPointType type) {
-        if (type == Point)
-            Dot.SetActive(mySingleton<MyTrackPointManager>.Instance.IsOn(Point));
+        MyTrackPointManager points = mySingleton<MyTrackPointManager>.Instance;
+        Dot.SetActive(points.IsOn(Point));
+        gameObject.SetActive(Array.TrueForAll(OpenPoint, p => points.IsOn(p)));
     }
 }
