@@ -1,5 +1,5 @@
 // The battle scene: the UI root, the HUD (counters and hero bar), the GameFactory (tagged, its own root), then the
-// battle's heroes. There is no fight: the battle ends by its result reply or the pause menu's quit.
+// fight's stand-in (Fight.cs) with the battle's heroes.
 using UnityEngine;
 
 public static class BattleScene
@@ -9,7 +9,7 @@ public static class BattleScene
         GameObject root = MyUIManager.Instance.CreateUIRoot();
         Object.Instantiate(Resources.Load("Battle/GameFactory"));
         Add("UI/UIGroupBattle", root);
-        MyBattleManager.Instance.CreateHeroes(Add("UI/UIBattleHeroList", root).GetComponent<UIBattleHeroList>());
+        Fight.Begin(Add("UI/UIBattleHeroList", root).GetComponent<UIBattleHeroList>());
     }
 
     static GameObject Add(string prefab, GameObject parent)

@@ -1,7 +1,7 @@
 // The start of the game: what Unity does before and between the game's own scripts. It points the engine at
 // the Assets folder, builds each scene the game loads (1 login, 2 main, 3 battle), starts the managers and hands the
 // console to the text screen. `open UICONFIG` stands in for the buttons of screens that open others, `swipe PATH DX DY` for a drag,
-// `hold PATH SECONDS` for a long press, `back` for the back button of the top bar.
+// `hold PATH SECONDS` for a long press, `back` for the back button of the top bar, `win` / `lose` for the fight's end.
 using System;
 using System.IO;
 using UnityEngine;
@@ -17,6 +17,8 @@ public static class Program
         PlayerLoop.AddCommand("hold", Hold);
         PlayerLoop.AddCommand("swipe", Swipe);
         PlayerLoop.AddCommand("back", Back);
+        PlayerLoop.AddCommand("win", args => Fight.End(1));
+        PlayerLoop.AddCommand("lose", args => Fight.End(0));
         MySystemManager.Instance.InitManagers();
         Application.LoadLevel(LoginScene.Level);
         PlayerLoop.Run(Console.In, Console.Out);

@@ -109,7 +109,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChallengingATargetPicksATeamAndEntersTheArenaBattle()
+        public void ChallengingATargetPicksATeamEntersTheArenaBattleAndWinShowsItsResult()
         {
             OpenArena();
             Do("click ChallengeTargets/Item2", "click ButtonChallenge", "click ui_Embattle/Heroes/Item1", "click ui_Embattle/ButtonEnter");
@@ -121,6 +121,10 @@ namespace Game.Tests
             Assert.True(arena.Challenged);
             Assert.Equal(3, arena.TimesLeft);             // read again: the state is asked again
             Until(() => Count("recv 28001") == 2);
+
+            Assert.Equal("", Fight.End(1));
+            UntilServer("recv 28003 m_arena_challenge_result_tos {\"battle_result\":1}");
+            Until(() => Shows("ui_BattleSucc", "Heroes/Item0/Level  \"8\""));
         }
 
         [Fact]

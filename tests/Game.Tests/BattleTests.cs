@@ -119,6 +119,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFightRunsTheClockUntilPausedFillsTheHeroesMpAndAReadyHeroUsesHisSkill()
+        {
+            MyHeroManager.Instance.SetHeroFormation(BattleType.Endless, new[] { 1, 2 });
+            Push("m_dungeon_enter_toc", "{\"dungeon_id\":9003}", () => Application.loadedLevel == MyBattleManager.BattleScene);
+            PlayerLoop.Wait(5f);
+            string hud = Screen("UIRoot");
+            Assert.Contains("Text_Timer  \"00:05\"", hud);
+            Assert.Contains("Text_Stage  \"1/5\"", hud);
+            Assert.Contains("UIBattleHero1/HpprogressBar  progress:1.00", hud);
+            Assert.Contains("UIBattleHero1/MpProgressBar  progress:1.00", hud);
+
+            Assert.Equal("", PlayerLoop.Execute("click UIBattleHero0"));
+            Hero hero = GameObject.Find("Hero0").GetComponent<Hero>();
+            Assert.Equal("skill1", hero.CurrentAnimation);
+            Assert.Equal(0, hero.Mp);
+
+            Open(UIConfig.ui_BattleMenu);
+            PlayerLoop.Wait(2f);
+            Assert.Contains("Text_Timer  \"00:05\"", Screen("UIGroupBattle"));
+            Do("click ui_BattleMenu/ButtonResume");
+            PlayerLoop.Wait(0.5f);
+            Assert.Contains("Text_Timer  \"00:06\"", Screen("UIGroupBattle"));
+        }
+
+        [Fact]
         public void ThePauseMenuResumesTogglesTheSoundAndQuitsToTheMainSceneReportingTheFailedLevel()
         {
             int resumed = 0;
@@ -157,11 +182,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VictoryShowsTheGainsTheMergedDropsAndTheHeroesExpAndContinueReturns()
+        public void WinShowsTheGainsTheMergedDropsAndTheHeroesExpAndContinueReturns()
         {
-            MyHeroManager.Instance.getHeroInfo(2).heroData.level = 4;     // 4 -> 5 takes the 800 exp of green's level 4
-            Push("m_dungeon_finish_toc", "{\"hero_list\":[{\"id\":1,\"hero_tid\":1,\"level\":10,\"star\":2,\"color\":3,\"exp\":120,\"exp_max\":300},"
-                + "{\"id\":2,\"hero_tid\":2,\"level\":5,\"star\":1,\"color\":2,\"exp\":90,\"exp_max\":300}]}", () => PlayerLoop.Find("ui_BattleSucc") != null);
+            Push("m_dungeon_enter_toc", "{\"dungeon_id\":9003}", () => Application.loadedLevel == MyBattleManager.BattleScene);
+            Assert.Equal("", Fight.End(1));
+            UntilServer("recv 25002 m_dungeon_finish_tos {\"battle_result\":1}");
+            Until(() => PlayerLoop.Find("ui_BattleSucc") != null);
 
             string succ = PlayerLoop.Screen("ui_BattleSucc");
             Assert.Contains("TextLevel  \"Lv.10\"", succ);
@@ -172,13 +198,13 @@ namespace Game.Tests
             Assert.Contains("Drops/Item2/Count  \"5\"", succ);
             Assert.Null(PlayerLoop.Find("ui_BattleSucc/Drops/Item3"));
             Assert.Contains("Heroes/Item0/ExpChange  \"Exp +70\"", succ);
-            Assert.Contains("Heroes/Item1/ExpChange  \"Exp +840\"", succ);
+            Assert.Contains("Heroes/Item1/ExpChange  \"Exp +1640\"", succ);     // 8 -> 9 takes the 1600 exp of green's level 8
             Assert.Contains("Heroes/Item0/ProgressBar  progress:0.40", succ);
             Assert.Equal(180, player.exp);
             Assert.Contains("recv 23001", ServerLog);                         // the backpack is asked again
 
             Do("click ui_BattleSucc/ButtonContinue");
-            Assert.Equal(new[] { 2 }, levels);
+            Assert.Equal(new[] { 3, 2 }, levels);
         }
 
         [Fact]

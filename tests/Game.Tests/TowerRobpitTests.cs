@@ -83,6 +83,11 @@ namespace Game.Tests
                 + "\"mon_list\":[{\"hero_id\":101,\"hp\":500,\"energy\":30}],\"attr_check\":{\"hero_id_list\":[2],\"att_before_list\":[110],"
                 + "\"att_after_list\":[110],\"hp_before_list\":[1200],\"hp_after_list\":[700]}}", ServerLog);
             Assert.Equal(4, MyBattleManager.Instance.TowerStage);
+            string succ = Screen("ui_BattleSucc");
+            Assert.Contains("Heroes/Item0/Level  \"8\"", succ);               // the tower formation's
+            Assert.Contains("Drops/Item0/Icon  sprite:Item1003", succ);
+            Assert.Contains("TextExp  \"+180\"", succ);
+            Assert.Contains("TextCoin  \"180\"", succ);
             Assert.Equal(180, player.coin);
         }
 

@@ -96,13 +96,7 @@ namespace Game.Tests
         {
             MyHeroManager.Instance.SetHeroFormation(BattleType.Maze, new[] { 0, 1, 2, 0, 0 });
             Push("m_dungeon_enter_toc", "{\"battle_type\":1,\"dungeon_id\":9001}", () => Application.loadedLevel == MyBattleManager.BattleScene);
-            foreach (string slot in new[] { "UIBattleHero1", "UIBattleHero0" })       // the archer (type 2), the swordsman (type 1)
-            {
-                UIBattleHero hero = GameObject.Find(slot).GetComponent<UIBattleHero>();
-                hero.setMp(1000);                 // as the fight does
-                hero.setUse(true);
-            }
-            PlayerLoop.Wait(0.5f);
+            PlayerLoop.Wait(5f);          // the fight makes the skills of the archer (type 2) and the swordsman (type 1) ready
             string bar = Screen("UIBattleHeroList");
             Assert.Contains("UIBattleHero0/Tutorial  [guide] 点击英雄，释放技能", bar);
             Assert.DoesNotContain("UIBattleHero1/Tutorial", bar);

@@ -62,8 +62,17 @@ namespace proto
         [ProtoMember(1)] public int result;
         [ProtoMember(2)] public int dungeon_id;
     }
-    [ProtoContract] public partial class m_arena_challenge_result_tos : Extensible { }
-    [ProtoContract] public partial class m_arena_challenge_result_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_arena_challenge_result_tos : Extensible
+    {
+        [ProtoMember(1)] public int battle_result;
+    }
+    [ProtoContract]
+    public partial class m_arena_challenge_result_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int battle_result;
+    }
     [ProtoContract] public partial class m_arena_challenge_time_reset_tos : Extensible { }
     [ProtoContract]
     public partial class m_arena_challenge_time_reset_toc : Extensible

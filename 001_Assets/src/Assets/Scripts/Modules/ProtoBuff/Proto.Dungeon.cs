@@ -22,7 +22,11 @@ namespace proto
         [ProtoMember(2)] public int battle_type;
         [ProtoMember(3)] public int dungeon_id;
     }
-    [ProtoContract] public partial class m_dungeon_finish_tos : Extensible { }
+    [ProtoContract]
+    public partial class m_dungeon_finish_tos : Extensible
+    {
+        [ProtoMember(1)] public int battle_result;
+    }
     [ProtoContract]
     public partial class m_dungeon_finish_toc : Extensible
     {

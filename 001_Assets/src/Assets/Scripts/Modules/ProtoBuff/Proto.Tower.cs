@@ -56,6 +56,7 @@ namespace proto
         [ProtoMember(2)] public int battle_result;
         [ProtoMember(3)] public int stage;
         [ProtoMember(4)] public List<p_player> player_change = new List<p_player>();
+        [ProtoMember(5)] public List<p_dungeon_drops> drops = new List<p_dungeon_drops>();
     }
     [ProtoContract] public partial class m_tower_open_treasure_tos : Extensible { }
     [ProtoContract]

@@ -15,6 +15,8 @@ namespace control
                     return new model.ArenaInfoModel();
                 case mypacket.PacketType.Arena_Challenge:
                     return new model.ArenaChallengeModel();
+                case mypacket.PacketType.Arena_Challenge_Result:
+                    return new model.ArenaChallengeResultModel();
                 case mypacket.PacketType.Arena_Challenge_Time_Reset:
                     return new model.ArenaTimeResetModel();
                 case mypacket.PacketType.Arena_Challenge_Times_Reset:
@@ -64,6 +66,13 @@ namespace control
             tos.target_id = targetId;
             tos.hero_ids.AddRange(heroes);
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Arena_Challenge, tos, true);
+        }
+
+        public void ChallengeResult(int result)
+        {
+            proto.m_arena_challenge_result_tos tos = new proto.m_arena_challenge_result_tos();
+            tos.battle_result = result;
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Arena_Challenge_Result, tos, true);
         }
 
         public void GetRankList()

@@ -1,6 +1,6 @@
 namespace control
 {
-    /// <summary>The dungeon messages: entering a battle and its result, the dungeons passed, the chests opened and opening one.</summary>
+    /// <summary>The dungeon messages: entering a battle and ending it, the dungeons passed, the chests opened and opening one.</summary>
     public class DungeonController : control.Controller
     {
         public DungeonController()
@@ -35,6 +35,13 @@ namespace control
             tos.formation.type = (int)type;
             tos.formation.heroid.AddRange(heroIds);
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Dungeon_Enter, tos, true);
+        }
+
+        public void FinishDungeonRequest(int result)
+        {
+            proto.m_dungeon_finish_tos tos = new proto.m_dungeon_finish_tos();
+            tos.battle_result = result;
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Dungeon_Finish, tos, true);
         }
 
         public void GetDungeonState()

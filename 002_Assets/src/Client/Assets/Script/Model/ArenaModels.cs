@@ -110,6 +110,19 @@ namespace model
         }
     }
 
+    /// <summary>A challenge's result: the victory screen with the challenge's heroes, or the defeat screen.</summary>
+    public class ArenaChallengeResultModel : PlayerReplyModel<proto.m_arena_challenge_result_toc>
+    {
+        public ArenaChallengeResultModel() : base(mypacket.PacketType.Arena_Challenge_Result) { }
+
+        public override bool Update()
+        {
+            if (Succeed(message.result, null))
+                DungeonFinishModel.ShowResult(message.battle_result, null, null, null);
+            return false;
+        }
+    }
+
     public class ArenaRankListModel : PlayerReplyModel<proto.m_arena_rank_list_toc>
     {
         public ArenaRankListModel() : base(mypacket.PacketType.Arena_Rank_List) { }

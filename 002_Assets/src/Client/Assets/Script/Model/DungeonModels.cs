@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 
 namespace model
 {
@@ -26,23 +27,32 @@ namespace model
 
         public override bool Update()
         {
-            if (message.result == (int)proto.ResultTips.succeed && message.battle_result == 1)
-            {
-                UIBattleSucc succUI = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_BattleSucc, (int)LayerDepth.NormalUI) as UIBattleSucc;
-                succUI.SetHeroes(message.hero_list);
-                succUI.SetDrops(message.drops);
-                if (message.player_change.Count > 0)
-                {
-                    PlayerInfo player = mySingleton<PlayerInfo>.Instance;
-                    succUI.SetDropCount(message.player_change[0].level, message.player_change[0].exp - player.exp, message.player_change[0].coin - player.coin);
-                }
-            }
-            else if (message.result == (int)proto.ResultTips.succeed)
-            {
-                mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_BattleFailed, (int)LayerDepth.NormalUI);
-            }
+            if (message.result == (int)proto.ResultTips.succeed)
+                ShowResult(message.battle_result, message.hero_list, message.drops, message.player_change);
             Succeed(message.result, message.player_change);
             return false;
+        }
+
+        /// <summary>The victory screen (the heroes with their new data, else those of the battle's formation; the drops; the
+        /// player's level, exp and coin gained) or the defeat screen.</summary>
+        internal static void ShowResult(int battle_result, List<proto.p_hero> heroes, List<proto.p_dungeon_drops> drops, List<proto.p_player> player_change)
+        {
+            if (battle_result != 1)
+            {
+                mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_BattleFailed, (int)LayerDepth.NormalUI);
+                return;
+            }
+            UIBattleSucc succUI = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_BattleSucc, (int)LayerDepth.NormalUI) as UIBattleSucc;
+            if (heroes != null)
+                succUI.SetHeroes(heroes);
+            else
+                succUI.SetHeroes(mySingleton<MyHeroManager>.Instance.GetFormation(mySingleton<MyBattleManager>.Instance.battleType));
+            succUI.SetDrops(drops);
+            if (player_change != null && player_change.Count > 0)
+            {
+                PlayerInfo player = mySingleton<PlayerInfo>.Instance;
+                succUI.SetDropCount(player_change[0].level, player_change[0].exp - player.exp, player_change[0].coin - player.coin);
+            }
         }
     }
 

@@ -45,18 +45,20 @@ namespace model
         public TowerEnterModel() : base(mypacket.PacketType.Tower_Enter) { }
     }
 
-    /// <summary>A floor's battle result: the next floor, then the victory or defeat screen.</summary>
+    /// <summary>A floor's battle result: the next floor, then the victory screen (the tower formation's heroes, drops, exp
+    /// and coin) or the defeat screen.</summary>
     public class TowerBattleInfoModel : PlayerReplyModel<proto.m_tower_battle_info_toc>
     {
         public TowerBattleInfoModel() : base(mypacket.PacketType.Tower_Battle_Info) { }
 
         public override bool Update()
         {
-            if (Succeed(message.result, message.player_change))
+            if (message.result == (int)proto.ResultTips.succeed)
             {
                 mySingleton<MyBattleManager>.Instance.TowerStage = message.stage;
-                mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(message.battle_result == 1 ? UIConfig.ui_BattleSucc : UIConfig.ui_BattleFailed);
+                DungeonFinishModel.ShowResult(message.battle_result, null, message.drops, message.player_change);
             }
+            Succeed(message.result, message.player_change);
             return false;
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public enum BattleType
@@ -33,9 +34,11 @@ public class MyBattleManager : mySingleton<MyBattleManager>
         (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading).LoadScene(BattleScene);
     }
 
-    /// <summary>The battle's heroes (the battle scene calls it once built): one Hero, and one slot of the hero bar, per hero of the formation.</summary>
-    public void CreateHeroes(UIBattleHeroList heroBar)
+    /// <summary>The battle's heroes (the battle scene calls it once built): one Hero, and one slot of the hero bar (a click on
+    /// it calls skill), per hero of the formation.</summary>
+    public List<Hero> CreateHeroes(UIBattleHeroList heroBar, System.Action<UIBattleHero> skill)
     {
+        List<Hero> heroes = new List<Hero>();
         int count = 0;
         foreach (int id in mySingleton<MyHeroManager>.Instance.GetFormation(battleType))
         {
@@ -50,8 +53,10 @@ public class MyBattleManager : mySingleton<MyBattleManager>
             GameObject slot = Object.Instantiate(Resources.Load("UI/UIBattleHero")) as GameObject;
             slot.name = "UIBattleHero" + count;
             heroBar.AddHeroUI(slot, count++);
-            slot.GetComponent<UIBattleHero>().SetData(hero, null);
+            slot.GetComponent<UIBattleHero>().SetData(hero, skill);
+            heroes.Add(hero);
         }
         heroBar.ActiveUI();
+        return heroes;
     }
 }
