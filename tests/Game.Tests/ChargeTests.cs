@@ -182,5 +182,28 @@ namespace Game.Tests
             Assert.False(shops.ShopAvailable(ShopID.Mystery));
             Assert.Equal(2, Count("recv 23005"));
         }
+
+        [Fact]
+        public void TheMysteryShopsBuildingOpensItsTabWhereGoodsAreBoughtAndRefreshed()
+        {
+            const string Shop = "UIRoot/UIControl/Layer0/ui_ShopTabbed/";
+            server.Execute("push m_goods_shop_open_toc");
+            Until(() => SceneBuildingControl.Instance.MysteryShop.activeSelf);
+            Click("SceneBuildingControl/MysteryShop");
+            Until(() => Shows(Shop + "Content/Item3", "\"疾风靴\""));
+            Assert.Contains("toggle:on", Screen(Shop + "TabButton/toggleBtns[1]"));
+            Assert.Contains("\"强化石\"", Screen(Shop + "Content/Item0"));
+            Assert.Contains("\"50\"", Screen(Shop + "ButtonRefresh/RefreshCost"));
+
+            Click(Shop + "Content/Item0/UIItem");
+            Until(() => Shows(Shop + "Money", "\"95\""));
+            Assert.Contains("recv 23006 m_goods_shop_buy_tos {\"shop_id\":2,\"goods_tid\":5002}", ServerLog);
+            Click(Shop + "ButtonRefresh");
+            Until(() => Shows(Shop + "Content/Item0", "\"凤羽冠碎片\""));
+            Assert.Contains("recv 23007 m_goods_shop_refresh_tos {\"shop_id\":2}", ServerLog);
+            Assert.Contains("\"50\"", Screen(Shop + "Money"));
+            server.Execute("push m_goods_shop_refresh_toc {\"result\":3}");
+            Until(() => Tint == "金币不足");
+        }
     }
 }

@@ -77,10 +77,31 @@ namespace proto
     {
         [ProtoMember(1)] public t_goods_shop_info shop_info;
     }
-    [ProtoContract] public partial class m_goods_shop_buy_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_buy_toc : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_refresh_tos : Extensible { }
-    [ProtoContract] public partial class m_goods_shop_refresh_toc : Extensible { }
+    [ProtoContract]
+    public partial class m_goods_shop_buy_tos : Extensible
+    {
+        [ProtoMember(1)] public int shop_id;
+        [ProtoMember(2)] public int goods_tid;
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_buy_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public int shop_id;
+        [ProtoMember(3)] public List<p_player> player_change = new List<p_player>();
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_refresh_tos : Extensible
+    {
+        [ProtoMember(1)] public int shop_id;
+    }
+    [ProtoContract]
+    public partial class m_goods_shop_refresh_toc : Extensible
+    {
+        [ProtoMember(1)] public int result;
+        [ProtoMember(2)] public List<p_player> player_change = new List<p_player>();
+        [ProtoMember(3)] public t_goods_shop_info shop_info;
+    }
     [ProtoContract]
     public partial class m_goods_shop_sell_tos : Extensible
     {

@@ -23,6 +23,10 @@ namespace control
                     return new model.GoodsSellModel();
                 case mypacket.PacketType.Goods_Shop_Info:
                     return new model.ShopInfoModel();
+                case mypacket.PacketType.Goods_Shop_Buy:
+                    return new model.ShopBuyModel();
+                case mypacket.PacketType.Goods_Shop_Refresh:
+                    return new model.ShopRefreshModel();
                 case mypacket.PacketType.Goods_Shop_Open:
                     return new model.ShopOpenModel();
                 case mypacket.PacketType.Goods_Treasurebox_Info:
@@ -80,6 +84,16 @@ namespace control
         public void GetShopInfo(int shopId)
         {
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Info, new proto.m_goods_shop_info_tos { shop_id = shopId }, false);
+        }
+
+        public void Shop_Buy(int shopId, int goodsTid)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Buy, new proto.m_goods_shop_buy_tos { shop_id = shopId, goods_tid = goodsTid }, true);
+        }
+
+        public void Shop_Refresh(int shopId)
+        {
+            mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Goods_Shop_Refresh, new proto.m_goods_shop_refresh_tos { shop_id = shopId }, true);
         }
 
         public void Shop_Sell(int goodsId, int num)

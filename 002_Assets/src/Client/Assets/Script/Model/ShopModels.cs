@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 
 namespace model
@@ -9,7 +10,7 @@ namespace model
     public class ShopInfoModel : Model
     {
         public ShopID ShopID;
-        proto.m_goods_shop_info_toc message;
+        public proto.m_goods_shop_info_toc message;
 
         public override bool Update()
         {
@@ -28,6 +29,32 @@ namespace model
         {
             message = (proto.m_goods_shop_info_toc)mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, new proto.m_goods_shop_info_toc(), typeof(proto.m_goods_shop_info_toc));
             myDebug.ProtoLog((int)mypacket.PacketType.Goods_Shop_Info, message, 2);
+        }
+    }
+
+    /// <summary>商店购买: the player change is applied, the screens of that shop are told.</summary>
+    public class ShopBuyModel : GoodsResultModel<proto.m_goods_shop_buy_toc>
+    {
+        public ShopBuyModel() : base(mypacket.PacketType.Goods_Shop_Buy) { }
+        protected override int Result { get { return message.result; } }
+        protected override List<proto.p_player> PlayerChange { get { return message.player_change; } }
+
+        protected override void OnSucceed()
+        {
+            mySingleton<MyModelManager>.Instance.AddModel(new ShopInfoModel { ShopID = (ShopID)message.shop_id }, false);
+        }
+    }
+
+    /// <summary>商店刷新: the player change is applied, the shop's new goods go as a shop info.</summary>
+    public class ShopRefreshModel : GoodsResultModel<proto.m_goods_shop_refresh_toc>
+    {
+        public ShopRefreshModel() : base(mypacket.PacketType.Goods_Shop_Refresh) { }
+        protected override int Result { get { return message.result; } }
+        protected override List<proto.p_player> PlayerChange { get { return message.player_change; } }
+
+        protected override void OnSucceed()
+        {
+            mySingleton<MyModelManager>.Instance.AddModel(new ShopInfoModel { message = new proto.m_goods_shop_info_toc { shop_info = message.shop_info } }, false);
         }
     }
 

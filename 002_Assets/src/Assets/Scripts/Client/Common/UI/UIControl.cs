@@ -39,12 +39,14 @@ public class UIControl : MonoBehaviour
         LayerChangeSignal.Dispatch(CurrentLayer);
     }
 
-    // depth: LayerDepth.NormalUI (0) at every caller but UIArena's exchange shop (2); no screen reads it yet
+    // depth: LayerDepth.NormalUI (0) at every caller but UIArena's exchange shop (2); a tabbed screen takes it as its tab
     public UIBase ShowUI(UIConfig config, int depth = (int)LayerDepth.NormalUI)
     {
         UIBase ui = UIFactory.Instance.CreateUI(config);
         if (ui == null)
             return null;
+        if (ui is ITabbed)
+            (ui as ITabbed).SetTab(depth);
         CurrentLayer.Add(ui);
         ActiveTop();
         ui.Show();
