@@ -75,8 +75,8 @@ namespace Game.Tests
             Assert.Contains("物理攻击+154", detail);
             Assert.Contains("<color=#888888>2件： 生命+200</color>", detail);
             Do("click ui_Heroes/MenuListEquip/UIItem_Action");
+            Until(() => PlayerLoop.Find(Details + "HeroEquips[0]/hero_equipon") != null);     // the slot's effect, a second long
             Received("recv 20004 m_hero_equip_tos {\"hero_id\":1,\"goods_id\":2}");
-            Until(() => PlayerLoop.Find(Details + "HeroEquips[0]/hero_equipon") != null);     // the slot's effect
             Assert.Contains("HeroEquips[0]/Icon/Icon  sprite:Item1002", Screen(Details));
             Assert.Contains("<color=#00ff00>2件： 生命+200</color>", Screen(Equips + "DetailContainer/Property"));   // the suit now worn
             Assert.DoesNotContain("Item1002", Screen(Equips + "EquipList"));
