@@ -61,9 +61,10 @@ public static class Program
         string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject found = words.Length == 3 ? PlayerLoop.Find(words[0]) : null;
         tk2dUIItem item = found == null ? null : found.GetComponent<tk2dUIItem>();
-        if (item == null || !item.Press())
+        float dx = 0f, dy = 0f;
+        if (item == null || !float.TryParse(words[1], out dx) || !float.TryParse(words[2], out dy) || !item.Press())
             return "usage: swipe PATH DX DY (PATH: an item to click)";
-        Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f);
+        Input.mousePosition = new Vector3(dx, dy, 0f);
         item.Release();
         Input.mousePosition = Vector3.zero;
         return "";
@@ -75,9 +76,10 @@ public static class Program
         string[] words = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         GameObject found = words.Length == 2 ? PlayerLoop.Find(words[0]) : null;
         tk2dUIItem item = found == null ? null : found.GetComponent<tk2dUIItem>();
-        if (item == null || !item.Press())
+        float seconds = 0f;
+        if (item == null || !float.TryParse(words[1], out seconds) || !item.Press())
             return "usage: hold PATH SECONDS (PATH: an item to click)";
-        PlayerLoop.Wait(float.Parse(words[1]));
+        PlayerLoop.Wait(seconds);
         string held = PlayerLoop.Screen();      // what shows only while the finger is down
         item.Release();
         return "while held:\n" + held;

@@ -195,7 +195,7 @@ namespace Game.Tests
             Assert.Contains("recv 29012 m_rank_activity_get_rank_award_tos {\"award_id\":2}", ServerLog);
             Assert.Contains("Count  \"x300\"", Screen("ui_AwardPanel"));
             Assert.Contains("Icon  sprite:Item1003", Screen("ui_AwardPanel"));
-            Assert.Equal(0, hub.TabBtn.SelectedIndex);
+            Assert.Equal(1, hub.TabBtn.SelectedIndex);              // the viewed tab stays
 
             Push("m_rank_activity_state_toc", "{\"result\":2}");
             Until(() => !hub.TabBtn.ToggleBtns[1].gameObject.activeSelf);

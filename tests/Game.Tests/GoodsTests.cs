@@ -188,6 +188,14 @@ namespace Game.Tests
             Assert.Null(attributes.GetCurrentSuitConfig(hero));
             hero.heroData.equips[0].id = 2;
             Assert.Equal(2, attributes.GetCurrentSuitConfig(hero).suit_num);
+            GoodsConfig crown = MyGoodsManager.Instance.GetGoodsConfig(1004);
+            crown.suit_id = 2;                                  // a piece of another suit counts for its own
+            hero.heroData.equips[2].id = 4;
+            attributes.CheckHeroSuit(hero, out suitId, out suitNum);
+            crown.suit_id = 0;
+            hero.heroData.equips[2].id = 0;
+            Assert.Equal(1, suitId);
+            Assert.Equal(2, suitNum);
             Assert.Equal("[2件： 生命+200]\n(3件： 物理攻击+40 暴击+2%)\n", GameUtility.GetSuitPropDesc(node, hero, "[{0}]", "({0})"));
 
             Assert.Equal(1200, hero.FinalAttrs.attributes[(int)AttributeID.Hp]);   // the server's stats

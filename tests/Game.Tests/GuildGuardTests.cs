@@ -205,6 +205,13 @@ namespace Game.Tests
             Do("click " + Gold + "CloseBtn");
             Assert.Null(PlayerLoop.Find("ui_GuildGuard/UIFeedGold"));
             UntilServer("send 22025", 2);
+
+            MyUIManager.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard).Close();      // replies with the guard closed
+            Push("m_guild_guard_feed_gold_state_toc", "{\"state\":{\"times\":1}}");
+            Push("m_guild_guard_state_toc", "{}");
+            Push("m_guild_guard_feed_goods_toc", "{\"result\":5}");
+            Assert.Equal("等级不足", Tint);
+            Push("m_guild_guard_feed_gold_toc", "{}", () => PlayerInfo.Instance.gold == 4960);
         }
     }
 }

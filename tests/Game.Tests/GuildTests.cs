@@ -62,7 +62,9 @@ namespace Game.Tests
 
             Do("click ui_Guild/SearchTextBtn");
             Assert.Contains("\"公会名称\"", PlayerLoop.Screen("ui_GuildChangeText"));
-            Do("type ui_GuildChangeText/TextInput 风暴", "click ui_GuildChangeText/ButtonOK");
+            Do("type ui_GuildChangeText/TextInput 风暴");
+            Assert.Contains("toggle:on", PlayerLoop.Screen("ui_GuildChangeText/ButtonOK"));      // the keyboard's text was told
+            Do("click ui_GuildChangeText/ButtonOK");
             Assert.Null(PlayerLoop.Find("ui_GuildChangeText"));
             Assert.Contains("\"风暴\"", PlayerLoop.Screen("ui_Guild/SearchInput"));
 
@@ -275,6 +277,22 @@ namespace Game.Tests
             Until(() => ServerLog.Split("recv 22001").Length > asked);
             Assert.Equal("你的申请已通过，已加入公会：龙之谷", Tint);
             Assert.Null(PlayerLoop.Find("ui_Guild"));
+        }
+
+        [Fact]
+        public void RepliesReachTheirScreenUnderAnotherAndChangeNothingWithItClosed()
+        {
+            EnterGuild();
+            foreach (string toc in new[] { "m_guild_apply_toc", "m_guild_apply_list_toc", "m_guild_deal_apply_toc", "m_guild_event_list_toc",
+                "m_guild_change_auto_deal_toc", "m_guild_change_player_msg_toc", "m_guild_create_toc", "m_guild_leave_toc", "m_guild_change_master_toc" })
+                Push(toc, "{}");
+            Assert.True(guild.IsGuild);
+
+            Open(UIConfig.ui_GuildSign);
+            UntilServer("send 22023");
+            Open(UIConfig.ui_GuildCreate);                      // over the sign window
+            Push("m_guild_sign_state_toc", "{\"sign_state\":1}");
+            Until(() => !guild.IsSignPoint);
         }
 
         [Fact]

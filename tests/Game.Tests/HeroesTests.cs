@@ -221,12 +221,12 @@ namespace Game.Tests
             Assert.True(PlayerLoop.Find("ui_CardAcquired/HeroContainer").activeSelf);
             Assert.NotNull(MyHeroManager.Instance.getHeroInfo(3).heroData);
 
-            Do("click ui_CardAcquired/Button");       // the next card: the swordsman is owned
+            Do("click ui_CardAcquired/Title/Button");       // the next card: the swordsman is owned
             Received("recv 20007 m_hero_use_card_tos {\"goods_id\":21,\"goods_tid\":5301}");
             Assert.Contains("StoneDesc  \"已拥有该英雄，自动转化为10个灵魂石\"", Screen("ui_CardAcquired"));
             Assert.Null(PlayerLoop.Find("ui_CardAcquired/Title"));
 
-            Do("click ui_CardAcquired/Button");
+            Do("click ui_CardAcquired/UIItem");       // a tap closes the soul stones
             Received("recv 23009 ");       // closed: is a chest free?
             Assert.Null(PlayerLoop.Find("ui_CardAcquired"));
             Assert.Contains("Item2/Name  \"Lv.1 法师\"", Screen("ui_Heroes/HeroList"));

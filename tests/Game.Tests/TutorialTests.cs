@@ -77,7 +77,7 @@ namespace Game.Tests
             Push("m_goods_get_goods_list_toc", "{\"goods_info\":[{\"id\":20,\"goods_tid\":5303,\"num\":1,\"star\":1}]}");
             Open(UIConfig.ui_Heroes);
             Until(() => Shows("ui_CardAcquired", "Button/Tutorial  [guide] 点击确定，获得英雄"));
-            Do("click ui_CardAcquired/Button");
+            Do("click ui_CardAcquired/Title/Button");
             Until(() => PlayerLoop.Find("ui_CardAcquired") == null);
             Assert.True(tutorials.IsFinishedTrigger(5));
 

@@ -101,6 +101,7 @@ namespace Game.Tests
             Until(() => !activity.OpenLucky);
             Do("click UIExtraGroupButton/ButtonOff");
             Assert.False(LuckyDot.activeSelf);
+            Push("m_lucky_wheel_get_award_toc", "{}", () => PlayerInfo.Instance.gold == 4980);     // claimed with the wheel closed
 
             MyUIManager.Instance.UI_Control.ShowUI(UIConfig.ui_Thanksgiving);
             Until(() => Screen("ui_Thanksgiving").Contains("FreeText"));

@@ -141,7 +141,7 @@ public class UIActivityGoodsList : MonoBehaviour
 					_Template.transform.localPosition = new Vector3(Gap.x*(i+1) + ItemSize.x*(i+1), 0, 0);
 				}else
 				{
-					_Template.transform.localPosition = new Vector3(0, Gap.y*(i+1) + ItemSize.y*(i+1)*-1F, 0);
+					_Template.transform.localPosition = new Vector3(0, Gap.y*(i+1) + ItemSize.y*(i+1), 0);
 				}
 				
 				_Template.transform.localScale = Vector3.one;
@@ -162,7 +162,7 @@ public class UIActivityGoodsList : MonoBehaviour
 			}
 		}
 		
-		ClickItem(_Template.GetComponent<UIDayLoginGoodsItem>());
+		ClickItem(GridList[GridList.Count-1].GetComponent<UIDayLoginGoodsItem>());
 		
 		GoodsOne.SetData(_list[_list.Count-1]);
 	}

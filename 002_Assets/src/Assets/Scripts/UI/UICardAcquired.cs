@@ -278,13 +278,12 @@ public class UICardAcquired : UIPanelBase, ITutorialActivator
 
     public void ShowHeroStones(int typeid, int number)
     {
-        _step = ProgressStep.Stones;
-
         var config = mySingleton<MyHeroManager>.Instance.GetHeroConfig(_current.Config.other_data);
         StoneDesc.text = string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("card_acquired_desc"), number);
         StoneContainer.SetActive(true);
         _cardUsed = false;
         ShowHero(config);
+        _step = ProgressStep.Stones;
         Title.SetActive(false);
     }
 

@@ -293,6 +293,7 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
     {
 		suit_id = 0;
 		suit_num = 0;
+		Dictionary<int, int> counts = new Dictionary<int, int>();     // pieces of each suit; the suit with the most counts
     	if(hero != null && hero.heroData != null) {
 			foreach (proto.p_hero_equip equip in hero.heroData.equips)
 			{
@@ -301,8 +302,14 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 					GoodsNode goods = MyGoodsManager.Instance.Get(equip.id);
 					if (goods != null && goods.Config.suit_id > 0)
 					{
-						suit_id = goods.Config.suit_id;
-						suit_num += 1;
+						int num;
+						counts.TryGetValue(goods.Config.suit_id, out num);
+						counts[goods.Config.suit_id] = ++num;
+						if (num > suit_num)
+						{
+							suit_id = goods.Config.suit_id;
+							suit_num = num;
+						}
 					}
 				}
 			}    		
@@ -315,6 +322,7 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
     	suit_num = 0;
     	if(hero != null && hero.heroData != null) {
 			int suit_id = 0;
+			Dictionary<int, int> counts = new Dictionary<int, int>();
 			foreach (proto.p_hero_equip equip in hero.heroData.equips)
 			{
 				if (equip.id > 0)
@@ -322,8 +330,14 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 					GoodsNode goods = MyGoodsManager.Instance.Get(equip.id);
 					if (goods != null && goods.Config.suit_id > 0)
 					{
-						suit_id = goods.Config.suit_id;
-						suit_num += 1;
+						int num;
+						counts.TryGetValue(goods.Config.suit_id, out num);
+						counts[goods.Config.suit_id] = ++num;
+						if (num > suit_num)
+						{
+							suit_id = goods.Config.suit_id;
+							suit_num = num;
+						}
 					}
 				}
 			}

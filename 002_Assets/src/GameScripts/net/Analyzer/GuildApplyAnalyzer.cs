@@ -16,8 +16,9 @@ namespace model
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 			{
-				UIGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuild;
-				ui.setJoin(message.guild_info, message.result);
+				UIGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_Guild) as UIGuild;
+				if(ui != null)
+					ui.setJoin(message.guild_info, message.result);
 			}
 
 			return false;

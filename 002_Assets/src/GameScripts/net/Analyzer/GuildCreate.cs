@@ -19,7 +19,8 @@ namespace model
 				if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 				{
 					UICreateGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildCreate) as UICreateGuild;
-					ui.setGuild(message.guild_info, message.result);
+					if(ui != null)
+						ui.setGuild(message.guild_info, message.result);
 				}
 			}
 

@@ -16,8 +16,9 @@ namespace model
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 			{
-				UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildManage;
-				ui.setDealApply(message.result);
+				UIGuildManage ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildManage) as UIGuildManage;
+				if(ui != null)
+					ui.setDealApply(message.result);
 			}
 
 			return false;

@@ -16,13 +16,13 @@ namespace model
 		{
 			if(message.result == 1)
 			{
-				UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
-				if(message.crit > 1 && message.state.Count == 1)
+				UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
+				if(ui != null && message.crit > 1 && message.state.Count == 1)
 				{
 					ui.UIFeedGold.ShowCrit(message.crit, message.state[0].times);
 				}
 
-				if(message.state.Count == 1)
+				if(ui != null && message.state.Count == 1)
 				{
 					ui.UIFeedGold.SetState(message.state[0]);
 				}

@@ -14,8 +14,9 @@ namespace model
 
 		public override bool Update()
 		{
-			UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
-			ui.UIFeedGold.SetState(message.state);
+			UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
+			if(ui != null)
+				ui.UIFeedGold.SetState(message.state);
 			
 			return false;
 		}

@@ -14,15 +14,17 @@ namespace model
 
 		public override bool Update()
 		{
-			UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
+			UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
 				
 			if(message.result == 1)
 			{
-				ui.UIFeedGoods.FeedResult(true);
+				if(ui != null)
+					ui.UIFeedGoods.FeedResult(true);
             }
 			else
 			{
-				ui.UIFeedGoods.FeedResult(false);
+				if(ui != null)
+					ui.UIFeedGoods.FeedResult(false);
 				
 				mySingleton<MyUIManager>.Instance.UI_TextTint.Show(
 					mySingleton<MyLanguageManager>.Instance.GetServerNotice(message.result));

@@ -16,8 +16,9 @@ namespace model
 		{
 			if(message.result == 1)
 			{
-				UIGuildGuard ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildGuard) as UIGuildGuard;
-				ui.SetState(message.guard_state);
+				UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
+				if(ui != null)
+					ui.SetState(message.guard_state);
 			}
 			else
 			{

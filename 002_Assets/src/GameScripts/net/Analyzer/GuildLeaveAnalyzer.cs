@@ -17,7 +17,8 @@ namespace model
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 			{
 				UIMyGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildMine) as UIMyGuild;
-				ui.setLeaveGuild(message.result);
+				if(ui != null)
+					ui.setLeaveGuild(message.result);
 			}
 			return false;
 		}

@@ -17,7 +17,8 @@ namespace model
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 			{
 				UIMyGuild ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildMine) as UIMyGuild;
-				ui.setMemberList(message.member_list, message.result);
+				if(ui != null)
+					ui.setMemberList(message.member_list, message.result);
 			}
 			return false;
 		}

@@ -16,8 +16,9 @@ namespace model
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 			{
-				UIGuildSign ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildSign;
-				ui.setSign(message.player_change, message.result);
+				UIGuildSign ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildSign) as UIGuildSign;
+				if(ui != null)
+					ui.setSign(message.player_change, message.result);
 			}
 			return false;
 		}

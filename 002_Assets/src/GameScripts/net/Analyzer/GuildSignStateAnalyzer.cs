@@ -29,7 +29,7 @@ namespace model
 				if(mySingleton<MyUIManager>.Instance.UI_Control!=null && 
 				   mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildSign)!=null)
 				{
-					UIGuildSign ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UIGuildSign;
+					UIGuildSign ui = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildSign) as UIGuildSign;
 					ui.setSignState(message.sign_state);
 				}
 			}

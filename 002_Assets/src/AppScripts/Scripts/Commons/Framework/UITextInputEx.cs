@@ -215,11 +215,11 @@ public class tk2dUITextInputEx : MonoBehaviour
 		{
 			if (c == "\b"[0])
 			{
-				if (this.text.Length == 0)
+				if (text.Length == 0)
 				{
 					continue;
 				}
-				text = this.text.Substring(0, this.text.Length - 1);
+				text = text.Substring(0, text.Length - 1);
 				flag = true;
 			}
 			else
@@ -277,16 +277,35 @@ public class tk2dUITextInputEx : MonoBehaviour
 	{
 		while (keyboard != null && !keyboard.done && keyboard.active)
 		{
-			Text = keyboard.text;
+			SetKeyboardText();
 			yield return null;
 		}
 		if (keyboard != null)
 		{
-			Text = keyboard.text;
+			SetKeyboardText();
 		}
 		if (isSelected)
 		{
 			InputDeselected();
+		}
+	}
+
+	// the on-screen keyboard's text, told to the listeners when it changed
+	private void SetKeyboardText()
+	{
+		string old = text;
+		Text = keyboard.text;
+		if (text == old)
+		{
+			return;
+		}
+		if (OnTextChange != null)
+		{
+			OnTextChange(this);
+		}
+		if (SendMessageTarget != null && SendMessageOnTextChangeMethodName.Length > 0)
+		{
+			SendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName, this, SendMessageOptions.RequireReceiver);
 		}
 	}
 

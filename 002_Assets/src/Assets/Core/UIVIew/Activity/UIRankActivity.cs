@@ -62,17 +62,17 @@ public class UIRankActivity : UIPanelBase {
     }
   }
 
-  private int endtime;
+  private Dictionary<int, int> EndTime = new Dictionary<int, int>();
 
   public void SetRankState(m_rank_activity_state_toc message) {
-    endtime = message.end_time;
+    EndTime[message.activity_id] = message.end_time;
     if (message.activity_state == (uint)0 || message.activity_state == (uint)3) {
       Point[message.activity_id - 1].gameObject.SetActive(false);
       TabBtn.ToggleBtns[message.activity_id].enabled = false;
       TabBtn.ToggleBtns[message.activity_id].transform.FindChild("Off").GetComponent<tk2dSprite>().color = new Color(98 / 255f, 52 / 255f, 52 / 255f, 184 / 255f);
     } else {
       if (message.activity_state == (uint)2) {
-        endtime = 0;
+        EndTime[message.activity_id] = 0;
         MyRank.gameObject.SetActive(false);
       } else {
         MyRank.gameObject.SetActive(true);
@@ -82,11 +82,13 @@ public class UIRankActivity : UIPanelBase {
       TabBtn.ToggleBtns[message.activity_id].transform.FindChild("Off").GetComponent<tk2dSprite>().color = Color.white;
     }
     if (message.award_ids.Count > 0) {
-      MyAward.Add(message.activity_id, message.award_ids[0]);
+      MyAward[message.activity_id] = message.award_ids[0];
     }
     Rank[message.activity_id] = message.rank;
 
-    TabBtn.SelectedIndex = 0;
+    if (TabBtn.SelectedIndex == message.activity_id) {
+      SetAwardData(message.activity_id);
+    }
 
     for (int i = 0; i < 3; i++) {
       Point[i].gameObject.SetActive(mySingleton<MyActivityManage>.Instance.ActivityPoint[i]);
@@ -107,18 +109,21 @@ public class UIRankActivity : UIPanelBase {
       Desc.text = mySingleton<MyLanguageManager>.Instance.GetSysText("rank_activity_hero_desc");
       Lable.text = mySingleton<MyLanguageManager>.Instance.GetSysText("rank_my_hero");
     }
-    MyRank.text = string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("rank_my_rank"), Rank[activityID]);
+    int rank, endtime;
+    Rank.TryGetValue(activityID, out rank);
+    EndTime.TryGetValue(activityID, out endtime);
+    MyRank.text = string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("rank_my_rank"), rank);
     Timer.Format = mySingleton<MyLanguageManager>.Instance.GetSysText("rank_time_down");
     int remain = endtime - ServerTime.Time;
     Timer.StartCountDown(remain < 0 ? 1 : remain);
     _list.Clear();
     Grid.Clear();
     Dictionary<int, RankActivityConfig> m = mySingleton<MyActivityManage>.Instance.RankConfig[activityID];
-    m.OrderBy(a => a.Key);
+    var sorted = m.OrderBy(a => a.Key);
     //贪心，把领取按钮给开头，又不用保证key是开始值。。
     int id = 0;
     MyAward.TryGetValue(activityID, out id);
-    foreach (var item in m) {
+    foreach (var item in sorted) {
       if (id > 0 && item.Key == id) {
         _list.Add(new RankActivityItemData {
           award_id = item.Key,

@@ -84,7 +84,8 @@ namespace model
             if (message.result == (int)proto.ResultTips.succeed)
             {
                 UIDayLogin parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_DayLogin) as UIDayLogin;
-                parent.GetGoods();
+                if (parent != null)
+                    parent.GetGoods();
                 if (message.player_change.Count == 1)
                 {
                     GetPlayerInfoModel gp = new GetPlayerInfoModel();

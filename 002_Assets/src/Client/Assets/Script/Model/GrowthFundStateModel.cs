@@ -79,7 +79,7 @@ namespace model
                     int count = 0;
                     foreach (KeyValuePair<int, GrowthFundAwardConfig> kv in mySingleton<MyActivityManage>.Instance.GrowthAwardList)
                     {
-                        if (kv.Value.level <= mySingleton<PlayerInfo>.Instance.level)
+                        if (kv.Value.level <= mySingleton<PlayerInfo>.Instance.level && kv.Value.level >= message.state.buy_level)
                         {
                             count++;
                         }
@@ -171,7 +171,7 @@ namespace model
                     mySingleton<MyModelManager>.Instance.AddModel(gp, false);
                 }
                 UIRankActivity parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_RankActivity) as UIRankActivity;
-                if (parent.GrowthFund.IsShow)
+                if (parent != null && parent.GrowthFund.IsShow)
                 {
                     if (message.state.Count == 1)
                     {

@@ -16,9 +16,9 @@ namespace model
 
         public override bool Update()
         {
+            mySingleton<MySignManager>.Instance.LoginAwardInfo = message.login_award_state;
             if (mySingleton<MyUIManager>.Instance.UI_Control != null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer != null)
             {
-                mySingleton<MySignManager>.Instance.LoginAwardInfo = message.login_award_state;
                 UILoginAwards parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetTop() as UILoginAwards;
                 if (parent != null)
                 {

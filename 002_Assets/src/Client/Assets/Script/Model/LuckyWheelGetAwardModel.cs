@@ -28,7 +28,8 @@ namespace model
             if (message.result == (int)proto.ResultTips.succeed)
             {
                 UIThanksgiving parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_Thanksgiving) as UIThanksgiving;
-                parent.GetStarAward();
+                if (parent != null)
+                    parent.GetStarAward();
                 if (message.player_change.Count == 1)
                 {
                     GetPlayerInfoModel gp = new GetPlayerInfoModel();

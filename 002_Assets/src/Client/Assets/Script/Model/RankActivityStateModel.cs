@@ -113,7 +113,8 @@ namespace model
                 }
 
                 UIRankActivity parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_RankActivity) as UIRankActivity;
-                parent.ChangeBtn();
+                if (parent != null)
+                    parent.ChangeBtn();
             }
             else
             {

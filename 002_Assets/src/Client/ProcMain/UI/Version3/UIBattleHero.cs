@@ -92,6 +92,7 @@ public class UIBattleHero : UIPanelBase
             if (mySequence != null)
             {
                 mySequence.Kill();
+                mySequence = null;
             }
             redHp.gameObject.SetActive(false);
         }

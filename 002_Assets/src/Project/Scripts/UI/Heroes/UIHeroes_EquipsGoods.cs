@@ -47,7 +47,7 @@ public class UIHeroes_EquipsGoods : UIGridItem
         
         if (OnClick != null)
         {
-            OnClick(this);
+            OnClick(null);
         }
     }
 

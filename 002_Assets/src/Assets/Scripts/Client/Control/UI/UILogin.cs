@@ -116,15 +116,16 @@ public class UILogin : UIPopBase {
         // Handle the result (show a login failed text, etc..) 
         if (getData.error != null) {
             Debug.Log(getData.error);  
+            mySingleton<MyUIManager>.Instance.UI_TextTint.Show(getData.error);
         } else {
             Debug.Log(getData.text);
-            // Cache
-            SaveConfig.Set("accId", InputUser.Text);
-            SaveConfig.Set("accPass", InputPass.Text);
-            SaveConfig.Save();
 
             LoginData data = LitJson.JsonMapper.ToObject<LoginData>(getData.text);
             if (data.result == 1) {
+                // Cache
+                SaveConfig.Set("accId", InputUser.Text);
+                SaveConfig.Set("accPass", InputPass.Text);
+                SaveConfig.Save();
                 mySingleton<UserInfo>.Instance.accid = data.acc;
                 mySingleton<UserInfo>.Instance.timestamp = data.t;
                 mySingleton<UserInfo>.Instance.safecode = data.sign;
@@ -153,6 +154,7 @@ public class UILogin : UIPopBase {
         // Handle the result (show a login failed text, etc..) 
         if (getData.error != null) {
             Debug.Log(getData.error);  
+            mySingleton<MyUIManager>.Instance.UI_TextTint.Show(getData.error);
         } else {
             Debug.Log(getData.text);
             RegisterData data = LitJson.JsonMapper.ToObject<RegisterData>(getData.text);

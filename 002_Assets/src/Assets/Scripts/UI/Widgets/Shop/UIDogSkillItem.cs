@@ -61,15 +61,15 @@ public class UIDogSkillItem : UIGridItem
         String descriptions = string.Empty;
         if (temp.Length > 0)
         {
-            //描述
-            descriptions = temp[0];
-            //描述超出
-            descriptions = descriptions.Contains("<color") ? descriptions.Trim() : StringUtil.WarpWord(descriptions.Trim(), 34);
             //动态生成的描述
             if (temp[temp.Length - 1].Contains("{L}"))
             {
                 temp[temp.Length - 1] = StringUtil.WarpWord(temp[temp.Length - 1].Replace("{L}", Mathf.Max(skill.lv, skill.player_lv).ToString()), 34);                
             }
+            //描述
+            descriptions = temp[0];
+            //描述超出
+            descriptions = descriptions.Contains("<color") ? descriptions.Trim() : StringUtil.WarpWord(descriptions.Trim(), 34);
             //剩余ABC
             for (int i = 1, maxTemp = temp.Length; i < maxTemp; i++)
             {

@@ -33,7 +33,7 @@ public class AttributePairs
 
         foreach (AttributeID i in AttributeIDList)
         {
-			if (attributes.ContainsKey((int)i))
+			if (attributes.ContainsKey((int)i) && value.attributes.ContainsKey((int)i))
             {
 				attributes[(int)i] = Mathf.FloorToInt(attributes[(int)i] + value.attributes[(int)i]);
             }
@@ -50,7 +50,7 @@ public class AttributePairs
 
         foreach (AttributeID i in AttributeIDList)
         {
-			if (attributes.ContainsKey((int)i))
+			if (attributes.ContainsKey((int)i) && value.attributes.ContainsKey((int)i))
             {
 				attributes[(int)i] = Mathf.FloorToInt(attributes[(int)i] - value.attributes[(int)i]);
             }

@@ -133,7 +133,7 @@ public class MyGuildManage : mySingleton<MyGuildManage>
         mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetSysText("guild_be_disband"));
     }
 
-    static UIBase GetUI(UIConfig name)
+    public static UIBase GetUI(UIConfig name)
     {
         UIControl control = mySingleton<MyUIManager>.Instance.UI_Control;
         return control == null ? null : control.CurrentLayer.GetUIByName(name);

@@ -75,6 +75,8 @@ public class MyLanguageManager:mySingleton<MyLanguageManager>
     public string GetRandomText(string key)
     {
         string[] sentences = GetSysTextArray(key);
+        if (sentences == null)
+            return string.Empty;
 
         string txt = sentences[UnityEngine.Random.Range(0,sentences.Length)];
         
@@ -106,7 +108,7 @@ public class MyLanguageManager:mySingleton<MyLanguageManager>
     {
         InitServerErrors();
         string text = string.Empty;
-        if (_ServerErrorTexts.TryGetValue(key, out text))
+        if (_ServerErrorTexts != null && _ServerErrorTexts.TryGetValue(key, out text))
         {
             text = System.Text.RegularExpressions.Regex.Unescape(text);
         }
