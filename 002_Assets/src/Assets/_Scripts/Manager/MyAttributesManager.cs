@@ -293,7 +293,7 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
     {
 		suit_id = 0;
 		suit_num = 0;
-		Dictionary<int, int> counts = new Dictionary<int, int>();     // pieces of each suit; the suit with the most counts
+		Dictionary<int, int> counts = new Dictionary<int, int>();     // pieces of each suit
     	if(hero != null && hero.heroData != null) {
 			foreach (proto.p_hero_equip equip in hero.heroData.equips)
 			{
@@ -302,18 +302,24 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 					GoodsNode goods = MyGoodsManager.Instance.Get(equip.id);
 					if (goods != null && goods.Config.suit_id > 0)
 					{
-						int num;
-						counts.TryGetValue(goods.Config.suit_id, out num);
-						counts[goods.Config.suit_id] = ++num;
-						if (num > suit_num)
-						{
-							suit_id = goods.Config.suit_id;
-							suit_num = num;
-						}
+						CountSuitPiece(counts, goods.Config.suit_id, ref suit_id, ref suit_num);
 					}
 				}
 			}    		
     	}
+    }
+
+    // one more piece of suit id; the suit with the most pieces is the hero's
+    static void CountSuitPiece(Dictionary<int, int> counts, int id, ref int suit_id, ref int suit_num)
+    {
+        int num;
+        counts.TryGetValue(id, out num);
+        counts[id] = ++num;
+        if (num > suit_num)
+        {
+            suit_id = id;
+            suit_num = num;
+        }
     }
 
     public SuitConfig[] GetHeroSuitConfigs(HeroInfo hero, out int suit_num)
@@ -330,14 +336,7 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 					GoodsNode goods = MyGoodsManager.Instance.Get(equip.id);
 					if (goods != null && goods.Config.suit_id > 0)
 					{
-						int num;
-						counts.TryGetValue(goods.Config.suit_id, out num);
-						counts[goods.Config.suit_id] = ++num;
-						if (num > suit_num)
-						{
-							suit_id = goods.Config.suit_id;
-							suit_num = num;
-						}
+						CountSuitPiece(counts, goods.Config.suit_id, ref suit_id, ref suit_num);
 					}
 				}
 			}
