@@ -4,7 +4,7 @@ using ProtoBuf.Meta;
 
 public sealed partial class ProtoModelSerializerCreator : TypeModel
 {
-         static ProtoModelSerializerCreator() {
+	static ProtoModelSerializerCreator() {
 		knownTypes = new Dictionary<Type, Int32>(437);
 		knownTypes.Add(typeof(proto.m_tower_team_tos), 0);
 		knownTypes.Add(typeof(proto.m_tower_team_toc), 1);
@@ -443,6 +443,6 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel
 		knownTypes.Add(typeof(proto.m_account_auth_tos), 434);
 		knownTypes.Add(typeof(proto.m_account_auth_toc), 435);
 		knownTypes.Add(typeof(object), 436);
-}
+	}
 
 }

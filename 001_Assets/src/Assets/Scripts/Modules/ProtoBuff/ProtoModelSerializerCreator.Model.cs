@@ -75,30 +75,30 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel
         public Action<object, object> Set;
     }
 
-    static readonly ConcurrentDictionary<Type, Member[]> members = new ConcurrentDictionary<Type, Member[]>();
+    static readonly ConcurrentDictionary<Type, Member[]> memberCache = new ConcurrentDictionary<Type, Member[]>();
 
     static Member[] Members(Type type)
     {
-        return members.GetOrAdd(type, t => t.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Select(m => new { m, p = m.GetCustomAttribute<ProtoMemberAttribute>() }).Where(x => x.p != null).OrderBy(x => x.p.Tag).Select(x =>
+        return memberCache.GetOrAdd(type, key => key.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .Select(info => new { info, attribute = info.GetCustomAttribute<ProtoMemberAttribute>() }).Where(x => x.attribute != null).OrderBy(x => x.attribute.Tag).Select(x =>
             {
-                var f = x.m as FieldInfo;
-                var q = x.m as PropertyInfo;
-                var mt = f != null ? f.FieldType : q.PropertyType;
+                var field = x.info as FieldInfo;
+                var property = x.info as PropertyInfo;
+                var memberType = field != null ? field.FieldType : property.PropertyType;
                 return new Member
                 {
-                    Tag = x.p.Tag, Packed = x.p.IsPacked, Required = x.p.IsRequired, Type = mt,
-                    Item = mt.IsGenericType && mt.GetGenericTypeDefinition() == typeof(List<>) ? mt.GetGenericArguments()[0] : null,
-                    Zero = mt.IsValueType ? Activator.CreateInstance(mt) : null,
-                    Get = f != null ? (Func<object, object>)f.GetValue : q.GetValue,
-                    Set = f != null ? (Action<object, object>)f.SetValue : q.SetValue,
+                    Tag = x.attribute.Tag, Packed = x.attribute.IsPacked, Required = x.attribute.IsRequired, Type = memberType,
+                    Item = memberType.IsGenericType && memberType.GetGenericTypeDefinition() == typeof(List<>) ? memberType.GetGenericArguments()[0] : null,
+                    Zero = memberType.IsValueType ? Activator.CreateInstance(memberType) : null,
+                    Get = field != null ? (Func<object, object>)field.GetValue : property.GetValue,
+                    Set = field != null ? (Action<object, object>)field.SetValue : property.SetValue,
                 };
             }).ToArray());
     }
 
-    static WireType WireOf(Type t)
+    static WireType WireOf(Type type)
     {
-        switch (t.IsEnum ? TypeCode.Int32 : Type.GetTypeCode(t))
+        switch (type.IsEnum ? TypeCode.Int32 : Type.GetTypeCode(type))
         {
             case TypeCode.Single: return WireType.Fixed32;
             case TypeCode.Double: return WireType.Fixed64;
@@ -107,79 +107,79 @@ public sealed partial class ProtoModelSerializerCreator : TypeModel
         }
     }
 
-    static T Read<T>(T a, ProtoReader b, Type type = null) where T : class
+    static T Read<T>(T obj, ProtoReader reader, Type type = null) where T : class
     {
-        if (a == null) { a = (T)Activator.CreateInstance(type ?? typeof(T)); ProtoReader.NoteObject(a, b); }
-        var ms = Members(a.GetType());
-        int fNum;
-        while ((fNum = b.ReadFieldHeader()) > 0)
+        if (obj == null) { obj = (T)Activator.CreateInstance(type ?? typeof(T)); ProtoReader.NoteObject(obj, reader); }
+        var members = Members(obj.GetType());
+        int fieldNumber;
+        while ((fieldNumber = reader.ReadFieldHeader()) > 0)
         {
-            var m = Array.Find(ms, x => x.Tag == fNum);
-            if (m == null) { if (a is IExtensible e) b.AppendExtensionData(e); else b.SkipField(); }
-            else if (m.Item == null) m.Set(a, ReadValue(m.Type, m.Get(a), b));
+            var member = Array.Find(members, m => m.Tag == fieldNumber);
+            if (member == null) { if (obj is IExtensible extensible) reader.AppendExtensionData(extensible); else reader.SkipField(); }
+            else if (member.Item == null) member.Set(obj, ReadValue(member.Type, member.Get(obj), reader));
             else
             {
-                var list = (IList)m.Get(a);
-                if (list == null) m.Set(a, list = (IList)Activator.CreateInstance(m.Type));
-                if (b.WireType != WireType.String || WireOf(m.Item) == WireType.String) { list.Add(ReadValue(m.Item, null, b)); continue; }
-                SubItemToken token = ProtoReader.StartSubItem(b);
-                while (ProtoReader.HasSubValue(WireOf(m.Item), b)) list.Add(ReadValue(m.Item, null, b));
-                ProtoReader.EndSubItem(token, b);
+                var list = (IList)member.Get(obj);
+                if (list == null) member.Set(obj, list = (IList)Activator.CreateInstance(member.Type));
+                if (reader.WireType != WireType.String || WireOf(member.Item) == WireType.String) { list.Add(ReadValue(member.Item, null, reader)); continue; }
+                SubItemToken token = ProtoReader.StartSubItem(reader);
+                while (ProtoReader.HasSubValue(WireOf(member.Item), reader)) list.Add(ReadValue(member.Item, null, reader));
+                ProtoReader.EndSubItem(token, reader);
             }
         }
-        return a;
+        return obj;
     }
 
-    static object ReadValue(Type t, object old, ProtoReader b)
+    static object ReadValue(Type type, object old, ProtoReader reader)
     {
-        if (t.IsEnum) return Enum.ToObject(t, b.ReadInt32());
-        switch (Type.GetTypeCode(t))
+        if (type.IsEnum) return Enum.ToObject(type, reader.ReadInt32());
+        switch (Type.GetTypeCode(type))
         {
-            case TypeCode.Boolean: return b.ReadBoolean();
-            case TypeCode.Int32: return b.ReadInt32();
-            case TypeCode.UInt32: return b.ReadUInt32();
-            case TypeCode.Int64: return b.ReadInt64();
-            case TypeCode.UInt64: return b.ReadUInt64();
-            case TypeCode.Single: return b.ReadSingle();
-            case TypeCode.Double: return b.ReadDouble();
-            case TypeCode.String: return b.ReadString();
-            default: return ProtoReader.ReadObject(old, knownTypes[t], b);
+            case TypeCode.Boolean: return reader.ReadBoolean();
+            case TypeCode.Int32: return reader.ReadInt32();
+            case TypeCode.UInt32: return reader.ReadUInt32();
+            case TypeCode.Int64: return reader.ReadInt64();
+            case TypeCode.UInt64: return reader.ReadUInt64();
+            case TypeCode.Single: return reader.ReadSingle();
+            case TypeCode.Double: return reader.ReadDouble();
+            case TypeCode.String: return reader.ReadString();
+            default: return ProtoReader.ReadObject(old, knownTypes[type], reader);
         }
     }
 
-    static void Write<T>(T a, ProtoWriter b) where T : class
+    static void Write<T>(T obj, ProtoWriter writer) where T : class
     {
-        foreach (var m in Members(a.GetType()))
+        foreach (var member in Members(obj.GetType()))
         {
-            var v = m.Get(a);
-            if (v == null) continue;
-            if (m.Item == null) { if (m.Required || !v.Equals(m.Zero)) WriteValue(m.Tag, m.Type, v, b); continue; }
-            var list = (IList)v;
-            bool packed = m.Packed && WireOf(m.Item) != WireType.String;
+            var value = member.Get(obj);
+            if (value == null) continue;
+            if (member.Item == null) { if (member.Required || !value.Equals(member.Zero)) WriteValue(member.Tag, member.Type, value, writer); continue; }
+            var list = (IList)value;
+            bool packed = member.Packed && WireOf(member.Item) != WireType.String;
             if (packed && list.Count == 0) continue;
             SubItemToken token = default(SubItemToken);
-            if (packed) { ProtoWriter.WriteFieldHeader(m.Tag, WireType.String, b); token = ProtoWriter.StartSubItem(null, b); ProtoWriter.SetPackedField(m.Tag, b); }
-            foreach (var e in list) WriteValue(m.Tag, m.Item, e, b);
-            if (packed) { ProtoWriter.ClearPackedField(m.Tag, b); ProtoWriter.EndSubItem(token, b); }
+            if (packed) { ProtoWriter.WriteFieldHeader(member.Tag, WireType.String, writer); token = ProtoWriter.StartSubItem(null, writer); ProtoWriter.SetPackedField(member.Tag, writer); }
+            foreach (var item in list) WriteValue(member.Tag, member.Item, item, writer);
+            if (packed) { ProtoWriter.ClearPackedField(member.Tag, writer); ProtoWriter.EndSubItem(token, writer); }
         }
-        if (a is IExtensible x) ProtoWriter.AppendExtensionData(x, b);
+        if (obj is IExtensible extensible) ProtoWriter.AppendExtensionData(extensible, writer);
     }
 
-    static void WriteValue(int tag, Type t, object v, ProtoWriter b)
+    static void WriteValue(int tag, Type type, object value, ProtoWriter writer)
     {
-        ProtoWriter.WriteFieldHeader(tag, WireOf(t), b);
-        if (t.IsEnum) { ProtoWriter.WriteInt32(Convert.ToInt32(v), b); return; }
-        switch (Type.GetTypeCode(t))
+        ProtoWriter.WriteFieldHeader(tag, WireOf(type), writer);
+        if (type.IsEnum) { ProtoWriter.WriteInt32(Convert.ToInt32(value), writer); return; }
+        switch (Type.GetTypeCode(type))
         {
-            case TypeCode.Boolean: ProtoWriter.WriteBoolean((bool)v, b); break;
-            case TypeCode.Int32: ProtoWriter.WriteInt32((int)v, b); break;
-            case TypeCode.UInt32: ProtoWriter.WriteUInt32((uint)v, b); break;
-            case TypeCode.Int64: ProtoWriter.WriteInt64((long)v, b); break;
-            case TypeCode.UInt64: ProtoWriter.WriteUInt64((ulong)v, b); break;
-            case TypeCode.Single: ProtoWriter.WriteSingle((float)v, b); break;
-            case TypeCode.Double: ProtoWriter.WriteDouble((double)v, b); break;
-            case TypeCode.String: ProtoWriter.WriteString((string)v, b); break;
-            default: ProtoWriter.WriteObject(v, knownTypes[t], b); break;
+            case TypeCode.Boolean: ProtoWriter.WriteBoolean((bool)value, writer); break;
+            case TypeCode.Int32: ProtoWriter.WriteInt32((int)value, writer); break;
+            case TypeCode.UInt32: ProtoWriter.WriteUInt32((uint)value, writer); break;
+            case TypeCode.Int64: ProtoWriter.WriteInt64((long)value, writer); break;
+            case TypeCode.UInt64: ProtoWriter.WriteUInt64((ulong)value, writer); break;
+            case TypeCode.Single: ProtoWriter.WriteSingle((float)value, writer); break;
+            case TypeCode.Double: ProtoWriter.WriteDouble((double)value, writer); break;
+            case TypeCode.String: ProtoWriter.WriteString((string)value, writer); break;
+            default: ProtoWriter.WriteObject(value, knownTypes[type], writer); break;
         }
     }
 }
