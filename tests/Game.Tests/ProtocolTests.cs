@@ -58,6 +58,12 @@ namespace Game.Tests
             var back = RoundTrip(GrowthFundAward());
             Assert.Equal(new[] { 1, 2, 3 }, back.state[0].got_list);
             Assert.Equal(new[] { 100, 1 }, back.player_change.ConvertAll(p => p.exp));
+
+            var result = new m_guild_war_round2_challenge_result_tos { defend_id = 3, pos = 2, battle_result = 1, check_num = 9, attr_check = new p_attr_check { hero_id_list = { 4, 5 } } };
+            result.attacker_hero_attr_list.Add(new p_hero_attr { hero_id = 4, hp = 80, energy = 1 });
+            var guildWar = RoundTrip(result);
+            Assert.Equal(new[] { 4, 5 }, guildWar.attr_check.hero_id_list);
+            Assert.Equal(80, guildWar.attacker_hero_attr_list[0].hp);
         }
 
         [Fact]
