@@ -5,445 +5,420 @@ using ProtoBuf.Meta;
 using ProtoBuf.Serializers;
 
 public sealed partial class ProtoModelSerializerCreator : TypeModel {
-	private static proto.t_growth_fund_state Read(proto.t_growth_fund_state a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.t_growth_fund_state Read(proto.t_growth_fund_state obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.state = b.ReadInt32();
+					if(obj==null){obj=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.state = reader.ReadInt32();
 					break;
 				}
 				case 2:{
-					if(a==null){a=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.got_list ?? (new System.Collections.Generic.List<int>());
-					if(b.WireType!=ProtoBuf.WireType.String){
-						int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.got_list ?? (new System.Collections.Generic.List<int>());
+					if(reader.WireType!=ProtoBuf.WireType.String){
 						do{
-							obj.Add(b.ReadInt32());
-						}while(b.TryReadFieldHeader(fieldNum));
+							list.Add(reader.ReadInt32());
+						}while(reader.TryReadFieldHeader(fieldNumber));
 					}else{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant,b))
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant,reader))
 						{
-							obj.Add(b.ReadInt32());
+							list.Add(reader.ReadInt32());
 						}
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
 					}
 					break;
 				}
 				case 3:{
-					if(a==null){a=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.buy_level = b.ReadInt32();
+					if(obj==null){obj=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.buy_level = reader.ReadInt32();
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.t_growth_fund_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_state_tos a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_state_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_state_tos),a.GetType());}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+	private static void Write(proto.m_growth_fund_state_tos obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_state_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_state_tos),obj.GetType());}
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_state_tos Read(proto.m_growth_fund_state_tos a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_state_tos Read(proto.m_growth_fund_state_tos obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				default:{
-					if(a==null){a=new proto.m_growth_fund_state_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_state_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_state_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_state_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_state_toc a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_state_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_state_toc),a.GetType());}
-		var obj=a.state;
-		if(obj!=null){
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.String,b);
-			ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(obj,b);
-			Write(obj,b);
-			ProtoBuf.ProtoWriter.EndSubItem(token,b);
+	private static void Write(proto.m_growth_fund_state_toc obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_state_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_state_toc),obj.GetType());}
+		var state=obj.state;
+		if(state!=null){
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.String,writer);
+			ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(state,writer);
+			Write(state,writer);
+			ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 		}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_state_toc Read(proto.m_growth_fund_state_toc a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_state_toc Read(proto.m_growth_fund_state_toc obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj = a.state;
-					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-					var tmp=Read(obj,b);
-					ProtoBuf.ProtoReader.EndSubItem(token,b);
-					obj=tmp;
-					if(obj!=null){a.state = obj;}
+					if(obj==null){obj=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+					var state=Read(obj.state,reader);
+					ProtoBuf.ProtoReader.EndSubItem(token,reader);
+					if(state!=null){obj.state = state;}
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_get_award_tos a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_get_award_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_get_award_tos),a.GetType());}
-		var obj=a.award_id;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+	private static void Write(proto.m_growth_fund_get_award_tos obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_get_award_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_get_award_tos),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.award_id,writer);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_get_award_tos Read(proto.m_growth_fund_get_award_tos a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_get_award_tos Read(proto.m_growth_fund_get_award_tos obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.award_id = b.ReadInt32();
+					if(obj==null){obj=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.award_id = reader.ReadInt32();
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_get_award_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_get_award_toc a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_get_award_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_get_award_toc),a.GetType());}
-		var obj=a.result;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		obj=a.award_id;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		var obj2 =a.state;
-		if(obj2!=null){
-			foreach(var val in obj2){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+	private static void Write(proto.m_growth_fund_get_award_toc obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_get_award_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_get_award_toc),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.result,writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.award_id,writer);
+		if(obj.state!=null){
+			foreach(var item in obj.state){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		var obj3 =a.player_change;
-		if(obj3!=null){
-			foreach(var val in obj3){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(4,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+		if(obj.player_change!=null){
+			foreach(var item in obj.player_change){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(4,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_get_award_toc Read(proto.m_growth_fund_get_award_toc a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_get_award_toc Read(proto.m_growth_fund_get_award_toc obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.result = b.ReadInt32();
+					if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.result = reader.ReadInt32();
 					break;
 				}
 				case 2:{
-					if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.award_id = b.ReadInt32();
+					if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.award_id = reader.ReadInt32();
 					break;
 				}
 				case 3:{
-					if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.state ?? (new System.Collections.Generic.List<proto.t_growth_fund_state>());
-					int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.state ?? (new System.Collections.Generic.List<proto.t_growth_fund_state>());
 					do{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						var obj2=Read((proto.t_growth_fund_state)null,b);
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
-						obj.Add(obj2);
-					}while(b.TryReadFieldHeader(fieldNum));
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						var item=Read((proto.t_growth_fund_state)null,reader);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
+						list.Add(item);
+					}while(reader.TryReadFieldHeader(fieldNumber));
 					break;
 				}
 				case 4:{
-					if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.player_change ?? (new System.Collections.Generic.List<proto.p_player>());
-					int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.player_change ?? (new System.Collections.Generic.List<proto.p_player>());
 					do{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						var obj2=Read((proto.p_player)null,b);
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
-						obj.Add(obj2);
-					}while(b.TryReadFieldHeader(fieldNum));
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						var item=Read((proto.p_player)null,reader);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
+						list.Add(item);
+					}while(reader.TryReadFieldHeader(fieldNumber));
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_get_award_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_buy_tos a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_buy_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_buy_tos),a.GetType());}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+	private static void Write(proto.m_growth_fund_buy_tos obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_buy_tos)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_buy_tos),obj.GetType());}
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_buy_tos Read(proto.m_growth_fund_buy_tos a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_buy_tos Read(proto.m_growth_fund_buy_tos obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				default:{
-					if(a==null){a=new proto.m_growth_fund_buy_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_buy_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_buy_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_buy_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_growth_fund_buy_toc a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_growth_fund_buy_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_buy_toc),a.GetType());}
-		var obj=a.result;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		var obj2 =a.player_change;
-		if(obj2!=null){
-			foreach(var val in obj2){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+	private static void Write(proto.m_growth_fund_buy_toc obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_growth_fund_buy_toc)){ThrowUnexpectedSubtype(typeof(proto.m_growth_fund_buy_toc),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.result,writer);
+		if(obj.player_change!=null){
+			foreach(var item in obj.player_change){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		var obj3 =a.state;
-		if(obj3!=null){
-			foreach(var val in obj3){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+		if(obj.state!=null){
+			foreach(var item in obj.state){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_growth_fund_buy_toc Read(proto.m_growth_fund_buy_toc a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_growth_fund_buy_toc Read(proto.m_growth_fund_buy_toc obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.result = b.ReadInt32();
+					if(obj==null){obj=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.result = reader.ReadInt32();
 					break;
 				}
 				case 2:{
-					if(a==null){a=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.player_change ?? (new System.Collections.Generic.List<proto.p_player>());
-					int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.player_change ?? (new System.Collections.Generic.List<proto.p_player>());
 					do{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						var obj2=Read((proto.p_player)null,b);
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
-						obj.Add(obj2);
-					}while(b.TryReadFieldHeader(fieldNum));
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						var item=Read((proto.p_player)null,reader);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
+						list.Add(item);
+					}while(reader.TryReadFieldHeader(fieldNumber));
 					break;
 				}
 				case 3:{
-					if(a==null){a=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.state ?? (new System.Collections.Generic.List<proto.t_growth_fund_state>());
-					int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.state ?? (new System.Collections.Generic.List<proto.t_growth_fund_state>());
 					do{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						var obj2=Read((proto.t_growth_fund_state)null,b);
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
-						obj.Add(obj2);
-					}while(b.TryReadFieldHeader(fieldNum));
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						var item=Read((proto.t_growth_fund_state)null,reader);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
+						list.Add(item);
+					}while(reader.TryReadFieldHeader(fieldNumber));
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_growth_fund_buy_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.t_login_award_state a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.t_login_award_state)){ThrowUnexpectedSubtype(typeof(proto.t_login_award_state),a.GetType());}
-		var obj=a.login_days;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		var obj2 =a.got_list;
-		if(obj2!=null){
-			foreach(var val in obj2){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,b);
-				ProtoBuf.ProtoWriter.WriteInt32(val,b);
+	private static void Write(proto.t_login_award_state obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.t_login_award_state)){ThrowUnexpectedSubtype(typeof(proto.t_login_award_state),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.login_days,writer);
+		if(obj.got_list!=null){
+			foreach(var item in obj.got_list){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.Variant,writer);
+				ProtoBuf.ProtoWriter.WriteInt32(item,writer);
 			}
 		}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.t_login_award_state Read(proto.t_login_award_state a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.t_login_award_state Read(proto.t_login_award_state obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.login_days = b.ReadInt32();
+					if(obj==null){obj=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.login_days = reader.ReadInt32();
 					break;
 				}
 				case 2:{
-					if(a==null){a=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj =a.got_list ?? (new System.Collections.Generic.List<int>());
-					if(b.WireType!=ProtoBuf.WireType.String){
-						int fieldNum = b.FieldNumber;
+					if(obj==null){obj=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					var list =obj.got_list ?? (new System.Collections.Generic.List<int>());
+					if(reader.WireType!=ProtoBuf.WireType.String){
 						do{
-							obj.Add(b.ReadInt32());
-						}while(b.TryReadFieldHeader(fieldNum));
+							list.Add(reader.ReadInt32());
+						}while(reader.TryReadFieldHeader(fieldNumber));
 					}else{
-						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-						while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant,b))
+						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+						while(ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant,reader))
 						{
-							obj.Add(b.ReadInt32());
+							list.Add(reader.ReadInt32());
 						}
-						ProtoBuf.ProtoReader.EndSubItem(token,b);
+						ProtoBuf.ProtoReader.EndSubItem(token,reader);
 					}
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.t_login_award_state();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_login_award_state_tos a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_login_award_state_tos)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_state_tos),a.GetType());}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+	private static void Write(proto.m_login_award_state_tos obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_login_award_state_tos)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_state_tos),obj.GetType());}
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_login_award_state_tos Read(proto.m_login_award_state_tos a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_login_award_state_tos Read(proto.m_login_award_state_tos obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				default:{
-					if(a==null){a=new proto.m_login_award_state_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_login_award_state_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_login_award_state_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_login_award_state_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_login_award_state_toc a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_login_award_state_toc)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_state_toc),a.GetType());}
-		var obj=a.login_award_state;
-		if(obj!=null){
-			ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.String,b);
-			ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(obj,b);
-			Write(obj,b);
-			ProtoBuf.ProtoWriter.EndSubItem(token,b);
+	private static void Write(proto.m_login_award_state_toc obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_login_award_state_toc)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_state_toc),obj.GetType());}
+		var login_award_state=obj.login_award_state;
+		if(login_award_state!=null){
+			ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.String,writer);
+			ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(login_award_state,writer);
+			Write(login_award_state,writer);
+			ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 		}
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_login_award_state_toc Read(proto.m_login_award_state_toc a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_login_award_state_toc Read(proto.m_login_award_state_toc obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					var obj = a.login_award_state;
-					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(b);
-					var tmp=Read(obj,b);
-					ProtoBuf.ProtoReader.EndSubItem(token,b);
-					obj=tmp;
-					if(obj!=null){a.login_award_state = obj;}
+					if(obj==null){obj=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+					var login_award_state=Read(obj.login_award_state,reader);
+					ProtoBuf.ProtoReader.EndSubItem(token,reader);
+					if(login_award_state!=null){obj.login_award_state = login_award_state;}
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_login_award_state_toc();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_login_award_get_tos a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_login_award_get_tos)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_get_tos),a.GetType());}
-		var obj=a.day;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+	private static void Write(proto.m_login_award_get_tos obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_login_award_get_tos)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_get_tos),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.day,writer);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
-	private static proto.m_login_award_get_tos Read(proto.m_login_award_get_tos a,ProtoBuf.ProtoReader b){
-		int fNum;
-		while((fNum=b.ReadFieldHeader())>0){
-			switch(fNum){
+	private static proto.m_login_award_get_tos Read(proto.m_login_award_get_tos obj,ProtoBuf.ProtoReader reader){
+		int fieldNumber;
+		while((fieldNumber=reader.ReadFieldHeader())>0){
+			switch(fieldNumber){
 				case 1:{
-					if(a==null){a=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					a.day = b.ReadInt32();
+					if(obj==null){obj=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					obj.day = reader.ReadInt32();
 					break;
 				}
 				default:{
-					if(a==null){a=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-					b.AppendExtensionData(a);
+					if(obj==null){obj=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+					reader.AppendExtensionData(obj);
 					break;
 				}
 			}
 		}
-		if(a==null){a=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(a,b);}
-		return a;
+		if(obj==null){obj=new proto.m_login_award_get_tos();ProtoBuf.ProtoReader.NoteObject(obj,reader);}
+		return obj;
 	}
-	private static void Write(proto.m_login_award_get_toc a,ProtoBuf.ProtoWriter b){
-		if(a.GetType()!=typeof(proto.m_login_award_get_toc)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_get_toc),a.GetType());}
-		var obj=a.result;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		var obj2 =a.player_change;
-		if(obj2!=null){
-			foreach(var val in obj2){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+	private static void Write(proto.m_login_award_get_toc obj,ProtoBuf.ProtoWriter writer){
+		if(obj.GetType()!=typeof(proto.m_login_award_get_toc)){ThrowUnexpectedSubtype(typeof(proto.m_login_award_get_toc),obj.GetType());}
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.result,writer);
+		if(obj.player_change!=null){
+			foreach(var item in obj.player_change){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(2,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		var obj3 =a.login_award_state_change;
-		if(obj3!=null){
-			foreach(var val in obj3){
-				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,b);
-				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val,b);
-				Write(val,b);
-				ProtoBuf.ProtoWriter.EndSubItem(token,b);
+		if(obj.login_award_state_change!=null){
+			foreach(var item in obj.login_award_state_change){
+				ProtoBuf.ProtoWriter.WriteFieldHeader(3,ProtoBuf.WireType.String,writer);
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item,writer);
+				Write(item,writer);
+				ProtoBuf.ProtoWriter.EndSubItem(token,writer);
 			}
 		}
-		obj=a.day;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(4,ProtoBuf.WireType.Variant,b);
-		ProtoBuf.ProtoWriter.WriteInt32(obj,b);
-		ProtoBuf.ProtoWriter.AppendExtensionData(a,b);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(4,ProtoBuf.WireType.Variant,writer);
+		ProtoBuf.ProtoWriter.WriteInt32(obj.day,writer);
+		ProtoBuf.ProtoWriter.AppendExtensionData(obj,writer);
 	}
 }
