@@ -239,6 +239,6 @@ public partial class MyNetManager : mySingleton<MyNetManager>
         return controllers;
     }
 
-    /// <summary>Adds the controllers of GameProtocols (MyNetManager.GameProtocols.cs beside them).</summary>
+    /// <summary>Adds the tower, task, to-do list, rank, robpit and skill controllers (MyNetManager.Controllers.cs).</summary>
     partial void AddProtocolControllers(List<control.Controller> controllers);
 }

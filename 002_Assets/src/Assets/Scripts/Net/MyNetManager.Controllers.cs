@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The controllers of GameProtocols on MyNetManager, asked for the models of their replies like the others.
+/// The tower, task, to-do list, rank, robpit and skill controllers on MyNetManager, asked for the models of their replies like the others.
 /// </summary>
 public partial class MyNetManager
 {
