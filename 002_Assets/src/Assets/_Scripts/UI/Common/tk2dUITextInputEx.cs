@@ -185,10 +185,10 @@ public class tk2dUITextInputEx : MonoBehaviour
 	{
 		if (isPasswordField)
 		{
-			int num = modifiedText.Length;
-			char c = ((passwordChar.Length <= 0) ? '*' : passwordChar[0]);
+			int length = modifiedText.Length;
+			char replaceChar = passwordChar.Length <= 0 ? '*' : passwordChar[0];
 			modifiedText = "";
-			modifiedText = modifiedText.PadRight(num, c);
+			modifiedText = modifiedText.PadRight(length, replaceChar);
 		}
 		inputLabel.text = modifiedText;
 		while (inputLabel.GetComponent<Renderer>().bounds.extents.x * 2f > fieldLength)
@@ -208,19 +208,19 @@ public class tk2dUITextInputEx : MonoBehaviour
 
 	private void ListenForKeyboardTextUpdate()
 	{
-		bool flag = false;
-		string text = this.text;
+		bool changed = false;
+		string newText = text;
 		string inputString = Input.inputString;
 		foreach (char c in inputString)
 		{
 			if (c == "\b"[0])
 			{
-				if (text.Length == 0)
+				if (newText.Length == 0)
 				{
 					continue;
 				}
-				text = text.Substring(0, text.Length - 1);
-				flag = true;
+				newText = newText.Substring(0, newText.Length - 1);
+				changed = true;
 			}
 			else
 			{
@@ -232,15 +232,15 @@ public class tk2dUITextInputEx : MonoBehaviour
 				{
 					continue;
 				}
-				text += c;
-				flag = true;
+				newText += c;
+				changed = true;
 			}
 		}
-		if (!flag)
+		if (!changed)
 		{
 			return;
 		}
-		Text = text;
+		Text = newText;
 		if (OnTextChange != null)
 		{
 			OnTextChange(this);
@@ -346,18 +346,18 @@ public class tk2dUITextInputEx : MonoBehaviour
 
 	private void SetCursorPosition()
 	{
-		float num = 1f;
-		float num2 = 0.002f;
+		float direction = 1f;
+		float offset = 0.002f;
 		if (inputLabel.anchor == TextAnchor.LowerLeft || inputLabel.anchor == TextAnchor.MiddleLeft || inputLabel.anchor == TextAnchor.UpperLeft)
 		{
-			num = 2f;
+			direction = 2f;
 		}
 		else if (inputLabel.anchor == TextAnchor.LowerRight || inputLabel.anchor == TextAnchor.MiddleRight || inputLabel.anchor == TextAnchor.UpperRight)
 		{
-			num = -2f;
-			num2 = 0.012f;
+			direction = -2f;
+			offset = 0.012f;
 		}
-		cursor.transform.localPosition = new Vector3(inputLabel.transform.localPosition.x + (inputLabel.GetComponent<Renderer>().bounds.extents.x + num2) * num, cursor.transform.localPosition.y, cursor.transform.localPosition.z);
+		cursor.transform.localPosition = new Vector3(inputLabel.transform.localPosition.x + (inputLabel.GetComponent<Renderer>().bounds.extents.x + offset) * direction, cursor.transform.localPosition.y, cursor.transform.localPosition.z);
 	}
 
 	private void ShowDisplayText()
@@ -390,8 +390,8 @@ public class tk2dUITextInputEx : MonoBehaviour
 	private void LayoutReshaped(Vector3 dMin, Vector3 dMax)
 	{
 		fieldLength += dMax.x - dMin.x;
-		string text = this.text;
+		string previousText = text;
 		this.text = "";
-		Text = text;
+		Text = previousText;
 	}
 }
