@@ -1,7 +1,5 @@
-using HighlightingSystem;
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using proto;
 
@@ -81,12 +79,7 @@ public class MyActivityManage : mySingleton<MyActivityManage>
 		RankConfig = new Dictionary<int, Dictionary<int, RankActivityConfig>>();
 		GrowthConfig = new GrowthFundConfig();
 		GrowthAwardList = new Dictionary<int, GrowthFundAwardConfig>();
-		List<bool> list = new List<bool>();
-		list.Add(false);
-		list.Add(false);
-		list.Add(false);
-		list.Add(false);
-		ActivityPoint = list;
+		ActivityPoint = new List<bool> { false, false, false, false };
 		MazeConfig = new MazeConfig();
 		MazeCellListConfig = new Dictionary<int, MazeCellConfig>();
 		MazeScoreAwardList = new Dictionary<int, MazeScoreAwardConfig>();
@@ -135,9 +128,9 @@ public class MyActivityManage : mySingleton<MyActivityManage>
 
 	private void InitGrowthFundAwardConfig(LuckyWheelConfigCollection collection)
 	{
-		foreach (GrowthFundAwardConfig collection2 in collection.GrowthAwardConfig)
+		foreach (GrowthFundAwardConfig award in collection.GrowthAwardConfig)
 		{
-			GrowthAwardList.Add(collection2.award_id, collection2);
+			GrowthAwardList.Add(award.award_id, award);
 		}
 	}
 
@@ -185,38 +178,38 @@ public class MyActivityManage : mySingleton<MyActivityManage>
 
 	private bool DetectActivities(int param = 0)
 	{
-		bool flag = mySingleton<MyChargeManager>.Instance.DetectFirstCharge(0);
-		if (!flag && ActivityPoint.Contains(true))
+		bool detected = mySingleton<MyChargeManager>.Instance.DetectFirstCharge(0);
+		if (!detected && ActivityPoint.Contains(true))
 		{
-			flag = true;
+			detected = true;
 		}
-		return flag;
+		return detected;
 	}
 
 	private void InitRankActivityConfig(LuckyWheelConfigCollection collection)
 	{
-		Dictionary<int, RankActivityConfig> dictionary = new Dictionary<int, RankActivityConfig>();
-		Dictionary<int, RankActivityConfig> dictionary2 = new Dictionary<int, RankActivityConfig>();
-		Dictionary<int, RankActivityConfig> dictionary3 = new Dictionary<int, RankActivityConfig>();
+		Dictionary<int, RankActivityConfig> awards1 = new Dictionary<int, RankActivityConfig>();
+		Dictionary<int, RankActivityConfig> awards2 = new Dictionary<int, RankActivityConfig>();
+		Dictionary<int, RankActivityConfig> awards3 = new Dictionary<int, RankActivityConfig>();
 		foreach (RankActivityConfig rankActivity in collection.RankActivityConfig)
 		{
 			var activity_id = rankActivity.activity_id;
 			if (activity_id == 1)
 			{
-				dictionary.Add(rankActivity.award_id, rankActivity);
+				awards1.Add(rankActivity.award_id, rankActivity);
 			}
 			else if (activity_id == 2)
 			{
-				dictionary2.Add(rankActivity.award_id, rankActivity);
+				awards2.Add(rankActivity.award_id, rankActivity);
 			}
 			else if (activity_id == 3)
 			{
-				dictionary3.Add(rankActivity.award_id, rankActivity);
+				awards3.Add(rankActivity.award_id, rankActivity);
 			}
 		}
-		RankConfig.Add(1, dictionary);
-		RankConfig.Add(2, dictionary2);
-		RankConfig.Add(3, dictionary3);
+		RankConfig.Add(1, awards1);
+		RankConfig.Add(2, awards2);
+		RankConfig.Add(3, awards3);
 	}
 
 	private void InitDayLoginConfig(LuckyWheelConfigCollection collection)

@@ -1,7 +1,6 @@
 using proto;
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class MyArenaManager : mySingleton<MyArenaManager>
@@ -25,13 +24,13 @@ public class MyArenaManager : mySingleton<MyArenaManager>
 		get
 		{
 			CheckArenaDirty();
-			int num = 0;
+			int nextTime = 0;
 			if (_arenaState != null)
 			{
 				VipConfig vipConfig = mySingleton<MyChargeManager>.Instance.GetVipConfig(mySingleton<PlayerInfo>.Instance.vip_level);
-				num = ((vipConfig != null && vipConfig.reset_arena_cd_times != 0) ? _arenaState.last_challenge_time : (_arenaState.last_challenge_time + CHALLENGE_INTERVAL));
+				nextTime = ((vipConfig != null && vipConfig.reset_arena_cd_times != 0) ? _arenaState.last_challenge_time : (_arenaState.last_challenge_time + CHALLENGE_INTERVAL));
 			}
-			return num;
+			return nextTime;
 		}
 	}
 
@@ -62,10 +61,6 @@ public class MyArenaManager : mySingleton<MyArenaManager>
 		}
 	}
 
-	public MyArenaManager()
-	{
-	}
-
 	public void Initialize()
 	{
 		GameConfigCollection collection = mySingleton<MyConfigManager>.Instance.GetCollection<GameConfigCollection>("game");
@@ -94,9 +89,8 @@ public class MyArenaManager : mySingleton<MyArenaManager>
 			return 0;
 		}
 		int challenge_times_reset_times = _arenaState.challenge_times_reset_times;
-		int num = CHALLENGE_TIMES_RESETCOST.Length;
-		int num2 = CHALLENGE_TIMES_RESETCOST[(challenge_times_reset_times >= num) ? (num - 1) : challenge_times_reset_times];
-		return num2;
+		int count = CHALLENGE_TIMES_RESETCOST.Length;
+		return CHALLENGE_TIMES_RESETCOST[(challenge_times_reset_times >= count) ? (count - 1) : challenge_times_reset_times];
 	}
 
 	public int GetTimeResetCost()
@@ -107,9 +101,8 @@ public class MyArenaManager : mySingleton<MyArenaManager>
 			return 0;
 		}
 		int challenge_time_reset_times = _arenaState.challenge_time_reset_times;
-		int num = CHALLENGE_TIME_RESETCOST.Length;
-		int num2 = CHALLENGE_TIME_RESETCOST[(challenge_time_reset_times >= num) ? (num - 1) : challenge_time_reset_times];
-		return num2;
+		int count = CHALLENGE_TIME_RESETCOST.Length;
+		return CHALLENGE_TIME_RESETCOST[(challenge_time_reset_times >= count) ? (count - 1) : challenge_time_reset_times];
 	}
 
 	public void SetDefender(List<int> heroes)
@@ -135,10 +128,10 @@ public class MyArenaManager : mySingleton<MyArenaManager>
 			int count = _arenaState.defend_hero_ids.Count;
 			for (int i = 0; i < 5; i++)
 			{
-				int num = 0;
-				if (i < count && (num = _arenaState.defend_hero_ids[i]) > 0)
+				int heroId = 0;
+				if (i < count && (heroId = _arenaState.defend_hero_ids[i]) > 0)
 				{
-					HeroInfo heroInfo = mySingleton<MyHeroManager>.Instance.getHeroInfo(num);
+					HeroInfo heroInfo = mySingleton<MyHeroManager>.Instance.getHeroInfo(heroId);
 					if (heroInfo != null)
 					{
 						score += heroInfo.heroData.battle_force;

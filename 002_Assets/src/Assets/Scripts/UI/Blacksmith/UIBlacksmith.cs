@@ -129,7 +129,7 @@ public class UIBlacksmith : UIPanelBase, ITutorialActivator, ITabbed
     {
         if (_current.Index == 2)
         {
-            (_current as UIEquipResolve).SetEquipUpgradeResult(message);
+            (_current as UIEquipResolve).SetEquipResolveResult(message);
         }
     }
 

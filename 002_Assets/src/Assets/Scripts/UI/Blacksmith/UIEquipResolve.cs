@@ -238,7 +238,7 @@ public class UIEquipResolve : UISubBase
         Property_Before.text = value;
     }
 
-    public void SetEquipUpgradeResult(proto.m_goods_resolve_toc message)
+    public void SetEquipResolveResult(proto.m_goods_resolve_toc message)
     {
         mySingleton<MyNetManager>.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
         SetEquip(null);

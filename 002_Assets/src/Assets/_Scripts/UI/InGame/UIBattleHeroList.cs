@@ -41,13 +41,13 @@ public class UIBattleHeroList : UIPanelBase, ITutorialActivator
         int Count = games.Count;
         float width = 790;
 
-        float A = Count * 150;
-        float A_1 = width / 2;
-        float A_2 = (width - A) / 2;
+        float rowWidth = Count * 150;
+        float halfWidth = width / 2;
+        float margin = (width - rowWidth) / 2;
         for (int i = Count - 1; i >= 0; i--)
         {
             GameObject gameObj = games[i];
-            gameObj.transform.localPosition = new Vector3((Count - 1 - i) * 150 - A_1 + 150 / 2 + A_2, 0, 0);
+            gameObj.transform.localPosition = new Vector3((Count - 1 - i) * 150 - halfWidth + 150 / 2 + margin, 0, 0);
         }
 
     }

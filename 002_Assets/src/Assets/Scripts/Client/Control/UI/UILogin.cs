@@ -29,15 +29,15 @@ public class UILogin : UIPopBase {
     protected override void _Start()
     {
         base._Start();
-		string str = string.Empty;
-        SaveConfig.Get("accId", ref str);
-        if(str != null)
-            InputUser.Text = str;
+		string account = string.Empty;
+        SaveConfig.Get("accId", ref account);
+        if(account != null)
+            InputUser.Text = account;
 		
-		string str2 = string.Empty;
-        SaveConfig.Get("accPass", ref str2);
-        if(str2 != null)
-            InputPass.Text = str2;
+		string password = string.Empty;
+        SaveConfig.Get("accPass", ref password);
+        if(password != null)
+            InputPass.Text = password;
 	}
 	
     protected override void _SetShow()
