@@ -447,7 +447,7 @@ public class UICheckerboard : UIPanelBase
 				playstr="skill1";
 				if(!_battle)
 				{		
-					UIEmbattle ui_battle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI( UIConfig.ui_Embattle, 0) as UIEmbattle;
+					UIEmbattle ui_battle = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI( UIConfig.ui_Embattle, (int)LayerDepth.NormalUI) as UIEmbattle;
 							
 					_battle= true;
 					ui_battle.SetEmbattle(BattleType.Maze,delegate(int[] heroes) {

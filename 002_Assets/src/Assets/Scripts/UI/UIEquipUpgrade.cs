@@ -251,7 +251,7 @@ public class UIEquipUpgrade : UISubBase
 
     void AddEquips(GoodsNode node)
     {
-        if (node.Config.type == GoodsType.Equip && node.Config.subtype != 15 && node.Config.subtype != 14)
+        if (node.Config.type == GoodsType.Equip && node.Config.subtype != (int)proto.EquipType.ornament && node.Config.subtype != (int)proto.EquipType.fashion)
             _list.Add(node);
     }
 
@@ -394,8 +394,8 @@ public class UIEquipUpgrade : UISubBase
                             _data.Add(new UIBlacksmithUpgradeData() { Goods = node });
                         else if (node.Config.type == GoodsType.Equip
                             && node.Id != _equipBefore.Id
-                            && (node.Config.subtype != 14
-                            && node.Config.subtype != 15
+                            && (node.Config.subtype != (int)proto.EquipType.fashion
+                            && node.Config.subtype != (int)proto.EquipType.ornament
                             ))
                             _data.Add(new UIBlacksmithUpgradeData() { Goods = node });
                     });

@@ -31,7 +31,7 @@ public class MyBattleManager : mySingleton<MyBattleManager>
     // icons, effectIds and scenes name the unit, effect and scene bundles the fight loads; there is no fight here
     public void EnterBattleScene(ArrayList icons, ArrayList effectIds, ArrayList scenes)
     {
-        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading).LoadScene(BattleScene);
+        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, (int)LayerDepth.NormalUI) as UILoading).LoadScene(BattleScene);
     }
 
     /// <summary>The battle's heroes (the battle scene calls it once built): one Hero, and one slot of the hero bar (a click on

@@ -48,7 +48,7 @@ namespace model
                 mySingleton<MyNetManager>.Instance.activitycontroller.GetLoginAwardState();
                 mySingleton<MyNetManager>.Instance.activitycontroller.GetLuckyState();
                 mySingleton<MyNetManager>.Instance.activitycontroller.MazeState();
-                (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading).LoadScene(2);
+                (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, (int)LayerDepth.NormalUI) as UILoading).LoadScene(2);
             }
             else
             {

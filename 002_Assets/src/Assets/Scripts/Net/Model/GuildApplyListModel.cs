@@ -46,7 +46,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_apply_list_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22005, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Apply_List, message, 2);
 		}
 
 

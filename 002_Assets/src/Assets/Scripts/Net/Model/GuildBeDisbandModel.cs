@@ -35,7 +35,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_be_disband_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22011, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Be_Disband, message, 2);
 			mySingleton<MyGuildManage>.Instance.setLeaveGuild(null, 1);
 		}
 

@@ -26,7 +26,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_change_icon_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22024, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Change_Icon, message, 2);
 			mySingleton<MyGuildManage>.Instance.UpdateGuild(message.guild_info, message.result);
 		}
 

@@ -31,7 +31,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_change_level_limit_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22019, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Change_Level_Limit, message, 2);
 		}
 
 

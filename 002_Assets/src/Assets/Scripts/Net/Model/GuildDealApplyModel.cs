@@ -33,7 +33,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_deal_apply_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22006, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Deal_Apply, message, 2);
 		}
 
 

@@ -26,7 +26,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_disband_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22010, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Disband, message, 2);
 			mySingleton<MyGuildManage>.Instance.setLeaveGuild(message.guild_info, message.result);
 		}
 

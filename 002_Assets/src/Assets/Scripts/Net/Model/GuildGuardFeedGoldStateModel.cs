@@ -30,7 +30,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_guard_feed_gold_state_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22027, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Guard_Feed_Gold_State, message, 2);
 		}
 
 

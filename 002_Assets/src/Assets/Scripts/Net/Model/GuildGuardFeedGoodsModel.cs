@@ -41,7 +41,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_guard_feed_goods_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22026, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Guard_Feed_Goods, message, 2);
 		}
 
 

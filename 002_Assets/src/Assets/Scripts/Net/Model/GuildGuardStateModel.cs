@@ -38,7 +38,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_guard_state_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22025, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Guard_State, message, 2);
 		}
 
 

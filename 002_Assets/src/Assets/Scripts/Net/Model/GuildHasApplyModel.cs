@@ -26,7 +26,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_has_apply_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22004, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Has_Apply, message, 2);
 
 			mySingleton<MyGuildManage>.Instance.IsPoint = true;
 			mySingleton<MyTrackPointManager>.Instance.EnqueueType(TrackPointType.Guild);

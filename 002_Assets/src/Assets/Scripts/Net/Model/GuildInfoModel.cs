@@ -41,7 +41,7 @@ namespace model
             // 实例化消息原形
             message = new proto.m_guild_info_toc();
             mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22001, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Info, message, 2);
 
 			if(mySingleton<MyGuildManage>.Instance.MyGuildInfo.guild_name == null)
 			{

@@ -32,7 +32,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_kick_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22008, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Kick, message, 2);
 		}
 
 

@@ -33,7 +33,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_list_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22014, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_List, message, 2);
 		}
 
 

@@ -32,7 +32,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_sign_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22020, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Sign, message, 2);
 			if(message.result == 1)
 			{
 				if(message.player_change.Count == 1)

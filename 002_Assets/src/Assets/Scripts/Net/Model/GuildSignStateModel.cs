@@ -45,7 +45,7 @@ namespace model
 			// 实例化消息原形
 			message = new proto.m_guild_sign_state_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
-			myDebug.ProtoLog(22023, message, 2);
+			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Sign_State, message, 2);
 		}
 
 

@@ -32,7 +32,7 @@ public class UIDayLogin : UIPanelBase {
     if (PayState) {
       mySingleton<MyNetManager>.Instance.activitycontroller.GetDayLoginGift(TabBtn.SelectedIndex + 1);
     } else {
-      mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain, 0);
+      mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain, (int)LayerDepth.NormalUI);
     }
   }
 

@@ -50,7 +50,7 @@ public class UIGrowthFund : UISubBase {
        LockedNo = 2,//买了锁定状态 
        Buyed = 3,  //已经买了             
      */
-    if (message.state == 3) {
+    if (message.state == (int)proto.p_growth_fund_status.buy) {
       BuyBtn.gameObject.SetActive(false);
       Gold.gameObject.SetActive(false);
     } else {
@@ -61,14 +61,14 @@ public class UIGrowthFund : UISubBase {
       //state: 0不可，1可领，2已领 , show 领取显示
       bool show;
       int state = 0;
-      if (mySingleton<PlayerInfo>.Instance.level >= item.Value.level && !message.got_list.Contains(item.Key) && message.buy_level <= item.Value.level && message.state == 3) {//可领取
+      if (mySingleton<PlayerInfo>.Instance.level >= item.Value.level && !message.got_list.Contains(item.Key) && message.buy_level <= item.Value.level && message.state == (int)proto.p_growth_fund_status.buy) {//可领取
         show = true;
       } else {
-        if (message.state == 3 && message.got_list.Contains(item.Key)) { //已领取
+        if (message.state == (int)proto.p_growth_fund_status.buy && message.got_list.Contains(item.Key)) { //已领取
           state = 1;
-        } else if (message.state != 3 && mySingleton<PlayerInfo>.Instance.level > item.Value.level) {//没买，但代入等级已超过
+        } else if (message.state != (int)proto.p_growth_fund_status.buy && mySingleton<PlayerInfo>.Instance.level > item.Value.level) {//没买，但代入等级已超过
           state = 2;
-        } else if (message.state == 3 && message.buy_level > item.Value.level) {//买了，代入等级已超过
+        } else if (message.state == (int)proto.p_growth_fund_status.buy && message.buy_level > item.Value.level) {//买了，代入等级已超过
           state = 2;
         }
         show = false;

@@ -205,7 +205,7 @@ public class UIThanksgiving : UIPanelBase {
 					SingleGiftConfig.goods_num = new int[]{LuckyWheelConfig.goods_num};
 					
 					if (SingleGiftConfig.goods_id!=null){
-						UIAwardPanel award = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_AwardPanel,0) as UIAwardPanel;
+						UIAwardPanel award = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_AwardPanel,(int)LayerDepth.NormalUI) as UIAwardPanel;
 						award.SetTitle (mySingleton<MyLanguageManager>.Instance.GetSysText ("lucky_award_panel_title"));
 						award.SetAwards (new AwardData (){goods_tid = (int[])SingleGiftConfig.goods_id.Clone(),
 															goods_num = (int[])SingleGiftConfig.goods_num.Clone (),
@@ -302,7 +302,7 @@ public class UIThanksgiving : UIPanelBase {
 				SingleGiftConfig.goods_num = LuckyWheelStarConfig.goods_num;
 				
 				if (SingleGiftConfig.goods_id!=null){
-						UIAwardPanel award = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_AwardPanel,0) as UIAwardPanel;
+						UIAwardPanel award = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_AwardPanel,(int)LayerDepth.NormalUI) as UIAwardPanel;
 						award.SetTitle (mySingleton<MyLanguageManager>.Instance.GetSysText ("lucky_award_panel_title"));
 						award.SetAwards (new AwardData (){goods_tid = (int[])SingleGiftConfig.goods_id.Clone(),
 															goods_num = (int[])SingleGiftConfig.goods_num.Clone (),

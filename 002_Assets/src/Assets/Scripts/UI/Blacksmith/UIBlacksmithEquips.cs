@@ -51,7 +51,7 @@ public class UIBlacksmithEquips : UIPopBase
 
     void AddEquips(GoodsNode node)
     {
-        if (node.Config.type == GoodsType.Equip && node.Config.subtype != 15 && node.Config.subtype != 14)
+        if (node.Config.type == GoodsType.Equip && node.Config.subtype != (int)proto.EquipType.ornament && node.Config.subtype != (int)proto.EquipType.fashion)
         {
             _list.Add(node);
         }

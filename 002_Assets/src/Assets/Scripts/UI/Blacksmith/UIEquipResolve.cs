@@ -118,7 +118,7 @@ public class UIEquipResolve : UISubBase
 
     void AddEquips(GoodsNode node)
     {
-        if (node.Config.type == GoodsType.Equip && node.Config.subtype != 15 && node.Config.subtype != 14)
+        if (node.Config.type == GoodsType.Equip && node.Config.subtype != (int)proto.EquipType.ornament && node.Config.subtype != (int)proto.EquipType.fashion)
         {
             _list.Add(node);
         }

@@ -98,7 +98,7 @@ public class UIEquipStrengthen : UISubBase
 
     void AddEquips(GoodsNode node)
     {
-        if (node.Config.type == GoodsType.Equip && node.Config.subtype != 15 && node.Config.subtype != 14)
+        if (node.Config.type == GoodsType.Equip && node.Config.subtype != (int)proto.EquipType.ornament && node.Config.subtype != (int)proto.EquipType.fashion)
         {
             _list.Add(node);
         }
@@ -145,7 +145,7 @@ public class UIEquipStrengthen : UISubBase
                     {
                         if (type == UIMessageBoxConfirmType.Ok)
                         {
-                            mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain, 0);
+                            mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChargeMain, (int)LayerDepth.NormalUI);
                         }
                     });
                     return;

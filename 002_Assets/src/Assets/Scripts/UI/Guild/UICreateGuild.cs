@@ -53,7 +53,7 @@ public class UICreateGuild : UIPanelBase
     // 选择帮会头像
     private void HeadBtn_OnClickUIItem(tk2dUIItem obj)
     {
-        mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChangeGuildIcon, 0);
+        mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_ChangeGuildIcon, (int)LayerDepth.NormalUI);
     }
     // 编辑公告
     void NoticeInput_OnClickUIItem(tk2dUIItem obj)
@@ -107,7 +107,7 @@ public class UICreateGuild : UIPanelBase
     {
         if (result == 1)
         {
-            mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GuildMine, 0);
+            mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GuildMine, (int)LayerDepth.NormalUI);
         }
         else
         {

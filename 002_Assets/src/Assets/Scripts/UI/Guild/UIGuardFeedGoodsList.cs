@@ -163,7 +163,7 @@ public class UIGuardFeedGoodsList : UISubBase
                     return;
                 }
                 if (node.Config.type == GoodsType.Equip) {
-                    if (node.Config.subtype == 14 || node.Config.subtype == 15) {
+                    if (node.Config.subtype == (int)proto.EquipType.fashion || node.Config.subtype == (int)proto.EquipType.ornament) {
                         return;
                     }
                     string key = "1," + ((int)node.Config.color) + "," + node.Config.subtype + "," + node.Star;

@@ -37,7 +37,7 @@ public class UIGuardFeedGold:UISubBase
     {
         if (mySingleton<MyGuildManage>.Instance.FeedMessageBox)
         {//弹出确认框
-            var box = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_MessageBoxCleck, 0) as UIFeedGoldMessageBox;
+            var box = mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_MessageBoxCleck, (int)LayerDepth.NormalUI) as UIFeedGoldMessageBox;
             int index;
             if (_time == mySingleton<MyChargeManager>.Instance.GetVipConfig(mySingleton<PlayerInfo>.Instance.vip_level).guild_guard_feed_gold_times)
             {

@@ -33,7 +33,7 @@ public class UIBattleFail : UIPanelBase
 
     private void OnButtonClick()
     {
-        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading)
+        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, (int)LayerDepth.NormalUI) as UILoading)
             .LoadScene(2);
     }
 

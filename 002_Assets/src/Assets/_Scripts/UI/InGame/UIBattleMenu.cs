@@ -40,7 +40,7 @@ public class UIBattleMenu : UIPopBase
             mySingleton<MyNetManager>.Instance.activitycontroller.MazeBattleResult();
             return;
         }
-        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, 0) as UILoading)
+        (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, (int)LayerDepth.NormalUI) as UILoading)
             .LoadScene(2);
     }
 
