@@ -9,11 +9,6 @@ namespace model
     {
         private proto.m_day_login_state_toc message;
 
-        public DayLoginStateModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if (mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_DayLogin) != null)
@@ -64,11 +59,6 @@ namespace model
     public class DayLoginGetGiftModel : Model
     {
         private proto.m_day_login_get_gift_toc message;
-
-        public DayLoginGetGiftModel()
-        {
-
-        }
 
         public override bool Update()
         {

@@ -10,11 +10,6 @@ namespace model
     {
         private proto.m_growth_fund_state_toc message;
 
-        public GrowthFundStateModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if(mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_RankActivity) != null)
@@ -116,11 +111,6 @@ namespace model
     {
         private proto.m_growth_fund_get_award_toc message;
 
-        public GrowthFundGetAwardModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if (message.result == (int)proto.ResultTips.succeed)
@@ -154,11 +144,6 @@ namespace model
     public class GrowthFundBuyModel : Model
     {
         private proto.m_growth_fund_buy_toc message;
-
-        public GrowthFundBuyModel()
-        {
-
-        }
 
         public override bool Update()
         {

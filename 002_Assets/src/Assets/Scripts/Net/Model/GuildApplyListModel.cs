@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_apply_list_toc message;
 
-		public GuildApplyListModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyGuildManage>.Instance.IsInit)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_apply_succ_toc message;
 
-		public GuildApplySuccModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			mySingleton<MyGuildManage>.Instance.setApplySucc(message.guild_id, message.guild_name);

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_be_kick_toc message;
 
-		public GuildBeKickModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildMine)!=null)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_change_auto_deal_toc message;
 
-		public GuildChangeAutoDealModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_change_icon_toc message;
 
-		public GuildChangeIconModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			return false;

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_change_level_limit_toc message;
 
-		public GuildChangeLevelLimitModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildManage)!=null)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_change_notice_toc message;
 
-		public GuildChangeNoticeModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			return false;

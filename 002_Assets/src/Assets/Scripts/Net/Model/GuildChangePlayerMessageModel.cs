@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_change_player_msg_toc message;
 
-		public GuildChangePlayerMessageModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)

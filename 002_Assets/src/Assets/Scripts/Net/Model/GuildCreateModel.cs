@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_create_toc message;
 
-		public GuildCreateModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(message.result == 1)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_disband_toc message;
 
-		public GuildDisbandModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			return false;

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_guard_feed_gold_toc message;
 
-		public GuildGuardFeedGoldModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(message.result == 1)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_guard_feed_gold_state_toc message;
 
-		public GuildGuardFeedGoldStateModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_guard_state_toc message;
 
-		public GuildGuardStateModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(message.result == 1)

@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_has_apply_toc message;
 
-		public GuildHasApplyModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			return false;

@@ -15,10 +15,6 @@ namespace model
 
 		private bool _isUpdate = false;
 
-        public GuildInfoModel()
-        {
-        }
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_GuildMine)!=null)

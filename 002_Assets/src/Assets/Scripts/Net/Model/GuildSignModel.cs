@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_sign_toc message;
 
-		public GuildSignModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)

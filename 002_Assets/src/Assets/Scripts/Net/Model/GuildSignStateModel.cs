@@ -8,10 +8,6 @@ namespace model
 	{
 		private proto.m_guild_sign_state_toc message;
 
-		public GuildSignStateModel()
-		{
-		}
-
 		public override bool Update()
 		{
 			if(mySingleton<MyGuildManage>.Instance.IsSign)

@@ -9,11 +9,6 @@ namespace model
     {
         private proto.m_login_award_state_toc message;
 
-        public LoginAwardStateModel()
-        {
-
-        }
-
         public override bool Update()
         {
             mySingleton<MySignManager>.Instance.LoginAwardInfo = message.login_award_state;
@@ -40,11 +35,6 @@ namespace model
     public class LoginAwardGetModel : Model
     {
         private proto.m_login_award_get_toc message;
-
-        public LoginAwardGetModel()
-        {
-
-        }
 
         public override bool Update()
         {

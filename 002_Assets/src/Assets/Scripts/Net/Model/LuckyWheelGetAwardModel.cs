@@ -9,11 +9,6 @@ namespace model
     {
         private proto.m_lucky_wheel_get_award_toc message;
 
-        public LuckyWheelGetAwardModel()
-        {
-
-        }
-
         public override bool Update()
         {
             return false;

@@ -10,11 +10,6 @@ namespace model
     {
         private proto.m_maze_state_toc message;
 
-        public MazeStateModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if(message.result == (int)proto.ResultTips.succeed)
@@ -54,11 +49,6 @@ namespace model
     {
         private proto.m_maze_roll_toc message;
 
-        public MazeRollModel()
-        {
-
-        }
-
         public override bool Update()
         {
             UICheckerboard parent = mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_CheckerBoard) as UICheckerboard;
@@ -95,11 +85,6 @@ namespace model
     public class MazeBattleModel : Model
     {
         private proto.m_maze_battle_toc message;
-
-        public MazeBattleModel()
-        {
-
-        }
 
         public override bool Update()
         {
@@ -199,11 +184,6 @@ namespace model
     {
         private proto.m_maze_battle_result_toc message;
 
-        public MazeBattleResultModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if(message.result == (int)proto.ResultTips.succeed)
@@ -248,11 +228,6 @@ namespace model
     public class MazeTreasureOpenModel : Model
     {
         private proto.m_maze_treasure_open_toc message;
-
-        public MazeTreasureOpenModel()
-        {
-
-        }
 
         public override bool Update()
         {
@@ -315,11 +290,6 @@ namespace model
     {
         private proto.m_maze_roll_times_buy_toc message;
 
-        public MazeRollTimesBuyModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if(message.result == (int)proto.ResultTips.succeed)
@@ -353,11 +323,6 @@ namespace model
     {
         private proto.m_maze_fail_times_buy_toc message;
 
-        public MazeFailTimesBuyModel()
-        {
-
-        }
-
         public override bool Update()
         {
             if (message.result == (int)proto.ResultTips.succeed)
@@ -390,11 +355,6 @@ namespace model
     public class MazeScoreAwardGetModel : Model
     {
         private proto.m_maze_score_award_get_toc message;
-
-        public MazeScoreAwardGetModel()
-        {
-
-        }
 
         public override bool Update()
         {

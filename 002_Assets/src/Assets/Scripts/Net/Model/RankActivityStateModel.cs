@@ -9,11 +9,6 @@ namespace model
     {
         private proto.m_rank_activity_state_toc message;
 
-        public RankActivityStateModel()
-        {
-
-        }
-
         public override bool Update()
         {
             return false;
@@ -69,11 +64,6 @@ namespace model
     public class RankActivityGetAwardModel : Model
     {
         private proto.m_rank_activity_get_rank_award_toc message;
-
-        public RankActivityGetAwardModel()
-        {
-
-        }
 
         public override bool Update()
         {

@@ -43,7 +43,7 @@ public class UIDayLogin : UIPanelBase {
       PriceText1.text = config.price_org.ToString();
       PriceText2.text = config.price_now.ToString();
       //0可以购买，1可以领取，2已领取
-      if (_message.gift_state[TabBtn.SelectedIndex].state == (uint)1 || TabBtn.SelectedIndex + 1 == _message.day) {
+      if (_message.gift_state[TabBtn.SelectedIndex].state == 1 || TabBtn.SelectedIndex + 1 == _message.day) {
         Gold.text = string.Format("{0}/{1}", _message.charge_gold / 10, config.gold / 10);
         ProBar.Value = (float)_message.charge_gold / config.gold;
       } else {
@@ -55,10 +55,10 @@ public class UIDayLogin : UIPanelBase {
         TimeDown.Format = mySingleton<MyLanguageManager>.Instance.GetSysText("day_login_time_format");
         TimeDown.StartCountDown(_message.today_end_time - ServerTime.Time, 0, EndTime);
         PayBtn.gameObject.SetActive(true);
-        if (_message.gift_state[TabBtn.SelectedIndex].state == (uint)1) {
+        if (_message.gift_state[TabBtn.SelectedIndex].state == 1) {
           PayText.text = mySingleton<MyLanguageManager>.Instance.GetSysText("endless_claimreward");
           PayState = true;
-        } else if (_message.gift_state[TabBtn.SelectedIndex].state == (uint)2) {
+        } else if (_message.gift_state[TabBtn.SelectedIndex].state == 2) {
           PayBtn.gameObject.SetActive(false);
         } else {
           PayText.text = mySingleton<MyLanguageManager>.Instance.GetSysText("day_login_pay_btn");
@@ -66,7 +66,7 @@ public class UIDayLogin : UIPanelBase {
         }
       } else if (TabBtn.SelectedIndex < _message.day - 1) {
         TimeDown.NativeTextMesh.text = mySingleton<MyLanguageManager>.Instance.GetSysText("day_login_end_time");
-        if (_message.gift_state[TabBtn.SelectedIndex].state == (uint)1) {
+        if (_message.gift_state[TabBtn.SelectedIndex].state == 1) {
           PayBtn.gameObject.SetActive(true);
           PayText.text = mySingleton<MyLanguageManager>.Instance.GetSysText("endless_claimreward");
           PayState = true;
@@ -113,7 +113,7 @@ public class UIDayLogin : UIPanelBase {
     for (int i = 0; i < TabBtn.ToggleBtns.Length; i++) {
       //let the before can`t select
       if (i < message.day - 1) {
-        if (message.gift_state[i].state != (uint)1) {//0是未登录，1是领取，2是领取过
+        if (message.gift_state[i].state != 1) {//0是未登录，1是领取，2是领取过
           TabBtn.ToggleBtns[i].enabled = false;
           TabBtn.ToggleBtns[i].transform.FindChild("Off").GetComponent<tk2dSprite>().color = new Color(98 / 255f, 52 / 255f, 52 / 255f, 184 / 255f);
         }

@@ -66,12 +66,12 @@ public class UIRankActivity : UIPanelBase {
 
   public void SetRankState(m_rank_activity_state_toc message) {
     EndTime[message.activity_id] = message.end_time;
-    if (message.activity_state == (uint)0 || message.activity_state == (uint)3) {
+    if (message.activity_state == 0 || message.activity_state == 3) {
       Point[message.activity_id - 1].gameObject.SetActive(false);
       TabBtn.ToggleBtns[message.activity_id].enabled = false;
       TabBtn.ToggleBtns[message.activity_id].transform.FindChild("Off").GetComponent<tk2dSprite>().color = new Color(98 / 255f, 52 / 255f, 52 / 255f, 184 / 255f);
     } else {
-      if (message.activity_state == (uint)2) {
+      if (message.activity_state == 2) {
         EndTime[message.activity_id] = 0;
         MyRank.gameObject.SetActive(false);
       } else {

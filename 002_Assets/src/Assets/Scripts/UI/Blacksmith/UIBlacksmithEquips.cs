@@ -9,10 +9,6 @@ public class UIBlacksmithEquips : UIPopBase
 
     List<IGridDataHolder> _list = new List<IGridDataHolder>();
 
-    public UIBlacksmithEquips()
-    {
-    }
-
     protected override void _Awake()
     {
         base._Awake();

@@ -19,12 +19,12 @@ public class UIBlacksmithUpgradeItem : UIGridItem
 
     void Awake()
     {
-        UIItem.OnDownUIItem += OnUIItemDown; ;
-        UIItem.OnUp += OnUIItemUp; ;
+        UIItem.OnDownUIItem += OnUIItemDown;
+        UIItem.OnUp += OnUIItemUp;
         UIItem.OnClickUIItem += OnUIItemClick;
 
-        ButtonUIItem.OnDownUIItem += OnUIItemDown; ;
-        ButtonUIItem.OnUp += OnUIItemUp; ;
+        ButtonUIItem.OnDownUIItem += OnUIItemDown;
+        ButtonUIItem.OnUp += OnUIItemUp;
         ButtonUIItem.OnClickUIItem += OnUIItemClick;
     }
 

@@ -26,10 +26,6 @@ public class UIEquipResolve : UISubBase
 
     string[] _heroColors = new string[] { string.Empty, "ffffffff", "199409ff", "0a77a4ff", "990fb2ff", "e9640cff" };
 
-    public UIEquipResolve()
-    {
-    }
-
     protected override void _Awake()
     {
         base._Awake();

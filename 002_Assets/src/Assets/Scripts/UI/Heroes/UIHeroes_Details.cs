@@ -182,10 +182,10 @@ public class UIHeroes_Details : UIMovingSubBase, IHeroesSubPanel
 
         if (_HeroInfo != null)
         {
-            HeroType.SetSprite("hero_type_" + ((int)_HeroInfo.heroConfig.cicon).ToString());
+            HeroType.SetSprite("hero_type_" + _HeroInfo.heroConfig.cicon.ToString());
         }
 
-        HeroNameFrame.SetSprite("herodetail_name_frame_" + (ushort)(int)info.heroConfig.color);
+        HeroNameFrame.SetSprite("herodetail_name_frame_" + (int)info.heroConfig.color);
     }
     
     public void LoadAvatar()

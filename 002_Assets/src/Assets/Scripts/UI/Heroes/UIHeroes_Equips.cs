@@ -219,7 +219,7 @@ public class UIHeroes_Equips : UIMovingSubBase, ITutorialActivator, IHeroesSubPa
                                                           }                                                     
                                                       }                                 
                                                   }
-                                              }else if (TabButton.SelectedIndex == 0 || collection.Config.FitForCareer((int)_HeroInfo.heroConfig.cicon ))
+                                              }else if (TabButton.SelectedIndex == 0 || collection.Config.FitForCareer(_HeroInfo.heroConfig.cicon ))
                                               {                                   
                                                   if (collection.Count > 0)
                                                   {                                     

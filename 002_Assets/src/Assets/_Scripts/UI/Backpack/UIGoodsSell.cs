@@ -104,7 +104,7 @@ public class UIGoodsSell : UIPopBase {
 	public void SetGoodsInfo(GoodsNode info)
 	{
 		_info = info;
-        _number = info.Config.type == GoodsType.Consumable && info.Config.subtype == 14 ? (int)_info.Number : 1;
+        _number = info.Config.type == GoodsType.Consumable && info.Config.subtype == 14 ? _info.Number : 1;
         Icon.SetData(info);
 		Text_GoodsName.text = _info.Config.name;
 		Text_Price.text = _info.Config.price.ToString();

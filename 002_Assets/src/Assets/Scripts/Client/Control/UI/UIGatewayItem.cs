@@ -26,7 +26,7 @@ public class UIGatewayItem : UIGridItem {
         if (_data == null) {
             return;
         }
-        string format = mySingleton<MyLanguageManager>.Instance.GetSysTextArray("gateway_stateformat")[(int)(_data.state) - 1];
+        string format = mySingleton<MyLanguageManager>.Instance.GetSysTextArray("gateway_stateformat")[(int)_data.state - 1];
 
         ServerID.text = string.Format(format, string.Format(mySingleton<MyLanguageManager>.Instance.GetSysText("gateway_server"), _data.id));
         ServerName.text = string.Format(format, _data.name);
@@ -37,7 +37,7 @@ public class UIGatewayItem : UIGridItem {
     }
 
     string GetState(GatewayConfig.GatewayState state) {
-        return mySingleton<MyLanguageManager>.Instance.GetSysTextArray("gateway_states")[(int)(state) - 1];
+        return mySingleton<MyLanguageManager>.Instance.GetSysTextArray("gateway_states")[(int)state - 1];
     }
 
     public GatewayConfig Data {
