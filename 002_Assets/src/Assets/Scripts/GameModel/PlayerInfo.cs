@@ -37,7 +37,7 @@ public class PlayerInfo : mySingleton<PlayerInfo>
     public Dictionary<ClientValueType, int> client_values = new Dictionary<ClientValueType, int>();
 }
 
-/// <summary>客户端值: the kinds of values the server keeps for the client (its type ids; the files name none).</summary>
+/// <summary>客户端值: the kinds of values the server keeps for the client (its type ids).</summary>
 public enum ClientValueType
 {
 }

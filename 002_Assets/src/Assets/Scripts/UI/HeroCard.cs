@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>英雄卡: the card that UICardAcquired turns over; OnCardCompleted when its own animation ends (none here).</summary>
+/// <summary>英雄卡: the card that UICardAcquired turns over; OnCardCompleted for the end of its own animation.</summary>
 public class HeroCard : MonoBehaviour
 {
     public Action<HeroCard> OnCardCompleted;

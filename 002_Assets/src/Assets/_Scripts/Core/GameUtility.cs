@@ -24,7 +24,7 @@ public class GameUtility
         return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime;
     }
 
-    /// <summary>The size of the UI's screen in UI units: the design resolution (there is no screen here).</summary>
+    /// <summary>The size of the UI's screen in UI units: the design resolution.</summary>
     public static Vector2 GetUIAdaptResolution(GameObject ui)
     {
         return new Vector2(720, 1280);
@@ -84,9 +84,6 @@ public class GameUtility
         return builder.ToString();
     }
 }
-
-/// <summary>The second name of GameUtility.</summary>
-public class GameUtil : GameUtility { }
 
 public static class ColorUtils
 {

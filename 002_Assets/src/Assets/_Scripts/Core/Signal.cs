@@ -52,7 +52,7 @@ namespace Misc.Core.Signals
     }
 }
 
-// Namespaces the files import without using anything from them.
+// Namespaces of the Misc framework that are imported but not used.
 namespace Misc.Core { public class QTimer<T> { } }
 namespace Misc.Core.Utils { }
 namespace Misc.Core.View { }

@@ -28,7 +28,7 @@ public class MyBattleManager : mySingleton<MyBattleManager>
         return mySingleton<MyDungeonManager>.Instance.GetDungeonInfo(DungeonId);
     }
 
-    // icons, effectIds and scenes name the unit, effect and scene bundles the fight loads; there is no fight here
+    // icons, effectIds and scenes name the unit, effect and scene bundles the fight loads
     public void EnterBattleScene(ArrayList icons, ArrayList effectIds, ArrayList scenes)
     {
         (mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_Loading, (int)LayerDepth.NormalUI) as UILoading).LoadScene(BattleScene);

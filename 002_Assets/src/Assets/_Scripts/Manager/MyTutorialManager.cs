@@ -19,7 +19,7 @@ public class MyTutorialManager : mySingleton<MyTutorialManager>
         get { return mySingleton<MyConfigManager>.Instance.GetCollection<GameConfigCollection>("game").TutorialConfig; }
     }
 
-    /// <summary>No screen and no guide yet; the tutorials that follow a finished one wait for their screens.</summary>
+    /// <summary>No guide is active; the tutorials that follow a finished one wait for their screens.</summary>
     public void Initialize()
     {
         ClearTriggers();

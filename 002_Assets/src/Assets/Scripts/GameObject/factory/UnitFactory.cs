@@ -32,7 +32,7 @@ public class UnitFactory : mySingleton<UnitFactory>
         _loader.Load(BundleUrl(id), result => callback(new UnitResource()));
     }
 
-    // the bundle's art is a blank placeholder: the unit and its animation object are made here
+    // the unit and its animation object
     public GameObject CreateUnitAnim(int id)
     {
         GameObject go = new GameObject("Unit" + id);

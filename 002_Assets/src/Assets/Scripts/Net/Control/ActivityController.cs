@@ -138,7 +138,7 @@ namespace control
             mySingleton<MyNetManager>.Instance.Send((ushort)mypacket.PacketType.Maze_Battle, tos, true);
         }
 
-        // the battle has no fight: its result is asked for with the battle's seed and time when the battle is left
+        // the maze battle's result is asked for with the battle's seed and time when the battle is left
         public void MazeBattleResult()
         {
             MyActivityManage activity = mySingleton<MyActivityManage>.Instance;

@@ -5,7 +5,7 @@ namespace control
     /// </summary>
     public abstract class Controller
     {
-        /// <summary>Every controller passes true; the files give the flag no other use.</summary>
+        /// <summary>Every controller passes true; the flag has no other use.</summary>
         protected Controller(bool bRegister)
         {
         }

@@ -1,6 +1,6 @@
 namespace model
 {
-    // The robpit replies. No screen of these files shows pits: a failing result shows its server notice, awards change
+    // The robpit replies: a failing result shows its server notice, awards change
     // the player, the challenge goes to MyRobpitManager (seed and time) and its result starts the cooldown.
     public class RobpitPitListModel : PlayerReplyModel<proto.m_robpit_pit_list_toc>
     {

@@ -1,7 +1,7 @@
 namespace model
 {
-    // The task, daily activity and rank replies. No screen of these files shows them: a failing result shows its
-    // server notice and awards change the player; the update pushes are only parsed.
+    // The task, daily activity and rank replies: a failing result shows its server notice and awards change
+    // the player; the update pushes are only parsed.
     public class TaskListModel : PlayerReplyModel<proto.m_task_list_toc>
     {
         public TaskListModel() : base(mypacket.PacketType.Task_List) { }

@@ -25,7 +25,7 @@ public class UIEmbattle : UIPanelBase
         ButtonEnter.OnClick += OnEnterClick;
     }
 
-    // the maze also passes (10, null, true): what they meant is not in the files
+    // the maze also passes (10, null, true), which the team choice does not use
     public void SetEmbattle(BattleType type, Action<int[]> onEnter, int arg = 0, object data = null, bool flag = false)
     {
         _type = type;

@@ -81,7 +81,7 @@ public enum UIMessageBoxConfirmType
 {
     Ok,
     Cancel,
-    OK = Ok,        // the code spells the same answer three ways
+    OK = Ok,        // the same answer under three names
     Confirm = Ok,
 }
 
