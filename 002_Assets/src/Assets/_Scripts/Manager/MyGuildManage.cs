@@ -84,7 +84,7 @@ public class MyGuildManage : mySingleton<MyGuildManage>
 
     public void UpdateGuild(List<t_guild_info> list, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
             return;
@@ -100,7 +100,7 @@ public class MyGuildManage : mySingleton<MyGuildManage>
     // list is null when the server disbanded the guild: its model tells the screen
     public void setLeaveGuild(List<t_guild_info> list, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
             return;

@@ -118,7 +118,7 @@ public class MyRobpitManager : mySingleton<MyRobpitManager>
 	}
 	
     public void setChallenge(proto.m_robpit_challenge_toc message){
-		if(message.result == 1){
+		if(message.result == (int)proto.ResultTips.succeed){
 			CheckFight();
 			challenge_time = message.challenge_time;
 			seed = message.seed;

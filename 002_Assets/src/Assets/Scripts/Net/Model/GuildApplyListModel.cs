@@ -12,7 +12,7 @@ namespace model
 		{
 			if(mySingleton<MyGuildManage>.Instance.IsInit)
 			{
-				if(message.result == 1 && message.apply_list.Count > 0)
+				if(message.result == (int)proto.ResultTips.succeed && message.apply_list.Count > 0)
 				{
 					mySingleton<MyGuildManage>.Instance.IsPoint = true;
 				}

@@ -10,7 +10,7 @@ namespace model
 
 		public override bool Update()
 		{
-			if(message.result == 1)
+			if(message.result == (int)proto.ResultTips.succeed)
 			{
 				if(mySingleton<MyUIManager>.Instance.UI_Control!=null && mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer!=null)
 				{
@@ -36,7 +36,7 @@ namespace model
 
 			mySingleton<MyGuildManage>.Instance.UpdateGuild(message.guild_info, message.result);
 
-			if(message.result == 1 && message.player_change.Count == 1)
+			if(message.result == (int)proto.ResultTips.succeed && message.player_change.Count == 1)
 			{
 				// 统计我花费了多少钱
 				DC_MONEY_TYPE.DCStatLost("创建公会", message.player_change[0]);

@@ -10,7 +10,7 @@ namespace model
 
 		public override bool Update()
 		{
-			if(message.result == 1)
+			if(message.result == (int)proto.ResultTips.succeed)
 			{
 				UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
 				if(ui != null && message.crit > 1 && message.state.Count == 1)

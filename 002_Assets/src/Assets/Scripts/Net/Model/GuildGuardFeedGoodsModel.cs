@@ -12,7 +12,7 @@ namespace model
 		{
 			UIGuildGuard ui = MyGuildManage.GetUI(UIConfig.ui_GuildGuard) as UIGuildGuard;
 				
-			if(message.result == 1)
+			if(message.result == (int)proto.ResultTips.succeed)
 			{
 				if(ui != null)
 					ui.UIFeedGoods.FeedResult(true);

@@ -29,7 +29,7 @@ namespace model
 			message = new proto.m_guild_sign_toc();
 			mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
 			myDebug.ProtoLog((int)mypacket.PacketType.Guild_Sign, message, 2);
-			if(message.result == 1)
+			if(message.result == (int)proto.ResultTips.succeed)
 			{
 				if(message.player_change.Count == 1)
 				{

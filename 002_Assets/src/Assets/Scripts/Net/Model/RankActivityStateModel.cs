@@ -20,7 +20,7 @@ namespace model
             message = (proto.m_rank_activity_state_toc)mySingleton<MyNetManager>.Instance.serizlizer.Deserialize(stream, message, message.GetType());
             myDebug.ProtoLog(Protocol.MSGID.m_rank_activity_state_toc, message, 2);
 
-            if (message.result == 1)
+            if (message.result == (int)proto.ResultTips.succeed)
             {
                 if (mySingleton<MyUIManager>.Instance.UI_Control.CurrentLayer.GetUIByName(UIConfig.ui_RankActivity) != null)
                 {

@@ -347,7 +347,7 @@ public class UIEquipStrengthen : UISubBase
         GoodsNode equipAfter = MyGoodsManager.Instance.Get(_equipBefore.Id);
         SetEquip(equipAfter);
 
-        if (message.result == 1)
+        if (message.result == (int)proto.ResultTips.succeed)
         {
             if (effect != null)
             {

@@ -105,7 +105,7 @@ public class UICreateGuild : UIPanelBase
     // 创建/加入帮派返回
     public void setGuild(List<proto.t_guild_info> _list, int result)
     {
-        if (result == 1)
+        if (result == (int)proto.ResultTips.succeed)
         {
             mySingleton<MyUIManager>.Instance.UI_Control.ShowUI(UIConfig.ui_GuildMine, (int)LayerDepth.NormalUI);
         }

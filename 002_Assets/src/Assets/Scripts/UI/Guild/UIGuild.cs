@@ -121,7 +121,7 @@ public class UIGuild : UIPanelBase
 
     public void setJoin(List<t_guild_info> _list, int result)
     {
-        if (result == 1)
+        if (result == (int)proto.ResultTips.succeed)
         {
             MyUIManager.Instance.UI_TextTint.Show(MyLanguageManager.Instance.GetSysText("guild_join_result"));
         }

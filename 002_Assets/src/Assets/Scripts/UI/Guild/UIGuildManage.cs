@@ -56,9 +56,9 @@ public class UIGuildManage : UIPanelBase
 
     bool Succeed(int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
             mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
-        return result == 1;
+        return result == (int)proto.ResultTips.succeed;
     }
 
     public void setApplyList(List<t_guild_apply_list_one> list, int result)

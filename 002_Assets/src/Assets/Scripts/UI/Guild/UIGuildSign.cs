@@ -32,7 +32,7 @@ public class UIGuildSign : UIPopBase
 
     public void setSign(List<proto.p_player> player_change, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             mySingleton<MyUIManager>.Instance.UI_TextTint.Show(mySingleton<MyLanguageManager>.Instance.GetServerNotice(result));
             return;

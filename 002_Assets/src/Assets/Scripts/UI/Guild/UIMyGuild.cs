@@ -101,7 +101,7 @@ public class UIMyGuild : UIPanelBase
 
     public void setMemberList(List<t_guild_member_one> list, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             ShowNotice(result);
             return;
@@ -132,7 +132,7 @@ public class UIMyGuild : UIPanelBase
 
     public void setKickPlayer(int playerId, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             ShowNotice(result);
             return;
@@ -146,13 +146,13 @@ public class UIMyGuild : UIPanelBase
     // the failure was told by MyGuildManage.UpdateGuild
     public void setChangeMaster(int result)
     {
-        if (result == 1)
+        if (result == (int)proto.ResultTips.succeed)
             ShowMembers();
     }
 
     public void setChangeMsg(t_guild_member_one member, int result)
     {
-        if (result != 1)
+        if (result != (int)proto.ResultTips.succeed)
         {
             ShowNotice(result);
             return;
@@ -166,7 +166,7 @@ public class UIMyGuild : UIPanelBase
     public void setLeaveGuild(int result)
     {
         mySingleton<MyGuildManage>.Instance.setLeaveGuild(null, result);
-        if (result == 1)
+        if (result == (int)proto.ResultTips.succeed)
             Close();
     }
 
