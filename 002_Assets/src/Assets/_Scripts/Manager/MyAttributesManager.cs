@@ -120,12 +120,12 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 		List<StrengthenNode>.Enumerator etor = cells.StrengthenNodeList.GetEnumerator();
         Dictionary<GoodsColor, StrengthenNode[]> dic = null;
         StrengthenNode[] arraies = null;
-        GoodsColor tmp2 = GoodsColor.Purple;
-        int tmp1 = -1;
+        GoodsColor lastColor = GoodsColor.Purple;
+        int lastCell = -1;
 		while(etor.MoveNext()) {
 			StrengthenNode node = etor.Current;
-			if(node.cell != tmp1){
-				tmp1 = node.cell;
+			if(node.cell != lastCell){
+				lastCell = node.cell;
 				if (!_strengthenPool.TryGetValue(node.cell, out dic))
                 {
                     dic = new Dictionary<GoodsColor, StrengthenNode[]>();
@@ -133,8 +133,8 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
                 }
 				arraies = null;
 			}
-			if(arraies == null || node.color != tmp2){
-				tmp2 = node.color;
+			if(arraies == null || node.color != lastColor){
+				lastColor = node.color;
 				if(!dic.TryGetValue(node.color, out arraies)) {
 					arraies = new StrengthenNode[MAX_STRENGTHEN_LEVEL + 1];
 					dic.Add(node.color, arraies);
@@ -207,12 +207,12 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
 		AttributeConfigCollection cells = mySingleton<MyConfigManager>.Instance.GetCollection<AttributeConfigCollection>("attribute");
 		List<GoodsUpgradeConfig>.Enumerator etor = cells.GoodsUpgradeConfigList.GetEnumerator();
 		GoodsUpgradeConfig[] arraies = null;
-		GoodsColor tmp = GoodsColor.Purple;
+		GoodsColor lastColor = GoodsColor.Purple;
 		while(etor.MoveNext()) {
-			if(arraies == null || tmp != etor.Current.color) {
+			if(arraies == null || lastColor != etor.Current.color) {
 				arraies = new GoodsUpgradeConfig[MAX_STAR_LEVEL + 1];
-				tmp = etor.Current.color;
-				_goodsUpgradePool[tmp] = arraies;
+				lastColor = etor.Current.color;
+				_goodsUpgradePool[lastColor] = arraies;
 			}
 			arraies[etor.Current.star] = etor.Current;
 		}
@@ -241,13 +241,13 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
     {
 		AttributeConfigCollection cells = mySingleton<MyConfigManager>.Instance.GetCollection<AttributeConfigCollection>("attribute");
 		List<SuitConfig> suits = new List<SuitConfig>();
-		int tmp = 0;
+		int lastSuitId = 0;
 		foreach(SuitConfig node in cells.SuitConfigList) {
-			if(tmp != node.suit_id) {
+			if(lastSuitId != node.suit_id) {
 				if(suits.Count > 0) {
-					_suitConfigPool[tmp] = suits.ToArray();
+					_suitConfigPool[lastSuitId] = suits.ToArray();
 				}
-				tmp = node.suit_id;
+				lastSuitId = node.suit_id;
 				suits.Clear();
 			}
 			suits.Add(node);
@@ -312,13 +312,13 @@ public class MyAttributesManager : mySingleton<MyAttributesManager>
     // one more piece of suit id; the suit with the most pieces is the hero's
     static void CountSuitPiece(Dictionary<int, int> counts, int id, ref int suit_id, ref int suit_num)
     {
-        int num;
-        counts.TryGetValue(id, out num);
-        counts[id] = ++num;
-        if (num > suit_num)
+        int pieces;
+        counts.TryGetValue(id, out pieces);
+        counts[id] = ++pieces;
+        if (pieces > suit_num)
         {
             suit_id = id;
-            suit_num = num;
+            suit_num = pieces;
         }
     }
 

@@ -149,10 +149,10 @@ public class UIGuardFeedGold:UISubBase
             }
             var obj = _effectQueue.Dequeue();
             _counter = obj.Delay;
-            var minge = Instantiate(Prefab_Effect) as UIMidasTextEffect;
-            minge.transform.parent = base.transform.parent;
-            minge.transform.localPosition=new Vector3(0,50,0);
-            minge.Show(obj.Content, obj.Color, obj.Duration, obj.Duration2, obj.Scale, obj.Shift, obj.StartRotation, obj.EaseInType);
+            var effect = Instantiate(Prefab_Effect) as UIMidasTextEffect;
+            effect.transform.parent = base.transform.parent;
+            effect.transform.localPosition=new Vector3(0,50,0);
+            effect.Show(obj.Content, obj.Color, obj.Duration, obj.Duration2, obj.Scale, obj.Shift, obj.StartRotation, obj.EaseInType);
         }
         else
         {

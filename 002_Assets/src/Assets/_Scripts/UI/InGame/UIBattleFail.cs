@@ -23,7 +23,7 @@ public class UIBattleFail : UIPanelBase
 
 	private BundleLoaderBase _loader = new BundleLoaderBase(){Connector = new HttpConnector()};
 
-	private readonly List<int> _mpool = new List<int>();
+	private readonly List<int> _unlockedIds = new List<int>();
 
     protected override void _Awake()
     {
@@ -70,22 +70,22 @@ public class UIBattleFail : UIPanelBase
 		{
 			_pool = LitJson.JsonMapper.ToObject<List<int[]>>(mySingleton<MyConfigManager>.Instance.GetGameConfig("battlefailedtint"));
 		}
-		_mpool.Clear();
+		_unlockedIds.Clear();
 		foreach (var i in _pool)
 		{
 			if (i[0] <= mySingleton<PlayerInfo>.Instance.level)
 			{
-				_mpool.Add(i[1]);	
+				_unlockedIds.Add(i[1]);	
 			}	
 		}
 
-		var ii = UnityEngine.Random.Range(0, _mpool.Count);
-			_leftId = _mpool[ii];
+		var index = UnityEngine.Random.Range(0, _unlockedIds.Count);
+			_leftId = _unlockedIds[index];
 			_leftUrl = "textures/battlefailed/" + _leftId + ".unity3d";
 			_leftUrl = NativePath.GetRealResPath(_leftUrl) + _leftUrl;
-			_mpool.RemoveAt(ii);
-		ii = UnityEngine.Random.Range(0, _mpool.Count);
-			_rightId = _mpool[ii];
+			_unlockedIds.RemoveAt(index);
+		index = UnityEngine.Random.Range(0, _unlockedIds.Count);
+			_rightId = _unlockedIds[index];
 			_rightUrl = "textures/battlefailed/" + _rightId + ".unity3d";
 			_rightUrl = NativePath.GetRealResPath(_rightUrl) + _rightUrl;
 		Right.color = Left.color = new Color(1f, 1f, 1f, 0f);

@@ -80,20 +80,20 @@ public class UIBattleSucc : UIPanelBase
         }
         it.Dispose();
 
-        var list2 = new List<IGridDataHolder>();
-        var it2 = g.Values.GetEnumerator();
-        while (it2.MoveNext())
+        var drops = new List<IGridDataHolder>();
+        var nodes = g.Values.GetEnumerator();
+        while (nodes.MoveNext())
         {
-            list2.Add(it2.Current);
+            drops.Add(nodes.Current);
         }
-        it2.Dispose();
+        nodes.Dispose();
 
-        list2.Sort((IGridDataHolder gx, IGridDataHolder gy) =>
+        drops.Sort((IGridDataHolder gx, IGridDataHolder gy) =>
         {
             return (gy as GoodsNode).TypeId - (gx as GoodsNode).TypeId;
         });
 
-        Drops.SetData(list2);
+        Drops.SetData(drops);
 
 		mySingleton<MyNetManager>.Instance.goodsController.GetGoodsList(GoodsLocation.Backpack);
 
@@ -102,7 +102,7 @@ public class UIBattleSucc : UIPanelBase
 
     public void SetHeroes(List<p_hero> list)
     {
-        var list2 = new List<BattleSuccHeroData>();
+        var items = new List<BattleSuccHeroData>();
         foreach (var p in list)
         {
             var fi = mySingleton<MyHeroManager>.Instance.getHeroInfo(p.id);
@@ -112,14 +112,14 @@ public class UIBattleSucc : UIPanelBase
                 heroData = fi.heroData,
                 new_heroData = p
             };
-            list2.Add(d);
+            items.Add(d);
         }
-        SetHeroes(list2);
+        SetHeroes(items);
     }
 
     public void SetHeroes(List<Hero> heroes)
     {
-        var list2 = new List<BattleSuccHeroData>();
+        var items = new List<BattleSuccHeroData>();
         foreach (var p in heroes)
         {
             var fi = mySingleton<MyHeroManager>.Instance.getHeroInfo(p.id);
@@ -128,14 +128,14 @@ public class UIBattleSucc : UIPanelBase
                 heroConfig = fi.heroConfig,
                 heroData = fi.heroData
             };
-            list2.Add(d);
+            items.Add(d);
         }
-        SetHeroes(list2);
+        SetHeroes(items);
     }
 
     public void SetHeroes(List<HeroInfo> heroes)
     {
-        var list2 = new List<BattleSuccHeroData>();
+        var items = new List<BattleSuccHeroData>();
         foreach (var p in heroes)
         {
             var d = new BattleSuccHeroData()
@@ -143,9 +143,9 @@ public class UIBattleSucc : UIPanelBase
                 heroConfig = p.heroConfig,
                 heroData = p.heroData
             };
-            list2.Add(d);
+            items.Add(d);
         }
-        SetHeroes(list2);
+        SetHeroes(items);
     }
 
     public void SetHeroes(List<BattleSuccHeroData> list)
